@@ -1,0 +1,210 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+
+using PrideRia.Core.Helpers;
+using PrideRia.Core.Models;
+
+using Xamarin.Forms;
+
+namespace PrideRia.Core.Controllers
+{
+    public class MulesoftApiController
+    {
+        #region Fields
+
+        private const string DOMAIN_DEV = "https://mobile-proxy-dev.example/";
+        private const string DOMAIN_QA = "https://mobile-proxy-qa.example/";
+        private const string DOMAIN_PROD = "https://mobile-proxy.example/";
+        private const string BASE_API_PATH = "smit/api/eip-crm-svc-mobileapp/";
+        private const string API_VERSION = "APIVERSION";
+        private const string REGISTER = "REGISTER";
+        private const string RESEND_REGISTER_EMAIL = "resendregisteremail";
+
+        private const string FRIEND_DEV = "YOUR_API_USERNAME";
+        private const string FRIEND_QA = "YOUR_API_USERNAME";
+        private const string FRIEND_PROD = "YOUR_API_USERNAME";
+        private const string MELLON_DEV = "YOUR_DEV_API_PASSWORD";
+        private const string MELLON_QA = "YOUR_QA_API_PASSWORD";
+        private const string MELLON_PROD = "YOUR_PROD_API_PASSWORD";
+        private const string ANALYTICS_NAME = "mulesoft";
+
+        private static string Mellon
+        {
+            get
+            {
+                string friend;
+                string mellon;
+
+                switch (SettingsController.Environment)
+                {
+                    case DeploymentEnvironment.Dev:
+                        friend = FRIEND_DEV;
+                        mellon = MELLON_DEV;
+                        break;
+                    case DeploymentEnvironment.Qa:
+                        friend = FRIEND_QA;
+                        mellon = MELLON_QA;
+                        break;
+                    case DeploymentEnvironment.Prod:
+                        friend = FRIEND_PROD;
+                        mellon = MELLON_PROD;
+                        break;
+                    default:
+                        friend = FRIEND_PROD;
+                        mellon = MELLON_PROD;
+                        break;
+                }
+
+                return string.Format("{0}:{1}", friend, mellon);
+            }
+        }
+
+        private static string Domain
+        {
+            get
+            {
+                switch (SettingsController.Environment)
+                {
+                    case DeploymentEnvironment.Dev:
+                        return DOMAIN_DEV;
+                    case DeploymentEnvironment.Qa:
+                        return DOMAIN_QA;
+                    case DeploymentEnvironment.Prod:
+                        return DOMAIN_PROD;
+                    default:
+                        return DOMAIN_PROD;
+                }
+            }
+        }
+
+        #endregion
+        #region Methods
+
+        public async Task<ApiDetail> GetApiDetail()
+        {
+            string url = string.Format("{0}{1}{2}", Domain, BASE_API_PATH, API_VERSION);
+            string content = "{\"api_name\": \"SupportAPI\"}";
+
+            var request = new ApiController();
+            var startTime = DateTime.UtcNow;
+            dynamic response = await request.Post(url, content, Mellon);
+            DependencyService.Get<IAnalytics>().LogTiming("api",
+                (long)(DateTime.UtcNow - startTime).TotalMilliseconds, ANALYTICS_NAME, API_VERSION);
+
+            var failure = response as string;
+            if (failure != null)
+            {
+                throw new Exception(failure);
+            }
+            ApiDetail detail = new ApiDetail(response);
+
+            if (!detail.IsSuccess)
+            {
+                throw new Exception((string)response.result_desc);
+            }
+
+            HelperMethods.DebugLog(string.Format("MinimumSupportedVersion (least_version): {0}",
+                detail.MininumSupportedVersion));
+            HelperMethods.DebugLog(string.Format("CurrentVersion (latest_version): {0}",
+                detail.CurrentVersion));
+            HelperMethods.DebugLog(string.Format("Domain (url_domain): {0}",
+                detail.Domain));
+            return detail;
+        }
+
+        #region RegisterNewAccount
+
+        public async Task<MulesoftBaseResult> RegisterNewAccount(User newUser)
+        {
+            if (newUser == null)
+            {
+                throw new Exception("RegisterNewAccount: newUser cannot be null");
+            }
+
+            string url = string.Format("{0}{1}{2}", Domain, BASE_API_PATH, REGISTER);
+            var content = new StringBuilder();
+            content.Append("{ ");
+            content.AppendFormat("\"{0}\": \"{1}\", ", "FirstName",
+                newUser.FirstName.Replace("\"", "\\\""));
+            content.AppendFormat("\"{0}\": \"{1}\", ", "LastName",
+                newUser.LastName.Replace("\"", "\\\""));
+            content.AppendFormat("\"{0}\": \"{1}\", ", "Email",
+                newUser.Email.Replace("\"", "\\\""));
+            content.AppendFormat("\"{0}\": \"{1}\", ", "CountryPhone",
+                newUser.PhoneCountryCode.Replace("\"", "\\\""));
+            content.AppendFormat("\"{0}\": \"{1}\", ", "Phone",
+                newUser.Phone.Replace("\"", "\\\""));
+            content.AppendFormat("\"{0}\": \"{1}\", ", "Country",
+                newUser.CountryCode.Replace("\"", "\\\""));
+            content.AppendFormat("\"{0}\": \"{1}\", ", "Language",
+                newUser.LanguageCode.Replace("\"", "\\\""));
+            content.AppendFormat("\"{0}\": \"{1}\", ", "UserName",
+                newUser.Username.Replace("\"", "\\\""));
+            content.AppendFormat("\"{0}\": \"{1}\"", "Password",
+                newUser.ThatWhichCannotBeNamed.Replace("\"", "\\\""));
+            content.Append(" }");
+
+            var request = new ApiController();
+            var startTime = DateTime.UtcNow;
+            dynamic response = await request.Post(url, content.ToString(), Mellon, 180);
+            DependencyService.Get<IAnalytics>().LogTiming("api",
+                (long)(DateTime.UtcNow - startTime).TotalMilliseconds, ANALYTICS_NAME, REGISTER);
+            content.Clear();
+
+            HelperMethods.DebugLog(string.Format("personid={0}", (string)response.personid));
+            HelperMethods.DebugLog(string.Format("enterpriseid={0}", (string)response.enterpriseid));
+            var result = new MulesoftBaseResult((string)response.result);
+            if (!result.IsSuccess)
+            {
+                throw new Exception(string.Format("Register failed for username {0}",
+                    newUser.Username));
+            }
+
+            newUser.ThatWhichCannotBeNamed = null;
+
+            return result;
+        }
+
+        #endregion
+        #region ResendRegisterEmail
+
+        public async Task<MulesoftBaseResult> ResendRegisterEmail(User user)
+        {
+            if (user == null)
+            {
+                throw new Exception("ResendRegisterEmail: user cannot be null");
+            }
+
+            string url = string.Format("{0}{1}{2}", Domain, BASE_API_PATH, RESEND_REGISTER_EMAIL);
+            var content = new StringBuilder();
+            content.Append("{ ");
+            content.AppendFormat("\"{0}\": \"{1}\", ", "login_id",
+                user.Username.Replace("\"", "\\\""));
+            content.AppendFormat("\"{0}\": \"{1}\", ", "email_address",
+                user.Email.Replace("\"", "\\\""));
+            content.AppendFormat("\"{0}\": \"{1}\"", "language_code",
+                user.LanguageCode.Replace("\"", "\\\""));
+            content.Append(" }");
+
+            var request = new ApiController();
+            var startTime = DateTime.UtcNow;
+            dynamic response = await request.Post(url, content.ToString(), Mellon);
+            DependencyService.Get<IAnalytics>().LogTiming("api",
+                (long)(DateTime.UtcNow - startTime).TotalMilliseconds, ANALYTICS_NAME, RESEND_REGISTER_EMAIL);
+            var result = new MulesoftBaseResult((string)response.result);
+            if (!result.IsSuccess)
+            {
+                throw new Exception(string.Format("Resend register email failed for username {0}",
+                    user.Username));
+            }
+
+            return result;
+        }
+
+        #endregion
+
+        #endregion
+    }
+}

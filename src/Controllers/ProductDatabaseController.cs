@@ -1,0 +1,6 @@
+namespace PrideRia.Core.Controllers
+{
+    class ProductDatabaseController
+    {
+    }
+}

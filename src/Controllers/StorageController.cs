@@ -1,0 +1,9 @@
+namespace PrideRia.Core.Controllers
+{
+    class StorageController
+    {
+        public StorageController()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace PrideRia.Core.Helpers
+{
+    public enum CollectionType
+    {
+        Family,
+        Series,
+        CodeName,
+        ProcessorBrand,
+        Chipset
+    }
+}

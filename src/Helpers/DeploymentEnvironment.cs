@@ -1,0 +1,9 @@
+namespace PrideRia.Core.Helpers
+{
+    public enum DeploymentEnvironment
+    {
+        Dev,     // Development (Internal)
+        Qa,       // Quality Assurance (Internal)
+        Prod      // Production (External)
+    }
+}

@@ -1,0 +1,9 @@
+namespace PrideRia.Core.Helpers
+{
+    public enum DeviceOrientations
+    {
+        Undefined,
+        Landscape,
+        Portrait
+    }
+}

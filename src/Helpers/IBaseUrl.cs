@@ -1,0 +1,7 @@
+namespace PrideRia.Core.Helpers
+{
+    public interface IBaseUrl
+    {
+        string Get();
+    }
+}

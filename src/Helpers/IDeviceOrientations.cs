@@ -1,0 +1,7 @@
+namespace PrideRia.Core.Helpers
+{
+    public interface IDeviceOrientations
+    {
+        DeviceOrientations GetOrientation();
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+
+using PrideRia.Core.ViewModels;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PrideRia.Core.Views
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class ProdSpecsHome : SupportContentPage
+	{
+		public ProdSpecsHome() : base("specs-home")
+		{
+						BindingContext = new ProdSpecsHomeVM();
+			
+			NavigationPage.SetHasNavigationBar(this, false);
+
+			InitializeComponent();
+
+			MessagingCenter.Subscribe<LanguageVM>(this, Helpers.MessageKeys.Refresh.ToString(), (sender) =>
+			{
+				BindingContext = new ProdSpecsHomeVM();
+				InitializeComponent();
+				contentContainer.RaiseChild(spinnerContainer);
+				contentContainer.RaiseChild(alertContainer);
+				contentContainer.RaiseChild(noNetworkAlertContainer);
+				contentContainer.RaiseChild(databaseErrorContainer);
+			});
+
+			contentContainer.RaiseChild(spinnerContainer);
+			contentContainer.RaiseChild(alertContainer);
+			contentContainer.RaiseChild(noNetworkAlertContainer);
+			contentContainer.RaiseChild(databaseErrorContainer);
+		}
+
+		void ProductSpecification_OnItemTapped(object sender, ItemTappedEventArgs e)
+		{
+			((ListView)sender).SelectedItem = null;
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using PrideRia.Core.Models;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PrideRia.Core.Views
+{
+    public partial class ProductList : ContentPage
+    {
+        public ProductList()
+        {
+            InitializeComponent();
+
+            // Items from Samples
+            ObservableCollection<Processor> itemsProcessorCategory = new ObservableCollection<Processor>();
+            ProcessorView.ItemsSource = itemsProcessorCategory;
+
+            itemsProcessorCategory.Add(new Processor { DisplayName = "Desktop" });
+            itemsProcessorCategory.Add(new Processor { DisplayName = "Mobile" });
+            itemsProcessorCategory.Add(new Processor { DisplayName = "Server" });
+            itemsProcessorCategory.Add(new Processor { DisplayName = "Embedded" });
+        }
+    }
+}

@@ -1,0 +1,110 @@
+using PrideRia.Common;
+using PrideRia.Core.BusinessLogic;
+using PrideRia.Core.Helpers;
+using PrideRia.Core.Voice;
+using PrideRia.Core.Voice.STT.Interfaces;
+using PrideRia.Core.Voice.TTS;
+using PrideRia.Core.Voice.TTS.Interfaces;
+using PrideRia.DataObjects;
+using PrideRia.Services.Api;
+using PrideRia.Services.Cache.Api;
+using PrideRia.Services.Cache.Login;
+using PrideRia.Services.Cache.Request;
+using PrideRia.Services.ServiceRequest;
+using PrideRia.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PrideRia.Core.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Search : SupportContentPage
+    {
+        public Search()
+        {
+            var viewModel = new SearchPageViewModel();
+            BindingContext = viewModel;
+
+            InitializeComponent();
+
+            requestList.ItemTemplate = new DataTemplate(() =>
+            {
+                var requestListItemTapGestureRecognizer = new TapGestureRecognizer();
+                requestListItemTapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.SelectRequestCommand", source: this));
+                requestListItemTapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
+
+                var requestListItemStackLayout = new StackLayout
+                {
+                    Style = (Style)Resources["listItemRequest"],
+                    GestureRecognizers =
+                    {
+                        requestListItemTapGestureRecognizer,
+                    },
+                };
+
+                var requestListItemTopHoriztonalStackLayout = new StackLayout
+                {
+                    Orientation = StackOrientation.Horizontal,
+                    BackgroundColor = Color.Transparent,
+                };
+
+                var requestListItemSubjectStackLayout = new StackLayout
+                {
+                    HorizontalOptions = LayoutOptions.StartAndExpand,
+                    BackgroundColor = Color.Transparent,
+                };
+
+                var requestListItemSubjectItemLabel = new Label
+                {
+                    Text = (string)((IMarkupExtension)new ApiTranslateExtension { Text = "ICS_CX_Request" }).ProvideValue(null),
+                    Style = (Style)Resources["requestLabel"],
+                };
+
+                var requestListItemSubjectValueLabel = new Label
+                {
+                    Style = (Style)Resources["requestUpdateValue"],
+                };
+                requestListItemSubjectValueLabel.SetBinding(Label.TextProperty, "CaseNumber");
+
+                requestListItemSubjectStackLayout.Children.Add(requestListItemSubjectItemLabel);
+                requestListItemSubjectStackLayout.Children.Add(requestListItemSubjectValueLabel);
+
+                var requestListItemModifiedDateStackLayout = new StackLayout
+                {
+                    HorizontalOptions = LayoutOptions.EndAndExpand,
+                    BackgroundColor = Color.Transparent,
+                };
+
+                var requestListItemModifiedItemLabel = new Label
+                {
+                    Text = (string)((IMarkupExtension)new TranslateExtension { Text = "LastUpdated" }).ProvideValue(null),
+                    Style = (Style)Resources["requestUpdateLabel"],
+                };
+
+                var requestListItemModifiedValueLabel = new Label
+                {
+                    Style = (Style)Resources["requestUpdateDate"],
+                };
+                requestListItemModifiedValueLabel.SetBinding(Label.TextProperty, "RelativeLastModifiedDate");
+
+                requestListItemModifiedDateStackLayout.Children.Add(requestListItemModifiedItemLabel);
+                requestListItemModifiedDateStackLayout.Children.Add(requestListItemModifiedValueLabel);
+
+                requestListItemTopHoriztonalStackLayout.Children.Add(requestListItemSubjectStackLayout);
+                requestListItemTopHoriztonalStackLayout.Children.Add(requestListItemModifiedDateStackLayout);
+
+
+                var requestListItemBottomLabel = new Label
+                {
+                    Style = (Style)Resources["requestText"],
+                };
+                requestListItemBottomLabel.SetBinding(Label.TextProperty, "Subject");
+
+                requestListItemStackLayout.Children.Add(requestListItemTopHoriztonalStackLayout);
+                requestListItemStackLayout.Children.Add(requestListItemBottomLabel);
+
+                return new ViewCell { View = requestListItemStackLayout };
+            });
+        }
+    }
+}
