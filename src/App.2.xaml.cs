@@ -1,11 +1,11 @@
 /*
- * Sets up the application and, on start, chooses how to load interface translations for the
- * current language code. It downloads and caches them when no cached file exists or the stored
+ * Chooses how to load interface translations for the current language code. It downloads and caches them when no cached file exists or the stored
  * download time is earlier than StaticApiTranslationTimestamp. It loads the cache and then
  * refreshes it when the last download is over 14 days old, and otherwise only loads the cache. Any
  * exception goes to ReportSilentError and startup continues.
  */
 using System;
+using System.Threading.Tasks;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -14,7 +14,6 @@ using Newtonsoft.Json;
 
 using PrideRia.Core.Controllers;
 using PrideRia.Core.Models;
-using PrideRia.Core.Views.Factory;
 using PrideRia.Core.Helpers;
 
 using Microsoft.AppCenter;
@@ -30,12 +29,7 @@ namespace PrideRia.Core
     public partial class App : Application
     {
         public static bool showpopup = true;
-        public App()
-        {
-            InitializeComponent();
-
-        }
-        protected override async void OnStart()
+        private static async Task LoadTranslationsAsync()
         {
             try
             {

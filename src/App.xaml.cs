@@ -2,8 +2,6 @@ using System;
 using System.Threading.Tasks;
 using PrideRia.Core.Helpers;
 using PrideRia.Core.Controllers;
-using PrideRia.Core.Models.DataModels;
-using PrideRia.Core.Services.Api;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
@@ -139,6 +137,26 @@ namespace PrideRia.Core
             });
         }
 
+        /// <summary>
+        /// Takes the API version and domain from the Mulesoft proxy; an API this app no longer
+        /// supports shows the unsupported page.
+        /// </summary>
+        private async Task CheckApiAsync()
+        {
+            try
+            {
+                SalesforceApiController.ApiDetail = await new MulesoftApiController().GetApiDetail().ConfigureAwait(false);
+                if (!SalesforceApiController.ApiSupported())
+                {
+                    Device.BeginInvokeOnMainThread(() => MainPage = new ApiUnsupported());
+                }
+            }
+            catch (Exception e)
+            {
+                HelperMethods.ReportSilentError("CheckApiAsync:Failed", e);
+            }
+        }
+
         private void StartTokenTimer()
         {
             try
@@ -174,7 +192,7 @@ namespace PrideRia.Core
                     Task.Run(async () =>
                     {
 #pragma warning disable CA1303 // Can be disabled because we don't care where the method was actually called
-                        await GuidesHelper.PopulateOrUpdateLocalGuidesAsync().ConfigureAwait(false);
+                        await ODataController.UpdateDatabaseIfOutOfDate().ConfigureAwait(false);
 #pragma warning restore CA1303
                     });
                 }

@@ -42,7 +42,7 @@ namespace PrideRia.Core.Controllers
 					// for 200 responses.
 					var start = DateTime.UtcNow;
 
-					using (var responseMsg = await client.GetAsync(url))
+					using (var responseMsg = await client.GetAsync(SettingsController.ApplyServerUrl(url)))
 					{
 						using (var content = responseMsg.Content)
 						{

@@ -25,7 +25,7 @@ namespace PrideRia.Core.Controllers
         private static          bool   _loading;
 
         /// <summary>
-        ///     Registers a dictionary of translations for the current language and marks that language as loaded.
+        ///     Downloads the translations of the current language, registers them and marks that language as loaded.
         /// </summary>
         public static async Task<bool> DownloadTranslations()
         {
@@ -49,9 +49,14 @@ namespace PrideRia.Core.Controllers
             try
             {
                 var languageCode = HelperMethods.LanguageToLanguageCode(language);
+                var translations = await new SalesforceApiController().Localization(languageCode, _translationLabels);
 
                 //create the dictionary of translations
                 var languageDict = new Dictionary<string, string>();
+                foreach (var translation in translations)
+                {
+                    languageDict[translation.Label] = translation.Value;
+                }
 
                 //clear out and replace with dictionary
                 lock (_translationLock)
@@ -72,6 +77,19 @@ namespace PrideRia.Core.Controllers
             }
 
             return true;
+        }
+
+        /// <summary>
+        ///     Downloads the current language's translations, giving up with a TimeoutException after the given seconds.
+        /// </summary>
+        public static async Task LoadTranslations(int timeoutSeconds)
+        {
+            var download = DownloadTranslations();
+            if (await Task.WhenAny(download, Task.Delay(TimeSpan.FromSeconds(timeoutSeconds))) != download)
+            {
+                throw new TimeoutException("LoadTranslations: no answer within " + timeoutSeconds + " seconds");
+            }
+            await download;
         }
 
         /// <summary>

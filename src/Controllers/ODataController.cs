@@ -279,7 +279,7 @@ namespace PrideRia.Core.Controllers
         {
             HelperMethods.DebugLog($"REQUEST: {url}");
 
-            return await new HttpClient().GetStringAsync(url);
+            return await new HttpClient().GetStringAsync(SettingsController.ApplyServerUrl(url));
         }
 
         private static string GetOdataDatabaseUrl()

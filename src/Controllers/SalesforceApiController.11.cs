@@ -25,7 +25,7 @@ namespace PrideRia.Core.Controllers
 			try
 			{
 				var requestStarted = DateTime.UtcNow;
-				var response = await api.Post(string.Format("{0}{1}", AuthApiBaseUrl, "oauth2/token"), data.ToString(), "application/x-www-form-urlencoded");
+				var response = await api.Post(string.Format("{0}{1}", AuthApiBaseUrl, "oauth2/token"), data.ToString(), "application/x-www-form-urlencoded", AccessCode, ClientId);
 				
 				DependencyService.Get<IAnalytics>().LogTiming("api", (int)(DateTime.UtcNow - requestStarted).TotalMilliseconds, ANALYTICS_NAME, "oauth2/token");
 				if (!response.IsSuccess)
@@ -36,7 +36,7 @@ namespace PrideRia.Core.Controllers
 				}
 
 				AccessCode = response.SuccessContent.access_token;
-				AccessCodeExpiration = CalculateTokenExpiration(response.SuccessContent.issued_at);
+				AccessCodeExpiration = CalculateTokenExpiration((string)response.SuccessContent.issued_at);
 				HelperMethods.DebugLog($"Token refreshed. New token expiring on {AccessCodeExpiration}");
 				return true;
 			}

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using PrideRia.Core.Helpers;
 using PrideRia.Core.Models;
 using Xamarin.Forms;
-using QuestionType = PrideRia.Core.Models.QuestionType;
 
 namespace PrideRia.Core.Controllers
 {

@@ -1,6 +1,5 @@
 namespace PrideRia.Core.Controllers
 {
-    using Exceptions;
     using Helpers;
     using Models;
     using System;

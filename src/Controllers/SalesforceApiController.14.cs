@@ -1,8 +1,4 @@
-using PrideRia.Core.Data.Models;
-using PrideRia.Core.Data.Salesforce;
 using PrideRia.Core.Helpers;
-using PrideRia.Core.Modules;
-using PrideRia.Core.Utilities;
 using Newtonsoft.Json.Linq;
 using System.Net.Http;
 

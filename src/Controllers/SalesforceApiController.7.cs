@@ -11,7 +11,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Linq;
 using Plugin.Media.Abstractions;
-using PrideRia.Extensions;
 #if WINDOWS_APP || WINDOWS_UWP
 using Windows.Data.Json;
 using Windows.Storage;

@@ -7,7 +7,6 @@ using PCLStorage;
 
 using Plugin.Connectivity;
 
-using PrideRia.Core.Settings;
 using PrideRia.Core.Models;
 using PrideRia.Core.Helpers;
 

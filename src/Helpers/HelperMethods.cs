@@ -18,7 +18,6 @@ using Xamarin.Forms;
 using PrideRia.Core.Controllers;
 using PrideRia.Core.Interfaces;
 using PrideRia.Core.Models;
-using PrideRia.Core.Models.Queries;
 using Microsoft.AppCenter.Crashes;
 
 namespace PrideRia.Core.Helpers
@@ -211,6 +210,16 @@ namespace PrideRia.Core.Helpers
 
             return relative.Replace("{time}",
                 localTimestamp.ToString("t", culture));
+        }
+
+        /// <summary>
+        /// The relative label of a local timestamp against now, in the app's own texts.
+        /// </summary>
+        public static string GetRelativeTimestamp(DateTime timestamp)
+        {
+            return GetRelativeTimestamp(timestamp, DateTime.Now, Resources.Global.RelativeTimestampOverAWeek,
+                Resources.Global.RelativeTimestampOneDay, Resources.Global.RelativeTimestampDaysAgo,
+                Resources.Global.RelativeTimestampToday);
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ namespace PrideRia.Core.Helpers
         void LogError(string description);
         void LogCrash(string description);
         void LogScreenView(string screenName);
-        void LogTiming(string category, int intervalMillis, string name, string label);
+        void LogTiming(string category, long intervalMillis, string name, string label);
+        string GetClientId();
     }
 }

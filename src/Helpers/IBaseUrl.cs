@@ -1,7 +1,10 @@
-namespace PrideRia.Core.Helpers
+namespace PrideRia.Core.Interfaces
 {
     public interface IBaseUrl
     {
         string Get();
+        double GetDeviceFont();
+        string GetDeviceFontCategory();
+        string GetDeviceType();
     }
 }

@@ -12,6 +12,13 @@ namespace PrideRia.Core.Models
         Privacy,
     }
 
+    public enum SettingInitialViewType
+    {
+        MyIntel,
+        ProductSpecifications,
+        GetSupport
+    }
+
     public enum SettingsRefreshDataType 
     {
         Automatically,

@@ -1,5 +1,6 @@
 using PrideRia.Core.Controllers;
 using PrideRia.Core.Helpers;
+using PrideRia.Core.Interfaces;
 using PrideRia.Core.Models;
 using PrideRia.Core.Resources;
 using System;

@@ -1,5 +1,4 @@
 using PrideRia.Core.Controllers;
-using PrideRia.Core.Resx;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using PrideRia.Core.ViewModels;

@@ -4,7 +4,7 @@
  */
 using System;
 
-namespace PrideRia.Helpers
+namespace PrideRia.Core.Helpers
 {
     public class HelperMethodsException : Exception
     {

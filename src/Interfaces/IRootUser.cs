@@ -1,0 +1,7 @@
+namespace PrideRia.Core.Interfaces
+{
+    public interface IRootUser
+    {
+        void ExitApp();
+    }
+}

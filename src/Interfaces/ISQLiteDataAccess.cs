@@ -1,0 +1,6 @@
+namespace PrideRia.Core.Interfaces
+{
+    public interface ISQLiteDataAccess
+    {
+    }
+}

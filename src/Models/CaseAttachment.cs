@@ -1,0 +1,18 @@
+using System;
+
+namespace PrideRia.Core.Models
+{
+    /// <summary>
+    /// A file attached to a case comment, as listed in the case timeline.
+    /// </summary>
+    public class CaseAttachment
+    {
+        public string AttachmentId { get; set; }
+
+        public string FileName { get; set; }
+
+        public string FileType { get; set; }
+
+        public Uri DownloadLink { get; set; }
+    }
+}

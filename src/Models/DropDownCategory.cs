@@ -1,0 +1,6 @@
+namespace PrideRia.Core.Models
+{
+    public class DropDownCategory
+    {
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+
+namespace PrideRia.Core.Models
+{
+    /// <summary>
+    /// A favorite of the favorites list. Type says what it stands for: typeof(Category),
+    /// typeof(Product) or typeof(SearchDataResultCodeName). It keeps what the Category, SeriesProduct
+    /// and SearchDataResultCodeName constructors need to open that item again.
+    /// </summary>
+    public class Favorite
+    {
+        public Favorite(Category category)
+        {
+            Type = typeof(Category);
+            CategoryId = category.CategoryId;
+            LongNameId = category.LongNameId;
+            ArkId = category.ArkId;
+            CategoryType = category.Type;
+            Name = category.Name;
+            DisplayName = category.Name;
+            TopLevelCategory = category.TopLevelCategory;
+        }
+
+        public Type Type { get; set; }
+
+        public string Name { get; set; }
+
+        public string DisplayName { get; set; }
+
+        public string TopLevelCategory { get; set; }
+
+        public int ArkId { get; set; }
+
+        public int ProductId { get; set; }
+
+        public int CategoryId { get; set; }
+
+        public int LongNameId { get; set; }
+
+        public int? CategoryType { get; set; }
+
+        public int CodeNameId { get; set; }
+
+        public bool IsEndLevel { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PrideRia.Core.Models
+{
+    public class Processor
+    {
+        public string DisplayName { get; set; }
+    }
+}
