@@ -4,6 +4,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Plugin.Media;
 using PrideRia.Core;
@@ -22,6 +23,7 @@ namespace StandIn
         /// </summary>
         public static Phone Start(string dataDir = null, string serverUrl = null)
         {
+            UseDeviceSqlite();
             if (dataDir != null)
             {
                 Directory.CreateDirectory(dataDir);
@@ -41,6 +43,20 @@ namespace StandIn
             if (serverUrl != null) SettingsController.ServerUrl = serverUrl;
             phone.MapUrl = SettingsController.ApplyServerUrl;
             return phone;
+        }
+
+        private static bool _sqliteResolved;
+
+        /// <summary>
+        /// The phone's own SQLite (the system library, as a device has), in place of the build bundled with
+        /// the SQLite package; it must load before anything in the process opens a database.
+        /// </summary>
+        private static void UseDeviceSqlite()
+        {
+            if (_sqliteResolved) return;
+            _sqliteResolved = true;
+            NativeLibrary.SetDllImportResolver(typeof(SQLitePCL.SQLite3Provider_e_sqlite3).Assembly, (name, assembly, path) =>
+                name == "e_sqlite3" && NativeLibrary.TryLoad("libsqlite3.so.0", out var handle) ? handle : IntPtr.Zero);
         }
 
         /// <summary>Creates the app, shows its MainPage and runs OnStart.</summary>

@@ -276,6 +276,11 @@ namespace StandIn
 
         private void AddQuestion(string kind, string title, string message, IReadOnlyList<string> choices, Action<string> reply)
         {
+            if (Thread.CurrentThread != _thread)
+            {
+                Post(() => AddQuestion(kind, title, message, choices, reply));
+                return;
+            }
             var question = new Question { Kind = kind, Title = title, Message = message, Choices = choices };
             question.Reply = answer =>
             {
@@ -304,7 +309,7 @@ namespace StandIn
         public Task<string> Ask(string title)
         {
             var answer = new TaskCompletionSource<string>();
-            Invoke(() => AddQuestion("prompt", title, null, new string[0], s => answer.SetResult(string.IsNullOrEmpty(s) ? null : s)));
+            AddQuestion("prompt", title, null, new string[0], s => answer.SetResult(string.IsNullOrEmpty(s) ? null : s));
             return answer.Task;
         }
 
