@@ -39,6 +39,16 @@ namespace PrideRia.Tests
             return Phone;
         }
 
+        /// <summary>A saved session of the server's user, as a sign-in leaves it.</summary>
+        protected (string Access, string Refresh) SignIn()
+        {
+            var tokens = ServerStore.SignIn(ServerStore.UserEmail);
+            PrideRia.Core.Controllers.SettingsController.AccessToken = tokens.Access;
+            PrideRia.Core.Controllers.SettingsController.RefreshToken = tokens.Refresh;
+            PrideRia.Core.Controllers.SettingsController.AccessTokenExpiration = DateTime.UtcNow.AddMinutes(55);
+            return tokens;
+        }
+
         /// <summary>Waits for background work that the phone does not count (Task.Run jobs, timers).</summary>
         protected static void WaitFor(Func<bool> condition, int seconds = 20)
         {
