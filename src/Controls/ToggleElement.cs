@@ -39,7 +39,7 @@ namespace PrideRia.Core.Controls
                                                                    defaultBindingMode: BindingMode.TwoWay);
 
         public static readonly BindableProperty CommandParameterProperty =
-                        BindableProperty.Create(propertyName: "CommandParameterProperty",
+                        BindableProperty.Create(propertyName: "CommandParameter",
                                                 returnType: typeof(object),
                                                 declaringType: typeof(ToggleElement),
                                                 defaultValue: default(object),

@@ -16,6 +16,10 @@ namespace PrideRia.Core.Helpers
         /// <summary>
         /// My account
         /// </summary>
-        MyIntel
+        MyIntel,
+        /// <summary>
+        /// Get support
+        /// </summary>
+        GetSupport
     }
 }

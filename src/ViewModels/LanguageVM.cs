@@ -50,6 +50,16 @@ namespace PrideRia.Core.ViewModels
                         SpinnerVisible = true;
                         SettingsController.Language = setting.Value;
                         SettingsController.UpdateTranslations();
+                        try
+                        {
+                            await LocalizationController.LoadTranslations(5);
+                        }
+                        catch (Exception e)
+                        {
+                            HelperMethods.ReportSilentError("LanguageVM:LoadTranslations failed", e);
+                        }
+                        // Open pages redraw themselves in the new language.
+                        MessagingCenter.Send(this, MessageKeys.Refresh.ToString());
                         SpinnerVisible = false;
                     }
 

@@ -156,6 +156,10 @@ namespace PrideRia.Core.ViewModels
                     ProductsSelected = true;
                     ProductImageSource = PRODUCTS_ICON_ACTIVE;
                     break;
+                case PrimaryNavTab.GetSupport:
+                    GetSupportSelected = true;
+                    GetSupportImageSource = GET_SUPPORT_ICON_ACTIVE;
+                    break;
                 case PrimaryNavTab.Warranty:
                     WarrantySelected = true;
                     WarrantyImageSource = WARRANTY_ICON_ACTIVE;

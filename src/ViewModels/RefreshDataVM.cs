@@ -55,7 +55,21 @@ namespace PrideRia.Core.ViewModels
             {
                 SettingsController.RefreshData = SettingsController.ParseSettingsRefreshDataType(setting.Value, SettingsRefreshDataType.Automatically);
 
-                SettingsController.NeedToCheckForNewData();
+                if (SettingsController.NeedToCheckForNewData())
+                {
+                    // The new setting asks for fresh product data now, as App does at start.
+                    Task.Run(async () =>
+                    {
+                        try
+                        {
+                            await ODataController.UpdateDatabaseIfOutOfDate().ConfigureAwait(false);
+                        }
+                        catch (Exception e)
+                        {
+                            HelperMethods.ReportSilentError("RefreshDataVM:UpdateDatabaseIfOutOfDate failed", e);
+                        }
+                    });
+                }
                 await Application.Current.MainPage.Navigation.PopAsync();
             }
         }

@@ -124,6 +124,9 @@ namespace PrideRia.Core.ViewModels
                     case "GiveFeedback":
                         p = new GiveFeedbackPage();
                         break;
+                    case "TermsUse":
+                        p = new TermsOfUse();
+                        break;
                     case "Trademarks":
                         p = new Trademarks();
                         break;

@@ -32,7 +32,7 @@ namespace PrideRia.Core.Views
         public static readonly BindableProperty TextProperty =
 BindableProperty.Create(propertyName: "Text",
                           returnType: typeof(string),
-                          declaringType: typeof(IconHeader),
+                          declaringType: typeof(Button),
                           defaultValue: null);
     }
 

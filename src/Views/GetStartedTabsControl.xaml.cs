@@ -11,6 +11,7 @@ namespace PrideRia.Core.Views
     {
         public GetStartedTabsControlVM ViewModel;
         readonly bool _getStartedActive, _favoritesActive, _supportHistoryActive;
+        enum GetGet { Communities, Favorites }
         public GetStartedTabsControl(string visibleButtons)
         {
             ViewModel = new GetStartedTabsControlVM();
@@ -67,13 +68,13 @@ namespace PrideRia.Core.Views
         void GotoGetStarted()
         {
             if (_getStartedActive) return;
-            Application.Current.MainPage = new NavigationPage(new GetStarted((int)Enum.GetGet.Communities));
+            Application.Current.MainPage = new NavigationPage(new GetStarted((int)GetGet.Communities));
         }
 
         void GotoFavorites()
         {
             if (_favoritesActive) return;
-            Application.Current.MainPage = new NavigationPage(new GetStarted((int)Enum.GetGet.Favorites));
+            Application.Current.MainPage = new NavigationPage(new GetStarted((int)GetGet.Favorites));
         }
 
         void GotoSupportHistory()

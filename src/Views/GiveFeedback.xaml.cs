@@ -40,6 +40,8 @@ namespace PrideRia.Core.Views
                         _viewModel = new GiveFeedbackVM();
                         BindingContext = _viewModel;
 
+                        // The names of the first build stay registered on the page and would clash.
+                        ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
                         InitializeComponent();
                         baseGrid = grid;
                         basePaddableContent = new System.Collections.Generic.List<Layout>(1) { paddableContent };

@@ -1,7 +1,6 @@
 using PrideRia.Core.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using PrideRia.Core.ViewModels.ListItemViewModels;
 using PrideRia.Core.Helpers;
 
 namespace PrideRia.Core.Views
@@ -18,6 +17,8 @@ namespace PrideRia.Core.Views
             MessagingCenter.Subscribe<LanguageVM>(this, MessageKeys.Refresh.ToString(), (sender) =>
             {
                 BindingContext = new InitialViewVM();
+                // The names of the first build stay registered on the page and would clash.
+                ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
                 InitializeComponent();
             });
         }

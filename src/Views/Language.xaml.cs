@@ -14,7 +14,7 @@ namespace PrideRia.Core.Views
     public partial class LanguagePage : SupportContentPage
     {
         LanguageVM _viewModel;
-        public LanguagePage() : base("settings-language")
+        public LanguagePage() : base("settings-language", null)
         {
             _viewModel = new LanguageVM();
 

@@ -4,7 +4,6 @@ namespace PrideRia.Core.Views
     using Xamarin.Forms.Xaml;
     using PrideRia.Core.Controls;
     using PrideRia.Core.Helpers;
-    using static PrideRia.Core.Models.Enums;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PlaceholderPage : SupportContentPage

@@ -39,6 +39,8 @@ namespace PrideRia.Core.Views
                     this.BindingContext = _viewModel;
                     // Rerunning InitializeComponent re-evaluates the translated title and replaces
                     // grid, so baseGrid is assigned again.
+                    // The names of the first build stay registered on the page and would clash.
+                    ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
                     InitializeComponent();
                     baseGrid = grid;
                     hasBottomNav = false;

@@ -23,7 +23,7 @@ namespace PrideRia.Core.Views {
 		private void OnButtonClicked(object sender, EventArgs e) {
 			if (!selected) {
 				selected = true;
-				questionAnswer1.Image = "radio-selected.png";
+				questionAnswer1.Image = "radio_selected.png";
 			}
 			else {
 				selected = false;

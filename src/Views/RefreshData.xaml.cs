@@ -14,7 +14,7 @@ namespace PrideRia.Core.Views
     public partial class RefreshData : SupportContentPage
     {
         ViewModels.RefreshDataVM _viewModel;
-        public RefreshData() : base("settings-refresh-data")
+        public RefreshData() : base("settings-refresh-data", null)
         {
             _viewModel = new ViewModels.RefreshDataVM();
             BindingContext = _viewModel;

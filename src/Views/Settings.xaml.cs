@@ -29,6 +29,8 @@ namespace PrideRia.Core.Views
                 {
                     _viewModel = new SettingsVM();
                     BindingContext = _viewModel;
+                    // The names of the first build stay registered on the page and would clash.
+                    ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
                     InitializeComponent();
 
                     baseGrid = grid;

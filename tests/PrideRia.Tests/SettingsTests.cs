@@ -1,0 +1,155 @@
+using System;
+using System.Linq;
+using PrideRia.Core.Controllers;
+using PrideRia.Core.Helpers;
+using PrideRia.Core.Models;
+using PrideRia.Core.Resources;
+using PrideRia.Core.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace PrideRia.Tests
+{
+    public class SettingsTests : PhoneTest
+    {
+        /// <summary>Nothing in the app creates the settings page: it is pushed the way its rows push theirs.</summary>
+        private void OpenSettings()
+        {
+            Phone.Launch();
+            Push(new SettingsPage());
+        }
+
+        private void Push(Page page)
+        {
+            Phone.Invoke(() => Phone.App.MainPage.Navigation.PushAsync(page));
+            Assert.True(Phone.WaitIdle());
+        }
+
+        /// <summary>Taps the last numbered element whose line holds the text (in a list, the row's own tap).</summary>
+        private void TapText(string text)
+        {
+            var line = Phone.Screen().Split('\n').Select(l => l.TrimEnd('\r'))
+                .Last(l => l.StartsWith("[") && (l.EndsWith("] " + text) || l.Contains("] " + text + " / ")));
+            Phone.Tap(int.Parse(line.Substring(1, line.IndexOf(']') - 1)));
+        }
+
+        [Fact]
+        public void ALanguageChangeRedrawsTheOpenPagesAndLoadsThatLanguagesTranslations()
+        {
+            StartPhone(withServer: true);
+            // Translations come from the signed-in API: the user signed in earlier.
+            var (access, refresh) = ServerStore.SignIn(ServerStore.UserEmail);
+            SalesforceApiController.AccessCode = access;
+            SalesforceApiController.RefreshCode = refresh;
+            SalesforceApiController.AccessCodeExpiration = DateTime.UtcNow.AddHours(1);
+            OpenSettings();
+            // The start's own translation load runs first (a second load at once does nothing).
+            WaitFor(() => SettingsController.DownloadedApiTranslationTimestamp > DateTime.MinValue);
+            var settings = Phone.CurrentPage;
+            var before = Phone.Invoke(() => ((ContentPage)settings).Content);
+            const string key = "ICS_CX_1_I_need_help_with";
+            string served = ServerStore.DataFile("labels.json")["en-US"][key].ToString();
+
+            TapText(Global.Language);
+            Assert.IsType<LanguagePage>(Phone.CurrentPage);
+            TapText("한국어");
+
+            Assert.Same(settings, Phone.CurrentPage);
+            Assert.Equal("ko", SettingsController.CurrentLanguageCode);
+            Assert.NotSame(before, Phone.Invoke(() => ((ContentPage)settings).Content));
+            Assert.Contains("한국어", Phone.Screen());
+            Assert.Equal(served, LocalizationController.GetTranslation(key));
+        }
+
+        [Fact]
+        public void TheInitialViewChosenIsStored()
+        {
+            StartPhone();
+            Phone.Launch();
+            Push(new InitialView());
+            TapText(Global.ProductSpecifications);
+            Assert.Equal(SettingInitialViewType.ProductSpecifications, SettingsController.InitialView);
+            Assert.IsType<GetStarted>(Phone.CurrentPage);
+        }
+
+        [Fact]
+        public void TheRefreshDataChoiceDecidesWhetherToCheckForNewData()
+        {
+            StartPhone(withServer: true);
+            Phone.Launch();
+            // The start's own check of the product data comes first.
+            WaitFor(() => SettingsController.LastDataRefresh > DateTime.MinValue);
+            Push(new RefreshData());
+
+            TapText(Global.Never);
+            Assert.Equal(SettingsRefreshDataType.Never, SettingsController.RefreshData);
+            Assert.False(SettingsController.NeedToCheckForNewData());
+
+            SettingsController.LastDataRefresh = DateTime.MinValue;
+            Push(new RefreshData());
+            TapText(Global.Automatically);
+            Assert.Equal(SettingsRefreshDataType.Automatically, SettingsController.RefreshData);
+            WaitFor(() => SettingsController.LastDataRefresh > DateTime.MinValue);
+
+            Push(new RefreshData());
+            TapText(Global.Weekly);
+            Assert.False(SettingsController.NeedToCheckForNewData());
+        }
+
+        [Fact]
+        public void TheTermsOfUseRowOpensTheTerms()
+        {
+            StartPhone();
+            OpenSettings();
+            TapText(Global.TermsUse);
+            Assert.IsType<TermsOfUse>(Phone.CurrentPage);
+            Assert.Contains(Global.PleaseReadTerms, Phone.Screen());
+        }
+
+        [Fact]
+        public void FeedbackOpensTheSurveyOfTheLanguage()
+        {
+            StartPhone();
+            SettingsController.Language = "fr";
+            OpenSettings();
+            TapText(Global.GiveFeedback);
+            Assert.IsType<GiveFeedbackPage>(Phone.CurrentPage);
+            TapText(Global.GiveFeedback);
+
+            string id = DependencyService.Get<IAnalytics>().GetClientId();
+            Assert.Equal("https://onsite2.survey-host.example/xsurvey/17JT055/17JT055L1/Survey.aspx?sid=" + id, Phone.OpenedUris.Single());
+        }
+
+        [Fact]
+        public void TheOtherScreensAndControlsOpen()
+        {
+            StartPhone();
+            Phone.Launch();
+            Func<Page>[] pages =
+            {
+                () => new LanguagePage(), () => new InitialView(), () => new Privacy(), () => new Trademarks(),
+                () => new ApiUnsupported(), () => new NewUpdate(), () => new Loading(), () => new PlaceholderPage("Billing"),
+                () => new Form(), () => new ProductList(), () => new ProductListCompare(), () => new Select(),
+                () => new SampleAlerts(), () => new Questions(),
+                () => new ContentPage
+                {
+                    Content = new StackLayout
+                    {
+                        Children =
+                        {
+                            new DowntimeMessageControl(), new GetStartedTabsControl("GetStarted"), new PrimaryNavigation { SelectedTab = "GetSupport" },
+                            new NavbarControl(), new CardsControl(), new IconHeader(), new PrideRia.Core.Views.Button { Text = "OK" },
+                        }
+                    }
+                },
+            };
+            foreach (var create in pages)
+            {
+                Push(Phone.Invoke(create));
+                Assert.NotNull(Phone.Screen());
+                Phone.Back();
+            }
+            Assert.Empty(Phone.Errors);
+        }
+    }
+}
