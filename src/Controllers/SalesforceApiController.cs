@@ -99,7 +99,13 @@ namespace PrideRia.Core.Controllers
 
         public static ApiDetail ApiDetail { get; set; }
 
-        public static SalesforceUser User { get; private set; }
+        /// <summary>
+        /// Kept in the settings with the tokens, so that a saved session still has its user after a restart.
+        /// </summary>
+        public static SalesforceUser User {
+            get { return JsonConvert.DeserializeObject<SalesforceUser>(SettingsController.SignedInUser); }
+            private set { SettingsController.SignedInUser = value == null ? "" : JsonConvert.SerializeObject(value); }
+        }
 
         public static Uri AuthorizeApiUri => _authorizeApiUri ?? (_authorizeApiUri = new Uri($"{AuthApiBaseUrl}{AUTHORIZE}"));
 

@@ -182,6 +182,15 @@ namespace PrideRia.Core.Controllers
             set => AppSettings.AddOrUpdateValue(nameof(AccessTokenExpiration), value);
         }
 
+        /// <summary>
+        /// The signed-in user as JSON (SalesforceApiController.User), or empty.
+        /// </summary>
+        public static string SignedInUser
+        {
+            get => AppSettings.GetValueOrDefault(nameof(SignedInUser), "");
+            set => AppSettings.AddOrUpdateValue(nameof(SignedInUser), value);
+        }
+
         #endregion
 
         #region Product data

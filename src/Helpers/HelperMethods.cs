@@ -386,6 +386,16 @@ namespace PrideRia.Core.Helpers
         }
 
         /// <summary>
+        /// The support API's record of a product from the specifications database: a product's ARK id
+        /// is its EPM id there, and the answer brings the NodeId, name and IsEndLevel. Errors of the
+        /// call reach the caller.
+        /// </summary>
+        public static async System.Threading.Tasks.Task<SalesforceProduct> ConvertProduct(SeriesProduct product)
+        {
+            return await new SalesforceApiController().GetProductByEpmId(product.ArkId.ToString());
+        }
+
+        /// <summary>
         /// Maps an enum name such as "MiniPc" to its translated label from the API translations.
         /// The comparison is exact and case-sensitive, and any other text is reported as a user
         /// error and shown as a fixed English string.

@@ -538,6 +538,12 @@ namespace PrideRia.Core.Resources {
             }
         }
         
+        public static string Email {
+            get {
+                return ResourceManager.GetString("Email", resourceCulture);
+            }
+        }
+        
         public static string EmailHasBeenSent {
             get {
                 return ResourceManager.GetString("EmailHasBeenSent", resourceCulture);
@@ -625,6 +631,12 @@ namespace PrideRia.Core.Resources {
         public static string Finished {
             get {
                 return ResourceManager.GetString("Finished", resourceCulture);
+            }
+        }
+        
+        public static string FirstName {
+            get {
+                return ResourceManager.GetString("FirstName", resourceCulture);
             }
         }
         
@@ -877,6 +889,12 @@ namespace PrideRia.Core.Resources {
         public static string LanguageRequired {
             get {
                 return ResourceManager.GetString("LanguageRequired", resourceCulture);
+            }
+        }
+        
+        public static string LastName {
+            get {
+                return ResourceManager.GetString("LastName", resourceCulture);
             }
         }
         
@@ -1261,6 +1279,12 @@ namespace PrideRia.Core.Resources {
         public static string PersonalNonCommercial {
             get {
                 return ResourceManager.GetString("PersonalNonCommercial", resourceCulture);
+            }
+        }
+        
+        public static string Phone {
+            get {
+                return ResourceManager.GetString("Phone", resourceCulture);
             }
         }
         

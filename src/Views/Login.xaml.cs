@@ -181,14 +181,14 @@ namespace PrideRia.Core.Views
             {
                 if (valuePair.Contains("access_token="))
                 {
-                    SalesforceApiController.AccessCode = valuePair.Split('=')[1];
+                    SalesforceApiController.AccessCode = valuePair.Substring(valuePair.IndexOf('=') + 1);
                     _foundToken = true;
                 }
                 else if (valuePair.Contains("refresh_token="))
-                    SalesforceApiController.RefreshCode = valuePair.Split('=')[1];
+                    SalesforceApiController.RefreshCode = valuePair.Substring(valuePair.IndexOf('=') + 1);
                 else if (valuePair.Contains("issued_at="))
                     SalesforceApiController.AccessCodeExpiration =
-                        SalesforceApiController.CalculateTokenExpiration(valuePair.Split('=')[1]);
+                        SalesforceApiController.CalculateTokenExpiration(valuePair.Substring(valuePair.IndexOf('=') + 1));
 		    }
 
             HelperMethods.DebugLog($"Login: AccessCode received={!String.IsNullOrEmpty(SalesforceApiController.AccessCode)};" +

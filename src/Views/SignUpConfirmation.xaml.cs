@@ -9,7 +9,7 @@ namespace PrideRia.Core.Views {
 	
 	
 	[global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-	public partial class SignUpConfirmation : global::PrideRia.Core.Helpers.SupportContentPage {
+	public partial class SignUpConfirmation : global::PrideRia.Core.Views.SupportContentPage {
 		
 		public SignUpConfirmation(global::PrideRia.Core.Models.User user, global::PrideRia.Core.Helpers.LoginTarget target) : 
 				base("sign-up-confirmation", target.ToString(), true) {
