@@ -209,7 +209,13 @@ namespace PrideRia.Core.Helpers
 
         public async Task<string> ReadJson(string filename)
         {
-            IFolder folder = await FileSystem.Current.LocalStorage.GetFolderAsync(JSON_FOLDER).ConfigureAwait(false);
+            IFolder localFolder = FileSystem.Current.LocalStorage;
+            if (await localFolder.CheckExistsAsync(JSON_FOLDER).ConfigureAwait(false) != ExistenceCheckResult.FolderExists)
+            {
+                return null;
+            }
+
+            IFolder folder = await localFolder.GetFolderAsync(JSON_FOLDER).ConfigureAwait(false);
             ExistenceCheckResult existence = await folder.CheckExistsAsync(filename).ConfigureAwait(false);
 
             if (existence != ExistenceCheckResult.FileExists)

@@ -81,6 +81,8 @@ namespace PrideRia.Core.ViewModels
             }
         }
 
+        public bool StepNumberVisible { get; }
+
         SalesforceProduct _product;
         public SalesforceProduct Product
         {
@@ -129,6 +131,7 @@ namespace PrideRia.Core.ViewModels
                 EditorActive = false;
             }
 
+            StepNumberVisible = step > 0;
             if (step > 0)
             {
                 QuestionText = $"{step}. {QuestionText}";
@@ -184,8 +187,7 @@ namespace PrideRia.Core.ViewModels
 
         void CanPost()
         {
-            if (!string.IsNullOrEmpty(_description))
-                NextStepUnavailable = false;
+            NextStepUnavailable = string.IsNullOrWhiteSpace(_description);
         }
     }
 }

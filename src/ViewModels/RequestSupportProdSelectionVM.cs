@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Intel.MobileSdks.IagLib.CommonCore;
 using PrideRia.Core.Controllers;
 using PrideRia.Core.Helpers;
 using PrideRia.Core.Models;

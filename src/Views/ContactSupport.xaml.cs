@@ -15,7 +15,7 @@ namespace PrideRia.Core.Views
     {
         public ContactSupportVM ViewModel;
 
-        public ContactSupport(string content) : base("get-support-contact-support")
+        public ContactSupport(string content) : base("get-support-contact-support", null)
         {
             ViewModel = new ContactSupportVM(content);
 

@@ -2,7 +2,6 @@
  * Builds the confirmation page for one support request number, which goes both to the base page
  * and to a new view model that the page's XAML bindings read.
  */
-using PrideRia.Core.Constants;
 using PrideRia.Core.Helpers;
 using PrideRia.Core.Models;
 using PrideRia.Core.ViewModels;

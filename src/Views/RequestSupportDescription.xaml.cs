@@ -1,4 +1,3 @@
-using PrideRia.Core.Common;
 using PrideRia.Core.Controls;
 using PrideRia.Core.Helpers;
 using PrideRia.Core.ViewModels;

@@ -9,6 +9,18 @@ namespace PrideRia.Core.Views
 {
 	public partial class RequestSupportProdSelection : SupportContentPage
     {
+        /// <summary>
+        /// How the request was started; every start opens the first step.
+        /// </summary>
+        public enum RequestSupportInitiation
+        {
+            Unknown
+        }
+
+        public RequestSupportProdSelection(RequestSupportInitiation initiation) : this(1)
+        {
+        }
+
 		public RequestSupportProdSelection (int step = 1) : base("get-support-request-selection", step.ToString(), true)
 		{            
 			this.BindingContext = new RequestSupportProdSelectionVM(step);

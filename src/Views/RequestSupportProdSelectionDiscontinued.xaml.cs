@@ -8,7 +8,7 @@ namespace PrideRia.Core.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RequestSupportProdSelectionDiscontinued : SupportContentPage
     {
-        public RequestSupportProdSelectionDiscontinued(SalesforceProduct product) : base("get-support-request-discontinued")
+        public RequestSupportProdSelectionDiscontinued(SalesforceProduct product) : base("get-support-request-discontinued", null)
         {
             BindingContext = new RequestSupportProdSelectionDiscontinuedVM(product);
             NavigationPage.SetHasNavigationBar(this, false);

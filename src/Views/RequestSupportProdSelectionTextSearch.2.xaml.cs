@@ -9,8 +9,6 @@ using Xamarin.Forms.Xaml;
 
 using PrideRia.Core.Controls;
 using PrideRia.Core.Models;
-using PrideRia.Core.Data;
-using PrideRia.Core.Services;
 
 using PrideRia.Core.ViewModels;
 

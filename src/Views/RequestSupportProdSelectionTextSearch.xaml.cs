@@ -10,7 +10,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Media.Abstractions;
 using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Plugin.Permissions.Abstractions;
 using PCLStorage;
 
@@ -19,6 +18,61 @@ namespace PrideRia.Core.Views
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class RequestSupportProdSelectionTextSearch: SupportContentPage
 	{
+		#region Fields
+
+		private readonly RequestSupportProdSelectionTextSearchVM _viewModel;
+		Grid grid;
+		NavbarControl Navbar;
+		AbsoluteLayout contentContainer;
+		AbsoluteLayout spinnerContainer;
+		ColorProgressBar statusBar;
+		CustomEntry searchBarEntry;
+		StackLayout searchBarButtonContainer;
+		Image searchBarButton;
+		ListView resultsList;
+		AlertDialogControl alertContainer;
+		AlertDialogControl questionsAlertContainer;
+		AlertDialogControl noNetworkAlertContainer;
+		AlertDialogControl noNetworkSearchAlertContainer;
+		AlertDialogControl alertErrorContainer;
+
+		#endregion
+
+		public RequestSupportProdSelectionTextSearch() : base("get-support-request-text-search", null, true)
+		{
+			_viewModel = new RequestSupportProdSelectionTextSearchVM();
+			BindingContext = _viewModel;
+			NavigationPage.SetHasNavigationBar(this, false);
+			InitializeComponent();
+
+			// The results show the products the view model found, with the template of the .2 piece
+			resultsList.ItemTemplate = CreateSearchListItemTemplate();
+		}
+
+		/// <summary>
+		/// The search button: closes the keyboard and searches for the text typed.
+		/// </summary>
+		void TapGestureRecognizer_Tapped(object sender, EventArgs e)
+		{
+			searchBarEntry.Unfocus();
+			if (_viewModel.ShowSearchIcon)
+			{
+				_viewModel.SearchCommand.Execute(null);
+			}
+		}
+
+		/// <summary>
+		/// A result row: goes on with the product of the row.
+		/// </summary>
+		void GridGestureRecognizer_Tapped(object sender, EventArgs e)
+		{
+			var product = (sender as BindableObject)?.BindingContext as SalesforceProduct;
+			if (product != null && _viewModel.NextPageCommand.CanExecute(product))
+			{
+				_viewModel.NextPageCommand.Execute(product);
+			}
+		}
+
 		private void InitializeComponent()
 		{
 			ShowSearchIconToImageConverter showIconConverter = new ShowSearchIconToImageConverter ();
@@ -84,7 +138,7 @@ namespace PrideRia.Core.Views
 			mainContainer.Children.Add (questionHeader);
 
 			// Search Question List
-			ListView resultsList = new ListView ();
+			resultsList = new ListView ();
 			resultsList.SetBinding (ListView.ItemsSourceProperty, new Binding ("Results"));
 
 			StackLayout questionsContainer = new StackLayout ();
