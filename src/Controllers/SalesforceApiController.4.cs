@@ -23,7 +23,7 @@ namespace PrideRia.Core.Controllers
 				throw new SalesforceException (wrapper.Code, wrapper.ErrorContent);
 			}
 				
-			if (supportRequest.CaseNumber != wrapper.SuccessContent.CaseNumber) {
+			if (supportRequest.CaseNumber != (string)wrapper.SuccessContent.CaseNumber) {
 				throw new Exception (string.Format ("Requested CaseNumber {0} doesn't match received CaseNumber {1} for {2}",
 					supportRequest.CaseNumber, wrapper.SuccessContent.CaseNumber, uri));
 			}
@@ -43,8 +43,8 @@ namespace PrideRia.Core.Controllers
 					CreatedByFirstName = content.CreatedByFirstName,
 					CreatedBy = content.CreatedBy,
 					CreatedByEmail = content.CreatedByEmail,
-					CreatedDate = ParseSalesforceDate (content.CreatedDate),
-					Body = System.Net.WebUtility.UrlDecode(content.Body)
+					CreatedDate = ParseSalesforceDate ((string)content.CreatedDate),
+					Body = System.Net.WebUtility.UrlDecode((string)content.Body)
 				};
 					
 				if (content.Attachments != null) {
@@ -52,7 +52,7 @@ namespace PrideRia.Core.Controllers
 						var caseAttach = new CaseAttachment {
 							FileType = attach.FileType,
 							FileName = attach.FileName,
-							DownloadLink = new Uri (attach.DownloadLink),
+							DownloadLink = new Uri ((string)attach.DownloadLink),
 						};
 
 						// Only keep the attachment id from the link

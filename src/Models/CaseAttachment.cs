@@ -14,5 +14,20 @@ namespace PrideRia.Core.Models
         public string FileType { get; set; }
 
         public Uri DownloadLink { get; set; }
+
+        public bool DownloadFailed { get; set; }
+
+        /// <summary>
+        /// The file name with its type as extension, unless the name has it already.
+        /// </summary>
+        public string FullFileName
+        {
+            get
+            {
+                return string.IsNullOrEmpty(FileType) || (FileName ?? "").EndsWith("." + FileType, StringComparison.OrdinalIgnoreCase)
+                    ? FileName
+                    : $"{FileName}.{FileType}";
+            }
+        }
     }
 }

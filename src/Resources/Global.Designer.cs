@@ -592,6 +592,12 @@ namespace PrideRia.Core.Resources {
             }
         }
         
+        public static string FailedToCloseRequest {
+            get {
+                return ResourceManager.GetString("FailedToCloseRequest", resourceCulture);
+            }
+        }
+        
         public static string FailedToLoadData {
             get {
                 return ResourceManager.GetString("FailedToLoadData", resourceCulture);
@@ -2209,6 +2215,12 @@ namespace PrideRia.Core.Resources {
         public static string UserResponded {
             get {
                 return ResourceManager.GetString("UserResponded", resourceCulture);
+            }
+        }
+        
+        public static string UserSubmittedThisRequest {
+            get {
+                return ResourceManager.GetString("UserSubmittedThisRequest", resourceCulture);
             }
         }
         

@@ -135,7 +135,7 @@ namespace PrideRia.Core.ViewModels
                     Application.Current.MainPage =new NavigationPage(new SupportRequestSummary(_supportRequest));
                     break;
                 case "details":
-                    Application.Current.MainPage = new SupportRequestDetails(_supportRequest);
+                    Application.Current.MainPage = new NavigationPage(new SupportRequestDetails(_supportRequest));
                     break;
                 case "activity":
                     Application.Current.MainPage = new NavigationPage(new SupportRequestActivity(_supportRequest));
