@@ -313,6 +313,49 @@ namespace PrideRia.Core.Controllers
             ProductCompareList = ProductCompareList.Where(id => SqliteController.Products.Any(p => Convert.ToString(p.ProductId) == id)).ToList();
         }
 
+        public static bool IsInCompareList(SeriesProduct product) => IsIdInCompareList(product?.ProductId);
+
+        public static bool IsInCompareList(SearchDataResultProduct product) => IsIdInCompareList(product?.ProductId);
+
+        public static bool IsInCompareList(SearchDataResultGraphicsSocket product) => IsIdInCompareList(product?.ProductId);
+
+        public static bool IsInCompareList(SearchDataResult result) => IsIdInCompareList(CompareId(result));
+
+        /// <summary>
+        /// Adds the product at the end of the list; false when it is there already or the list is full.
+        /// </summary>
+        public static bool AddProductToCompare(SeriesProduct product) => AddIdToCompare(product?.ProductId);
+
+        public static bool AddProductToCompare(SearchDataResult result) => AddIdToCompare(CompareId(result));
+
+        public static bool RemoveProductFromCompare(SeriesProduct product) => RemoveIdFromCompare(product?.ProductId);
+
+        public static bool RemoveProductFromCompare(SearchDataResult result) => RemoveIdFromCompare(CompareId(result));
+
+        /// <summary>
+        /// A search result compares as the product it found; a code name has none.
+        /// </summary>
+        private static int? CompareId(SearchDataResult result) => result?.Product?.ProductId ?? result?.GraphicsSocket?.ProductId;
+
+        private static bool IsIdInCompareList(int? productId) => productId != null && ProductCompareList.Contains(productId.ToString());
+
+        private static bool AddIdToCompare(int? productId)
+        {
+            var list = ProductCompareList;
+            if (productId == null || list.Contains(productId.ToString()) || HelperMethods.IsCompareQueueFull()) return false;
+            list.Add(productId.ToString());
+            ProductCompareList = list;
+            return true;
+        }
+
+        private static bool RemoveIdFromCompare(int? productId)
+        {
+            var list = ProductCompareList;
+            if (productId == null || !list.Remove(productId.ToString())) return false;
+            ProductCompareList = list;
+            return true;
+        }
+
         #endregion
     }
 }

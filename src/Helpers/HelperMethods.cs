@@ -291,7 +291,7 @@ namespace PrideRia.Core.Helpers
 
         public static string GetFavoriteIdentifier(SeriesProduct favorite)
         {
-            return string.Format(";{0}:SeriesProduct", favorite.ArkId);
+            return string.Format(";{0}:SeriesProduct", favorite.ProductId);
         }
 
         /// <summary>
@@ -375,6 +375,41 @@ namespace PrideRia.Core.Helpers
                     favoriteCodeNameIds.Add(Convert.ToInt32(favoriteId.Substring(0, favoriteIndex)));
                     continue;
                 }
+            }
+
+            // Looked up in the product database: series products by id, categories by ARK id and
+            // code names in the search cache. Entries it no longer has are not listed.
+            try
+            {
+                if (favoriteSeriesProducts.Length > 0)
+                {
+                    foreach (var product in SqliteController.SharedInstance.GetProductsById(favoriteSeriesProducts.TrimEnd(','), true))
+                    {
+                        favoritesList.Add(new Favorite(new SeriesProduct(product) { TopLevelCategory = product.CategoryName }));
+                    }
+                }
+
+                foreach (var arkId in favoriteCategories.Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    var category = SqliteController.SharedInstance.GetCategoryByArkId(arkId).FirstOrDefault();
+                    if (category != null)
+                    {
+                        favoritesList.Add(new Favorite(category));
+                    }
+                }
+
+                foreach (var codeNameId in favoriteCodeNameIds)
+                {
+                    var codeName = SqliteController.CodeNames.FirstOrDefault(c => c.CodeNameId == codeNameId);
+                    if (codeName != null)
+                    {
+                        favoritesList.Add(new Favorite(codeName));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ReportSilentError("GetFavorites:Failed to look up the favorites", ex);
             }
 
             return favoritesList;
@@ -929,6 +964,18 @@ namespace PrideRia.Core.Helpers
                 favoriteCategoryIds.Add(tempArray);
             }
 
+            // Looked up before the reset, so that a database that cannot answer (an exception)
+            // leaves the stored list as it was. Older category entries hold the three ids
+            // GetSeriesByIds takes; current ones hold the ARK id.
+            categories = SqliteController.SharedInstance.GetSeriesByIds(favoriteCategoryIds.Where(ids => ids.Length == 3).ToList())
+                .Concat(favoriteCategoryIds.Where(ids => ids.Length == 1).SelectMany(ids => SqliteController.SharedInstance.GetCategoryByArkId(ids[0])))
+                .ToList();
+            products = favoriteCodeNameIds.Select(id => SqliteController.CodeNames.FirstOrDefault(c => c.CodeNameId == id))
+                .Where(c => c != null).ToList();
+            List<Product> seriesProducts = favoriteSeriesProducts.Length > 0
+                ? SqliteController.SharedInstance.GetProductsById(favoriteSeriesProducts.TrimEnd(','), false).ToList()
+                : new List<Product>();
+
             //reset to add the updated favorites
             SettingsController.FavoritesList = "";
 
@@ -946,6 +993,11 @@ namespace PrideRia.Core.Helpers
             foreach (var product in products)
             {
                 AddToFavorites(product);
+            }
+
+            foreach (var product in seriesProducts)
+            {
+                AddToFavorites(new SeriesProduct(product));
             }
         }
     }

@@ -21,6 +21,25 @@ namespace PrideRia.Core.Models
             TopLevelCategory = category.TopLevelCategory;
         }
 
+        public Favorite(SeriesProduct product)
+        {
+            Type = typeof(Product);
+            ArkId = product.ArkId;
+            ProductId = product.ProductId;
+            Name = product.Name;
+            DisplayName = product.Name;
+            TopLevelCategory = product.TopLevelCategory;
+        }
+
+        public Favorite(SearchDataResultCodeName codeName)
+        {
+            Type = typeof(SearchDataResultCodeName);
+            CodeNameId = codeName.CodeNameId;
+            Name = codeName.Name;
+            DisplayName = codeName.Name;
+            TopLevelCategory = "code_name";
+        }
+
         public Type Type { get; set; }
 
         public string Name { get; set; }

@@ -128,18 +128,19 @@ namespace PrideRia.Core.ViewModels
                 return;
             }
 
-            _categoryList = new ObservableCollection<Category>();
+            var categoryList = new ObservableCollection<Category>();
 
             foreach (var item in categories)
             {
                 if (item.ParentId == topLevelCategory.CategoryId)
                 {
-                    _categoryList.Add(item);
+                    categoryList.Add(item);
                 }
             }
 
-            ImageLabel = _categoryList.Count > 0 ? _categoryList.First()?.Value : topLevelCategory.TopLevelCategoryName;
-            CategoryList = _categoryList;
+            ImageLabel = categoryList.Count > 0 ? categoryList.First()?.Value : topLevelCategory.TopLevelCategoryName;
+            CategoryList = categoryList;
+            ShowErrorMessage = false;
         }
 
         public void ProductSpecificationsFamilyPage(Category param)

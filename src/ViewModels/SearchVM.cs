@@ -77,7 +77,7 @@ namespace PrideRia.Core.ViewModels
 
 		public ObservableCollection<SearchDataResult> CodeNameResults
 		{
-			get { return _results; }
+			get { return _codeNameResults; }
 			set { SetField(ref _codeNameResults, value); }
 		}
 
@@ -302,6 +302,11 @@ namespace PrideRia.Core.ViewModels
 
 		public async Task SearchAsync(string searchString)
 		{
+			if (string.IsNullOrEmpty(searchString))
+			{
+				return;
+			}
+
 			if (ProductTabSelected)
 			{
 				ResultsVisible = true;

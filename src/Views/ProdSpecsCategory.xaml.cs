@@ -8,7 +8,7 @@ namespace PrideRia.Core.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProdSpecsCategory : SupportContentPage
     {
-        public ProdSpecsCategory(TopLevelCategory topLevelCategory) : base("specs-category", topLevelCategory.TopLevelCategoryName, enableGestures: true)
+        public ProdSpecsCategory(TopLevelCategory topLevelCategory) : base("specs-category", topLevelCategory.TopLevelCategoryName)
         {
             BindingContext = new ProdSpecsCategoryVM(topLevelCategory);
             NavigationPage.SetHasNavigationBar(this, false);

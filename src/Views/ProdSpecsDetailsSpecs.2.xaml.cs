@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using PrideRia.Core.Helpers;
-using PrideRia.Core.YourSystems;
 namespace PrideRia.Core.Views
 {
 	public partial class ProdSpecsDetailsSpecs : SupportContentPage

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace PrideRia.Core.Views {
-	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class ProdSpecsDetailsSpecs : SupportContentPage {
 		object LoadSpecsItemTemplate () {
 			var listItemLayout = new StackLayout {
@@ -15,7 +14,7 @@ namespace PrideRia.Core.Views {
 			};
 
 			var nameTap = new TapGestureRecognizer ();
-			nameTap.SetBinding (TapGestureRecognizer.CommandProperty, new Binding ("BindingContext.ProductPageSelected", source: ProductDetailsSpecificationsPage));
+			nameTap.SetBinding (TapGestureRecognizer.CommandProperty, new Binding ("BindingContext.ProductPageSelected", source: this));
 			nameTap.SetBinding (TapGestureRecognizer.CommandParameterProperty, new Binding ("."));
 			listStackItemName.GestureRecognizers.Add (nameTap);
 

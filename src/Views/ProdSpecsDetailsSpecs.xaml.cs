@@ -1,5 +1,5 @@
-using PrideRia.Core.Converters;
-using PrideRia.Core.Interfaces;
+using PrideRia.Core.Models;
+using PrideRia.Core.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using PrideRia.Core.Helpers;
@@ -10,89 +10,45 @@ namespace PrideRia.Core.Views
     public partial class ProdSpecsDetailsSpecs : SupportContentPage
     {
         //App specific
-        private SpecsDetailsResultsViewModel viewModel;
+        private readonly ProdSpecsDetailsSpecsVM viewModel;
 
         #region Life Cycle Methods.
         /// <summary>
-        /// Constructs /Initializes any components.
+        /// Shows one section of the product's details: its specifications, its ordering and
+        /// compliance, or its compatible products.
         /// </summary>
-        public ProdSpecsDetailsSpecs()
+        public ProdSpecsDetailsSpecs(SeriesProduct product, string imageSource, ProdDetailsPage section) : base("specs-details-specs", product.Name, true)
         {
+            viewModel = new ProdSpecsDetailsSpecsVM(product, imageSource, section);
+            BindingContext = viewModel;
+            NavigationPage.SetHasNavigationBar(this, false);
             InitializeComponent();
             InitPage();
         }
 
         /// <summary>
-        /// Initializes this page and its components. Also fires request to the view model to begin the data request to the custom service.
+        /// Gives the ordering and compatible-product lists the templates built in code (the piece
+        /// files), and raises the alert over the content.
         /// </summary>
         void InitPage()
         {
-            br.registerBackPress(this);
-            #region UI elements
-            //UI Elements
-            Navbar = this.FindByName<NavbarControl>("Navbar");
-            contentContainer = this.FindByName<AbsoluteLayout>("contentContainer");
-            this.Indicator("Loading");
-            spinnerContainer = this.FindByName<AbsoluteLayout>("spinnerContainer");
-            SpecsListView = this.FindByName<ListView>("SpecsListView");
-            CompatibleProductListView = this.FindByName<ListView>("CompatibleProductListView");
-            OrderSpecsListView = this.FindByName<ListView>("OrderSpecsListView");
-            questionsAlertContainer = this.FindByName<AlertDialogControl>("questionsAlertContainer");
-            #endregion
-            //Call to the view model to do any initializing it needs.
-            viewModel = new SpecsDetailsResultsViewModel();
-            this.BindingContext = viewModel;
-            
-            //Set page defaults.
-            SetDefaults();
-            
-            viewModel.GetSpecsDetails();    //Call to the view model to request the data.
-            CheckAirTableEnabled();
-
+            OrderSpecsListView.ItemTemplate = new DataTemplate(new SpecsItemTemplate().LoadDataTemplate);
+            CompatibleProductListView.GroupHeaderTemplate = CreateSpecsGroupHeaderTemplate();
+            CompatibleProductListView.ItemTemplate = new DataTemplate(LoadSpecsItemTemplate);
+            contentContainer.RaiseChild(alertContainer);
         }
 
         /// <summary>
-        /// Override of the back button press.  Here we tell the navbar control to generate a 'click' so it acts as if the user actually physically clicked the back button.
+        /// Override of the back button press.  Here we tell the navbar control to go back, so it acts as if the user actually physically clicked the back button.
         /// </summary>
         /// <returns></returns>
         protected override bool OnBackButtonPressed()
         {
             Device.BeginInvokeOnMainThread(() =>
             {
-                Navbar.Click();
-
+                Navbar.ViewModel.NavBackCommand.Execute(null);
             });
             return true;
-        }
-        #endregion
-
-        #region UI Methods
-        #endregion
-
-        #region Data Methods
-   
-        /// <summary>
-        /// Method that updates the view model with our updated page state and page changes.
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void ViewModel_PersistUIChanges(object sender, PrideRia.Core.Helpers.PersistUIEventArgs e)
-        {
-          
-        }
-        
-        #endregion
-
-        #region Complex UI Method
-        /// <summary>
-        /// Method to set the page defaults.
-        /// </summary>
-        void SetDefaults()
-        {
-            if (viewModel.ViewModel.PageViewModel.DefaultsSet == null || (bool)viewModel.ViewModel.PageViewModel.DefaultsSet == true)
-            {
-                return;
-            }
         }
         #endregion
     }

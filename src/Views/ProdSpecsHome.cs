@@ -10,7 +10,7 @@ namespace PrideRia.Core.Views
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ProdSpecsHome : SupportContentPage
 	{
-		public ProdSpecsHome() : base("specs-home")
+		public ProdSpecsHome() : base("specs-home", null)
 		{
 						BindingContext = new ProdSpecsHomeVM();
 			

@@ -12,7 +12,7 @@ namespace PrideRia.Core.Views
     {
         private readonly ProdSpecsSeriesVM _viewModel;
 
-        public ProdSpecsSeries(Models.Category category) : base("specs-series", category.Name, useNavbarControl: true)
+        public ProdSpecsSeries(Models.Category category) : base("specs-series", category.Name)
         {
             _viewModel = new ProdSpecsSeriesVM(category);
             BindingContext = _viewModel;
@@ -25,7 +25,7 @@ namespace PrideRia.Core.Views
             contentContainer.RaiseChild(alertContainer);
         }
 
-        public ProdSpecsSeries(Models.SearchDataResultCodeName codeName) : base("specs-series", codeName.Name, useNavbarControl: true)
+        public ProdSpecsSeries(Models.SearchDataResultCodeName codeName) : base("specs-series", codeName.Name)
         {
             _viewModel = new ProdSpecsSeriesVM(codeName);
             BindingContext = _viewModel;

@@ -1,17 +1,5 @@
-using PrideRia.Common;
-using PrideRia.Core.BusinessLogic;
 using PrideRia.Core.Helpers;
-using PrideRia.Core.Voice;
-using PrideRia.Core.Voice.STT.Interfaces;
-using PrideRia.Core.Voice.TTS;
-using PrideRia.Core.Voice.TTS.Interfaces;
-using PrideRia.DataObjects;
-using PrideRia.Services.Api;
-using PrideRia.Services.Cache.Api;
-using PrideRia.Services.Cache.Login;
-using PrideRia.Services.Cache.Request;
-using PrideRia.Services.ServiceRequest;
-using PrideRia.ViewModels;
+using PrideRia.Core.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -20,12 +8,15 @@ namespace PrideRia.Core.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Search : SupportContentPage
     {
-        public Search()
+        public Search() : base("specs-search", null)
         {
-            var viewModel = new SearchPageViewModel();
+            var viewModel = new SearchVM();
             BindingContext = viewModel;
+            NavigationPage.SetHasNavigationBar(this, false);
 
             InitializeComponent();
+
+            productList.ItemTemplate = CreateProductItemTemplate();
 
             requestList.ItemTemplate = new DataTemplate(() =>
             {
@@ -35,7 +26,7 @@ namespace PrideRia.Core.Views
 
                 var requestListItemStackLayout = new StackLayout
                 {
-                    Style = (Style)Resources["listItemRequest"],
+                    Style = (Style)GetStaticResource("listItemRequest"),
                     GestureRecognizers =
                     {
                         requestListItemTapGestureRecognizer,
@@ -57,12 +48,12 @@ namespace PrideRia.Core.Views
                 var requestListItemSubjectItemLabel = new Label
                 {
                     Text = (string)((IMarkupExtension)new ApiTranslateExtension { Text = "ICS_CX_Request" }).ProvideValue(null),
-                    Style = (Style)Resources["requestLabel"],
+                    Style = (Style)GetStaticResource("requestLabel"),
                 };
 
                 var requestListItemSubjectValueLabel = new Label
                 {
-                    Style = (Style)Resources["requestUpdateValue"],
+                    Style = (Style)GetStaticResource("requestUpdateValue"),
                 };
                 requestListItemSubjectValueLabel.SetBinding(Label.TextProperty, "CaseNumber");
 
@@ -78,12 +69,12 @@ namespace PrideRia.Core.Views
                 var requestListItemModifiedItemLabel = new Label
                 {
                     Text = (string)((IMarkupExtension)new TranslateExtension { Text = "LastUpdated" }).ProvideValue(null),
-                    Style = (Style)Resources["requestUpdateLabel"],
+                    Style = (Style)GetStaticResource("requestUpdateLabel"),
                 };
 
                 var requestListItemModifiedValueLabel = new Label
                 {
-                    Style = (Style)Resources["requestUpdateDate"],
+                    Style = (Style)GetStaticResource("requestUpdateDate"),
                 };
                 requestListItemModifiedValueLabel.SetBinding(Label.TextProperty, "RelativeLastModifiedDate");
 
@@ -96,7 +87,7 @@ namespace PrideRia.Core.Views
 
                 var requestListItemBottomLabel = new Label
                 {
-                    Style = (Style)Resources["requestText"],
+                    Style = (Style)GetStaticResource("requestText"),
                 };
                 requestListItemBottomLabel.SetBinding(Label.TextProperty, "Subject");
 

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PrideRia.Core.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Search : SupportContentPage
     {
         private object GetStaticResource(string key)

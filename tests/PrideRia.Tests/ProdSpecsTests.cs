@@ -1,0 +1,222 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using PrideRia.Core.Controllers;
+using PrideRia.Core.Helpers;
+using PrideRia.Core.Models;
+using PrideRia.Core.Resources;
+using PrideRia.Core.Views;
+using StandIn;
+using Xamarin.Forms;
+using Xunit;
+
+namespace PrideRia.Tests
+{
+    /// <summary>
+    /// Product specifications on the stand-in servers' catalogue: browse, compare, favorites and search.
+    /// </summary>
+    public class ProdSpecsTests : PhoneTest, IDisposable
+    {
+        /// <summary>Also fails a test whose screens crashed on the phone's UI thread.</summary>
+        void IDisposable.Dispose()
+        {
+            var errors = Phone?.Errors.ToList() ?? new System.Collections.Generic.List<Exception>();
+            base.Dispose();
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void BrowseFromHomeToTheSpecificationsOfAProduct()
+        {
+            StartAtProductSpecifications();
+            OpenSeries();
+            TapOn("Auklet A3-310 Processor");
+            Assert.IsType<ProdSpecsDetailsHome>(Phone.CurrentPage);
+
+            TapOn(Global.Specifications);
+            Assert.IsType<ProdSpecsDetailsSpecs>(Phone.CurrentPage);
+            Assert.Contains("Cores / 4", Phone.Screen());
+            Assert.Contains("Socket / SK-1800", Phone.Screen());
+
+            Phone.Back();
+            TapOn(Global.OrderingCompliance);
+            Assert.Contains("BXA3310", Phone.Screen());
+
+            Phone.Back();
+            TapOn(Global.CompatibleProducts);
+            Assert.Contains("Plover Desktop Board DB-200", Phone.Screen());
+        }
+
+        [Fact]
+        public void MarketSegmentTabsFilterTheSeries()
+        {
+            StartAtProductSpecifications();
+            OpenSeries();
+
+            TapOn(Global.Mobile);
+            Assert.Contains("Auklet A3-320U Processor", Phone.Screen());
+            Assert.DoesNotContain("Auklet A3-310 Processor", Phone.Screen());
+
+            TapOn(Global.Desktop);
+            Assert.DoesNotContain("Auklet A3-320U Processor", Phone.Screen());
+            Assert.Contains("Auklet A3-310 Processor", Phone.Screen());
+        }
+
+        [Fact]
+        public void TwoProductsAreComparedSideBySide()
+        {
+            StartAtProductSpecifications();
+            OpenSeries();
+            TapCheckBoxOf("Auklet A3-310 Processor");
+            TapCheckBoxOf("Auklet A3-320U Processor");
+            Assert.Equal(2, SettingsController.ProductCompareList.Count);
+
+            TapOn(Global.Compare + " / 2");
+            Assert.IsType<ProdSpecsCompareProductsQueue>(Phone.CurrentPage);
+            TapOn(Global.CompareNow);
+            Assert.IsType<ProdSpecsCompareProducts>(Phone.CurrentPage);
+            Assert.Contains("Cores / 4", Phone.Screen());
+
+            // The base frequencies differ: the row opens into one value per product.
+            TapOn("Base Frequency");
+            Assert.Matches(@"Auklet A3-320U Processor / \d", Phone.Screen());
+            Assert.Matches(@"Auklet A3-310 Processor / 3\.2 GHz", Phone.Screen());
+        }
+
+        [Fact]
+        public void TheCompareQueueHoldsAtMostThirtyProducts()
+        {
+            StartPhone();
+            for (var id = 1; id <= 30; id++)
+            {
+                Assert.True(SettingsController.AddProductToCompare(new SeriesProduct { ProductId = id }));
+            }
+
+            Assert.True(HelperMethods.IsCompareQueueFull());
+            Assert.False(SettingsController.AddProductToCompare(new SeriesProduct { ProductId = 31 }));
+            Assert.True(SettingsController.RemoveProductFromCompare(new SeriesProduct { ProductId = 5 }));
+            Assert.True(SettingsController.AddProductToCompare(new SeriesProduct { ProductId = 31 }));
+            Assert.False(SettingsController.AddProductToCompare(new SeriesProduct { ProductId = 31 }));
+        }
+
+        [Fact]
+        public void FavoritesAreListedAndKeptAcrossTheStartThatUpdatesThem()
+        {
+            StartAtProductSpecifications();
+            OpenSeries();
+            TapStar();
+            TapOn("Auklet A3-310 Processor");
+            TapStar();
+            Assert.Equal(2, HelperMethods.GetFavoritesCount());
+            AssertFavoritesListed();
+
+            // A start of the version that rebuilds the stored favorites (App.UpdateFavorites).
+            SettingsController.HasUpdatedFavorites = false;
+            Phone.Dispose();
+            Phone = Phone.Start(DataDir);
+            Phone.Output = TextWriter.Null;
+            Phone.Launch();
+            WaitFor(() => SettingsController.HasUpdatedFavorites);
+
+            AssertFavoritesListed();
+        }
+
+        [Fact]
+        public void FavoriteIdentifiersNameTheIdAndTheKind()
+        {
+            StartPhone();
+            Assert.Equal(";42:Category", HelperMethods.GetFavoriteIdentifier(new Category { ArkId = 42 }));
+            Assert.Equal(";7:CodeName", HelperMethods.GetFavoriteIdentifier(new SearchDataResultCodeName { CodeNameId = 7 }));
+            Assert.Equal(";3:SeriesProduct", HelperMethods.GetFavoriteIdentifier(new SeriesProduct { ProductId = 3, ArkId = 70001 }));
+
+            SettingsController.FavoritesList = ";42:Category";
+            Assert.True(HelperMethods.IsFavorite(";42:Category"));
+            Assert.False(HelperMethods.IsFavorite(";4:Category"));
+            Assert.False(HelperMethods.IsFavorite(";42:CodeName"));
+        }
+
+        [Fact]
+        public void SearchFindsProductsByNameAndCodeNames()
+        {
+            StartAtProductSpecifications();
+            Phone.Invoke(() => Phone.App.MainPage.Navigation.PushAsync(new Search()));
+
+            Search("A5-510");
+            TapOn("Auklet A5-510 Processor");
+            Assert.IsType<ProdSpecsDetailsHome>(Phone.CurrentPage);
+            Assert.Contains("Auklet A5-510 Processor", Phone.Screen());
+
+            Phone.Back();
+            Search("bramble");
+            TapOn("Bramble Creek");
+            Assert.IsType<ProdSpecsSeries>(Phone.CurrentPage);
+            Assert.Contains("Auklet A3-310 Processor", Phone.Screen());
+            Assert.Contains("Auklet A5-540K Processor", Phone.Screen());
+        }
+
+        #region Helpers
+
+        /// <summary>
+        /// Starts the app on the stand-in servers, waits for the product database it downloads at start and
+        /// opens the product specifications the way Login.GotoInitialView does.
+        /// </summary>
+        private void StartAtProductSpecifications()
+        {
+            StartPhone(withServer: true);
+            Phone.Launch();
+            WaitFor(() => SettingsController.LastDataRefresh > DateTime.MinValue && !ODataController.DatabaseUpdating);
+            Phone.Invoke(() => Phone.App.MainPage = new NavigationPage(new ProdSpecsHome()));
+            Phone.WaitIdle();
+        }
+
+        /// <summary>Home → category → family → series of the catalogue's "Auklet 3 Series".</summary>
+        private void OpenSeries()
+        {
+            TapOn("Processors");
+            TapOn("Auklet Processors");
+            TapOn("Auklet 3 Series");
+            Assert.IsType<ProdSpecsSeries>(Phone.CurrentPage);
+        }
+
+        private void AssertFavoritesListed()
+        {
+            Phone.Invoke(() => Phone.App.MainPage = new NavigationPage(new Favorites(false)));
+            Phone.WaitIdle();
+            var screen = Phone.Screen();
+            Assert.Contains("row: Auklet 3 Series", screen);
+            Assert.Contains("row: Auklet A3-310 Processor", screen);
+        }
+
+        private void Search(string text)
+        {
+            Phone.Type(Number(Lines().Last(l => l.Contains("Entry:"))), text);
+            WaitFor(() => Phone.Screen().Contains(text == "bramble" ? "Bramble Creek" : "Auklet " + text));
+        }
+
+        /// <summary>Taps the last element whose line shows the text.</summary>
+        private void TapOn(string text)
+        {
+            Phone.Tap(Number(Lines().Last(l => l.Contains(text))));
+        }
+
+        /// <summary>A product row's compare check box: the element after the product's name.</summary>
+        private void TapCheckBoxOf(string product)
+        {
+            Phone.Tap(Number(Lines().Last(l => l.EndsWith("] " + product))) + 1);
+        }
+
+        /// <summary>The navbar's favorite star, through the page's own navbar.</summary>
+        private void TapStar()
+        {
+            Phone.Invoke(() => Phone.CurrentPage.FindByName<NavbarControl>("Navbar").ViewModel.SelectFavoriteCommand.Execute(null));
+            Phone.WaitIdle();
+        }
+
+        private string[] Lines() => Phone.Screen().Split('\n').Select(l => l.TrimEnd('\r')).Where(l => Regex.IsMatch(l, @"^\[\d+\]")).ToArray();
+
+        private static int Number(string line) => int.Parse(Regex.Match(line, @"^\[(\d+)\]").Groups[1].Value);
+
+        #endregion
+    }
+}
