@@ -39,6 +39,7 @@ namespace PrideRia.Core.Views
             MessagingCenter.Subscribe<LanguageVM>(this, MessageKeys.Refresh.ToString(), (sender) =>
             {
                 BindingContext = new FavoritesVM(_chooseFavorite);
+                ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
                 InitializeComponent();
 
                 contentContainer.RaiseChild(spinnerContainer);
@@ -72,6 +73,7 @@ namespace PrideRia.Core.Views
 
             // Force the list to refresh favorites.
             BindingContext = new FavoritesVM(_chooseFavorite);
+            ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
             InitializeComponent();
 
             contentContainer.RaiseChild(spinnerContainer);

@@ -42,6 +42,7 @@ namespace PrideRia.Core.Views
                 try
                 {
                     BindingContext = new GetStartedVM(selectedIndex);
+                    ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
                     InitializeComponent();
                 }
                 catch (Exception e)

@@ -27,6 +27,7 @@ namespace PrideRia.Core.Views
             MessagingCenter.Subscribe<LanguageVM>(this, MessageKeys.Refresh.ToString(), (sender) => {  
                 ViewModel = new GetSupportHomeVM(this);
                 BindingContext = ViewModel;
+                ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
                 InitializeComponent();
                 contentContainer.RaiseChild(spinnerContainer);
                 contentContainer.RaiseChild(alertContainer);

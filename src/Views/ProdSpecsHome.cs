@@ -21,6 +21,7 @@ namespace PrideRia.Core.Views
 			MessagingCenter.Subscribe<LanguageVM>(this, Helpers.MessageKeys.Refresh.ToString(), (sender) =>
 			{
 				BindingContext = new ProdSpecsHomeVM();
+				ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
 				InitializeComponent();
 				contentContainer.RaiseChild(spinnerContainer);
 				contentContainer.RaiseChild(alertContainer);

@@ -38,6 +38,7 @@ namespace PrideRia.Core.Views
                 // Re-running InitializeComponent re-creates the views, so the overlays must be
                 // raised again afterwards.
                 this.BindingContext = new SupportHistoryVM();
+                ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
                 InitializeComponent();
                 contentContainer.RaiseChild(spinnerContainer);
                 contentContainer.RaiseChild(alertContainer);
