@@ -62,7 +62,7 @@ namespace PrideRia.Tests
         }
 
         [Fact]
-        public void TheInitialViewChosenIsStored()
+        public void TheInitialViewChosenIsStoredAndIsThePageLoginGoesTo()
         {
             StartPhone();
             Phone.Launch();
@@ -70,6 +70,13 @@ namespace PrideRia.Tests
             TapText(Global.ProductSpecifications);
             Assert.Equal(SettingInitialViewType.ProductSpecifications, SettingsController.InitialView);
             Assert.IsType<GetStarted>(Phone.CurrentPage);
+
+            // Sign-in's "account not ready" alert leaves for the initial view.
+            var login = new Login(LoginTarget.Profile);
+            Push(login);
+            Phone.Invoke(() => login.FindByName<AlertDialogControl>("accountNotReadyAlertContainer").Button2Command.Execute(null));
+            Assert.True(Phone.WaitIdle());
+            Assert.IsType<ProdSpecsHome>(Phone.CurrentPage);
         }
 
         [Fact]
