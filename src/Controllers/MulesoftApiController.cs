@@ -127,11 +127,11 @@ namespace PrideRia.Core.Controllers
             var content = new StringBuilder();
             content.Append("{ ");
             content.AppendFormat("\"{0}\": \"{1}\", ", "FirstName",
-                newUser.FirstName.Replace("\"", "\\\""));
+                newUser.FirstName.Replace("\\", "\\\\").Replace("\"", "\\\""));
             content.AppendFormat("\"{0}\": \"{1}\", ", "LastName",
-                newUser.LastName.Replace("\"", "\\\""));
+                newUser.LastName.Replace("\\", "\\\\").Replace("\"", "\\\""));
             content.AppendFormat("\"{0}\": \"{1}\", ", "Email",
-                newUser.Email.Replace("\"", "\\\""));
+                newUser.Email.Replace("\\", "\\\\").Replace("\"", "\\\""));
             content.AppendFormat("\"{0}\": \"{1}\", ", "CountryPhone",
                 newUser.PhoneCountryCode.Replace("\"", "\\\""));
             content.AppendFormat("\"{0}\": \"{1}\", ", "Phone",
@@ -141,9 +141,9 @@ namespace PrideRia.Core.Controllers
             content.AppendFormat("\"{0}\": \"{1}\", ", "Language",
                 newUser.LanguageCode.Replace("\"", "\\\""));
             content.AppendFormat("\"{0}\": \"{1}\", ", "UserName",
-                newUser.Username.Replace("\"", "\\\""));
+                newUser.Username.Replace("\\", "\\\\").Replace("\"", "\\\""));
             content.AppendFormat("\"{0}\": \"{1}\"", "Password",
-                newUser.ThatWhichCannotBeNamed.Replace("\"", "\\\""));
+                newUser.ThatWhichCannotBeNamed.Replace("\\", "\\\\").Replace("\"", "\\\""));
             content.Append(" }");
 
             var request = new ApiController();
@@ -181,9 +181,9 @@ namespace PrideRia.Core.Controllers
             var content = new StringBuilder();
             content.Append("{ ");
             content.AppendFormat("\"{0}\": \"{1}\", ", "login_id",
-                user.Username.Replace("\"", "\\\""));
+                user.Username.Replace("\\", "\\\\").Replace("\"", "\\\""));
             content.AppendFormat("\"{0}\": \"{1}\", ", "email_address",
-                user.Email.Replace("\"", "\\\""));
+                user.Email.Replace("\\", "\\\\").Replace("\"", "\\\""));
             content.AppendFormat("\"{0}\": \"{1}\"", "language_code",
                 user.LanguageCode.Replace("\"", "\\\""));
             content.Append(" }");

@@ -1,11 +1,15 @@
+using System;
 using System.IO;
 using System.Linq;
 using PrideRia.Core.Controllers;
 using PrideRia.Core.Helpers;
+using PrideRia.Core.Models;
 using PrideRia.Core.Resources;
+using PrideRia.Core.Validations;
 using PrideRia.Core.ViewModels;
 using PrideRia.Core.Views;
 using StandIn;
+using Xamarin.Forms;
 using Xunit;
 
 namespace PrideRia.Tests
@@ -13,6 +17,9 @@ namespace PrideRia.Tests
     /// <summary>Sign in, register and profile (jobs J8-J10) against the stand-in servers.</summary>
     public class AccountTests : PhoneTest
     {
+        /// <summary>A product of the stand-in catalogue, as ProdSpecsDetailsHomeVM hands it to the router.</summary>
+        private static readonly SeriesProduct Product = new SeriesProduct { ArkId = 70001, Name = "Auklet A3-310 Processor" };
+
         /// <summary>The number of the first element on the screen whose line holds the text.</summary>
         private int Number(string text)
         {
@@ -20,7 +27,7 @@ namespace PrideRia.Tests
             return int.Parse(line.Substring(1, line.IndexOf(']') - 1));
         }
 
-        /// <summary>The account wall as LoginRouter opens it for request support without a session.</summary>
+        /// <summary>The phone with the servers, on the account wall as LoginRouter opens it for request support without a session.</summary>
         private void OpenAccountWall()
         {
             StartPhone(withServer: true);
@@ -31,6 +38,24 @@ namespace PrideRia.Tests
         }
 
         private string[] Stack() => Phone.Invoke(() => Phone.App.MainPage.Navigation.NavigationStack.Select(p => p.GetType().Name).ToArray());
+
+        /// <summary>Fills the first two sign-up pages and goes on to the legal page.</summary>
+        private void FillTheForm(string userName)
+        {
+            Phone.Type(Number("(" + Global.FirstName + ")"), "Ada");
+            Phone.Type(Number("(" + Global.LastName + ")"), "Lovelace");
+            Phone.Type(Number("(" + Global.Email + ")"), "ada@example.com");
+            Phone.Pick(Number("picker " + Global.CountryRegionCode + ":"), "United States (+1)");
+            Phone.Type(Number("(" + Global.Phone + ")"), "555 0100");
+            Phone.Pick(Number("picker " + Global.CountryRegion + ":"), "United States");
+            Phone.Pick(Number("picker " + Global.Language + ":"), "English");
+            Phone.Tap(Number(Global.NextStep));
+            Phone.Type(Number("(" + Global.UserName + ")"), userName);
+            Phone.Type(Number("(" + Global.ThatWhichCannotBeNamed + ")"), "Engine#1843");
+            Phone.Type(Number("(" + Global.ConfirmThatWhichCannotBeNamed + ")"), "Engine#1843");
+            Phone.Tap(Number(Global.NextStep));
+            Assert.IsType<SignUpLegalInfo>(Phone.CurrentPage);
+        }
 
         [Fact]
         public void SignInStoresTheTokensReadsTheUserAndOpensTheTarget()
@@ -49,9 +74,32 @@ namespace PrideRia.Tests
         }
 
         [Fact]
-        public void RegisterChecksTheFormStoresItOnTheServerAndResendsTheEmail()
+        public void AnExpiredSessionSignsInOnTheWayAndNoSignInPageStaysBehind()
         {
-            OpenAccountWall();
+            StartPhone(withServer: true);
+            var (access, _) = SignIn();
+            SettingsController.AccessTokenExpiration = DateTime.UtcNow.AddMinutes(-1);
+            Phone.Launch();
+
+            Phone.Invoke(() => new LoginRouter().GotoRequestSupport(Phone.CurrentPage));
+            WaitFor(() => Phone.CurrentPage is RequestSupportProdSelection);
+            Assert.Equal(new[] { nameof(GetStarted), nameof(RequestSupportProdSelection) }, Stack());
+            Assert.NotEqual(access, SettingsController.AccessToken);
+
+            SettingsController.AccessTokenExpiration = DateTime.UtcNow.AddMinutes(-1);
+            Phone.Invoke(() => new LoginRouter().GotoRequestSupportTroubleshooting((ContentPage)Phone.CurrentPage, Product));
+            WaitFor(() => Phone.CurrentPage is RequestSupportTroubleshootingDetails);
+            Assert.Equal(new[] { nameof(GetStarted), nameof(RequestSupportProdSelection), nameof(RequestSupportTroubleshootingDetails) }, Stack());
+            Assert.True(SalesforceApiController.LoggedIn());
+        }
+
+        [Fact]
+        public void RegisterChecksTheFormStoresItOnTheServerResendsTheEmailAndSignsIn()
+        {
+            StartPhone(withServer: true);
+            Phone.Launch();
+            Phone.Invoke(() => new LoginRouter().GotoRequestSupportTroubleshooting((ContentPage)Phone.CurrentPage, Product));
+            Phone.WaitIdle();
             Phone.Tap(Number(Global.SignUp));
             Assert.IsType<SignUp>(Phone.CurrentPage);
             var form = (SignUpVM)Phone.CurrentPage.BindingContext;
@@ -61,40 +109,76 @@ namespace PrideRia.Tests
             Assert.False(form.FirstName.IsValid);
             Assert.Contains(Global.FirstNameRequired, Phone.Screen());
 
-            Phone.Type(Number("(" + Global.FirstName + ")"), "Ada");
-            Phone.Type(Number("(" + Global.LastName + ")"), "Lovelace");
             Phone.Type(Number("(" + Global.Email + ")"), "ada@");
-            Phone.Pick(Number("picker " + Global.CountryRegionCode + ":"), "United States (+1)");
-            Phone.Type(Number("(" + Global.Phone + ")"), "555 0100");
-            Phone.Pick(Number("picker " + Global.CountryRegion + ":"), "United States");
-            Phone.Pick(Number("picker " + Global.Language + ":"), "English");
-            Phone.Tap(Number(Global.NextStep));
-            Assert.IsType<SignUp>(Phone.CurrentPage);
-            Assert.True(form.FirstName.IsValid);
             Assert.False(form.Email.IsValid);
+            Assert.Contains(Global.EmailInvalid, Phone.Screen());
 
-            Phone.Type(Number("(" + Global.Email + ")"), "ada@example.com");
-            Phone.Tap(Number(Global.NextStep));
-            Assert.IsType<SignUpAccountInfo>(Phone.CurrentPage);
-
-            Phone.Type(Number("(" + Global.UserName + ")"), "ada.l");
-            Phone.Type(Number("(" + Global.ThatWhichCannotBeNamed + ")"), "Engine#1843");
-            Phone.Type(Number("(" + Global.ConfirmThatWhichCannotBeNamed + ")"), "Engine#1843");
-            Phone.Tap(Number(Global.NextStep));
-            Assert.IsType<SignUpLegalInfo>(Phone.CurrentPage);
-
+            // A backslash in a typed field reaches the server as typed
+            FillTheForm(@"ada\new");
             Phone.Tap(Number(Global.Submit));
             Assert.IsType<SignUpConfirmation>(Phone.CurrentPage);
             var user = ServerStore.Read(s => s.Users.Single());
-            Assert.Equal(new[] { "Ada", "Lovelace", "ada@example.com", "+1", "555 0100", "US", "ENG", "ada.l" },
+            Assert.Equal(new[] { "Ada", "Lovelace", "ada@example.com", "+1", "555 0100", "US", "ENG", @"ada\new" },
                 new[] { user.FirstName, user.LastName, user.Email, user.CountryPhone, user.Phone, user.Country, user.Language, user.UserName });
 
             Phone.Tap(Number(Global.ResendEmail));
             Assert.Contains(Global.ResendEmailSuccess, Phone.Screen());
 
+            // Sign-in from the confirmation goes to the product's questions; the wall and the sign-up pages go
             Phone.Tap(Number(Global.SignIn));
-            WaitFor(() => Phone.CurrentPage is RequestSupportProdSelection);
-            Assert.Equal(new[] { nameof(GetStarted), nameof(RequestSupportProdSelection) }, Stack());
+            WaitFor(() => Phone.CurrentPage is RequestSupportTroubleshootingDetails);
+            Assert.Equal(new[] { nameof(GetStarted), nameof(RequestSupportTroubleshootingDetails) }, Stack());
+        }
+
+        [Fact]
+        public void ARefusedRegistrationShowsTheErrorAndCancelGoesBackToTheWall()
+        {
+            OpenAccountWall();
+            ServerStore.Change(s =>
+            {
+                s.Users.Add(new UserRecord { UserName = "ada.l", Email = "someone@example.com" });
+                return 0;
+            });
+            Phone.Tap(Number(Global.SignUp));
+            FillTheForm("ada.l");
+
+            Phone.Tap(Number(Global.Submit));
+            Assert.IsType<SignUpLegalInfo>(Phone.CurrentPage);
+            Assert.Contains(Global.SignUpErrorCauses, Phone.Screen());
+
+            Phone.Tap(Number(Global.Cancel));
+            Assert.Equal(new[] { nameof(GetStarted), nameof(AccountRequired) }, Stack());
+        }
+
+        [Fact]
+        public void TheFormRulesPassOnlyWhatTheSignUpPagesAsk()
+        {
+            var password = new ThatWhichCannotBeNamedRule<string>();
+            Assert.True(password.Check("Engine#1843"));
+            Assert.True(password.Check("Ab1!Ab1!Ab1!Ab1"));
+            Assert.False(password.Check("Ab1!Ab1"), "7 characters");
+            Assert.False(password.Check("Ab1!Ab1!Ab1!Ab1!"), "16 characters");
+            Assert.False(password.Check("Engine18431"), "no special character");
+            Assert.False(password.Check("Engine#!#!"), "no number");
+            Assert.False(password.Check("Engine #1843"), "a space");
+            Assert.False(password.Check("Engiiine#1843"), "a character three times in a row");
+
+            var phone = new PhoneRule<string>();
+            Assert.True(phone.Check("(555) 010-0.1"));
+            Assert.False(phone.Check("555"), "3 digits");
+            Assert.False(phone.Check("1234567890123456"), "16 digits");
+            Assert.False(phone.Check("555 CALL"), "letters");
+
+            var email = new EmailRule<string>();
+            Assert.True(email.Check("ada@example.com"));
+            Assert.False(email.Check("ada@example"));
+            Assert.False(email.Check("ada lovelace@example.com"));
+
+            Assert.False(new UsernameRule<string>().Check("ada l"));
+            Assert.False(new IsNotEmptyOrNullRule<string>().Check("  "));
+            Assert.False(new IsStringKeyInDictionary<string> { Dictionary = Countries.GetCountryDictionary() }.Check(Global.CountryRegion),
+                "the picker's title row");
+            Assert.False(new DoesStringMatchValueRule<string> { ComparisonString = "Engine#1843" }.Check("Engine#1844"));
         }
 
         [Fact]
