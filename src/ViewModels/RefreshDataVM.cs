@@ -58,17 +58,7 @@ namespace PrideRia.Core.ViewModels
                 if (SettingsController.NeedToCheckForNewData())
                 {
                     // The new setting asks for fresh product data now, as App does at start.
-                    Task.Run(async () =>
-                    {
-                        try
-                        {
-                            await ODataController.UpdateDatabaseIfOutOfDate().ConfigureAwait(false);
-                        }
-                        catch (Exception e)
-                        {
-                            HelperMethods.ReportSilentError("RefreshDataVM:UpdateDatabaseIfOutOfDate failed", e);
-                        }
-                    });
+                    Task.Run(() => ODataController.UpdateDatabaseIfOutOfDate());
                 }
                 await Application.Current.MainPage.Navigation.PopAsync();
             }

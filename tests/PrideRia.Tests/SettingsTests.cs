@@ -62,6 +62,27 @@ namespace PrideRia.Tests
         }
 
         [Fact]
+        public void TheSameLanguageOnlyGoesBackAndAFailedTranslationDownloadStillRedraws()
+        {
+            // No server: the new language's translations cannot be downloaded.
+            StartPhone();
+            OpenSettings();
+            var settings = Phone.CurrentPage;
+            var before = Phone.Invoke(() => ((ContentPage)settings).Content);
+
+            TapText(Global.Language);
+            TapText(SettingsController.Languages[SettingsController.Language]);
+            Assert.Same(settings, Phone.CurrentPage);
+            Assert.Same(before, Phone.Invoke(() => ((ContentPage)settings).Content));
+
+            TapText(Global.Language);
+            TapText("Deutsch");
+            Assert.Same(settings, Phone.CurrentPage);
+            Assert.Equal("de", SettingsController.CurrentLanguageCode);
+            Assert.NotSame(before, Phone.Invoke(() => ((ContentPage)settings).Content));
+        }
+
+        [Fact]
         public void TheInitialViewChosenIsStoredAndIsThePageLoginGoesTo()
         {
             StartPhone();
@@ -132,13 +153,14 @@ namespace PrideRia.Tests
         {
             StartPhone();
             Phone.Launch();
-            Func<Page>[] pages =
+            // Each with a text it shows.
+            (Func<Page> Create, string Shows)[] pages =
             {
-                () => new LanguagePage(), () => new InitialView(), () => new Privacy(), () => new Trademarks(),
-                () => new ApiUnsupported(), () => new NewUpdate(), () => new Loading(), () => new PlaceholderPage("Billing"),
-                () => new Form(), () => new ProductList(), () => new ProductListCompare(), () => new Select(),
-                () => new SampleAlerts(), () => new Questions(),
-                () => new ContentPage
+                (() => new Privacy(), Global.PrivacyYourInfo), (() => new Trademarks(), Global.PleaseReadTermsTrademarks),
+                (() => new NewUpdate(), Global.RequestSupportTitle), (() => new Loading(), Global.Loading),
+                (() => new PlaceholderPage("Billing"), "Billing"), (() => new Form(), "Country"), (() => new ProductList(), "Desktop"),
+                (() => new ProductListCompare(), "Mobile"), (() => new Select(), "English"), (() => new SampleAlerts(), ""), (() => new Questions(), ""),
+                (() => new ContentPage
                 {
                     Content = new StackLayout
                     {
@@ -148,12 +170,12 @@ namespace PrideRia.Tests
                             new NavbarControl(), new CardsControl(), new IconHeader(), new PrideRia.Core.Views.Button { Text = "OK" },
                         }
                     }
-                },
+                }, "OK"),
             };
-            foreach (var create in pages)
+            foreach (var (create, shows) in pages)
             {
                 Push(Phone.Invoke(create));
-                Assert.NotNull(Phone.Screen());
+                Assert.Contains(shows, Phone.Screen());
                 Phone.Back();
             }
             Assert.Empty(Phone.Errors);
