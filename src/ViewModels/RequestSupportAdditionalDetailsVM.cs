@@ -16,44 +16,20 @@ namespace PrideRia.Core.ViewModels
     /// One environment question of a request, one page per question in their order: a pick list or
     /// a text box. After the last one the request goes on to its attachments with the answers given.
     /// </summary>
-    public class RequestSupportAdditionalDetailsVM : ViewModelBase
+    public class RequestSupportAdditionalDetailsVM : RequestSupportQuestionVM
     {
         #region Fields
         private readonly Case _salesforceCase;
         private readonly List<CaseDetail> _questions;
-        private readonly List<CaseDetail> _questionAnswers;
         private readonly int _currentCount;
-        private readonly CaseDetail _question;
-        ObservableCollection<RadioButtonVM> _radioButtons;
-        string _mainQuestionText;
-        string _subQuestionText;
         string _placeholderText;
         string _entryText;
         string _subText;
-        bool _spinnerVisible;
         bool _nextStepDisabled;
         private bool _canContinue = true;
         #endregion
 
         #region Properties
-        public ObservableCollection<RadioButtonVM> RadioButtons
-        {
-            get { return _radioButtons; }
-            set { SetField(ref _radioButtons, value); }
-        }
-
-        public string MainQuestionText
-        {
-            get { return _mainQuestionText; }
-            set { SetField(ref _mainQuestionText, value); }
-        }
-
-        public string SubQuestionText
-        {
-            get { return _subQuestionText; }
-            set { SetField(ref _subQuestionText, value); }
-        }
-
         /// <summary>
         /// The question itself.
         /// </summary>
@@ -104,19 +80,12 @@ namespace PrideRia.Core.ViewModels
             get { return _question.FieldType == FieldType.PickList; }
         }
 
-        public bool SpinnerVisible
-        {
-            get { return _spinnerVisible; }
-            set { SetField(ref _spinnerVisible, value); }
-        }
-
         public bool NextStepDisabled
         {
             get { return _nextStepDisabled; }
             set { SetField(ref _nextStepDisabled, value); }
         }
 
-        public ICommand SelectedCommand { get; protected set; }
         public ICommand NextStepCommand { get; protected set; }
         public ICommand FollowLinkCommand { get; protected set; }
         #endregion
@@ -126,12 +95,11 @@ namespace PrideRia.Core.ViewModels
         /// <param name="questionAnswers">The answers given so far, shared by the pages of the questions.</param>
         /// <param name="currentCount">The index of this page's question.</param>
         public RequestSupportAdditionalDetailsVM(Case salesforceCase, List<CaseDetail> questions, List<CaseDetail> questionAnswers, int currentCount)
+            : base(questions[currentCount], questionAnswers)
         {
             _salesforceCase = salesforceCase;
             _questions = questions;
-            _questionAnswers = questionAnswers;
             _currentCount = currentCount;
-            _question = questions[currentCount];
 
             MainQuestionText = LocalizationController.ApiTranslations.ICS_CX_Additional_Details;
             SubQuestionText = LocalizationController.ApiTranslations.ICS_CX_Additional_Details_Subtext;
@@ -153,30 +121,11 @@ namespace PrideRia.Core.ViewModels
             CanContinue(true);
         }
 
-        /// <summary>
-        /// Forgets the answer to this page's question and the answers after it, as the user is back
-        /// on this question.
-        /// </summary>
-        public void RemoveFromQuestionAnswers()
-        {
-            var index = _questionAnswers.FindIndex(a => a.QuestionNumber == _question.QuestionNumber);
-            if (index >= 0)
-            {
-                _questionAnswers.RemoveRange(index, _questionAnswers.Count - index);
-            }
-        }
-
         #region Utilities
 
         void Select(RadioButtonVM button)
         {
-            foreach (var btn in RadioButtons)
-            {
-                if (btn.Selected != (btn == button))
-                {
-                    btn.ToggleSelected();
-                }
-            }
+            SelectOnly(button);
             UpdateNextStep();
         }
 

@@ -31,15 +31,11 @@ namespace PrideRia.Core.ViewModels
     /// Finds the product of a support request from a list: it walks the support server's product
     /// tree down from its root, one level per choice, until an end-level product is chosen.
     /// </summary>
-    public class RequestSupportProdSelectionHierarchyVM : ViewModelBase
+    public class RequestSupportProdSelectionHierarchyVM : RequestSupportProductChoiceVM
     {
         #region Fields
         List<SalesforceProduct> _history = new List<SalesforceProduct>();
         ObservableCollection<ProductHierarchyItem> _products;
-        bool _spinnerVisible;
-        bool _showErrorMessage;
-        bool _showQuestionsErrorMessage;
-        bool _showNoNetworkErrorMessage;
         ProductHierarchyItem _getCommandParameter;
         bool _loaded;
         #endregion
@@ -49,30 +45,6 @@ namespace PrideRia.Core.ViewModels
         {
             get { return _products; }
             set { SetField(ref _products, value); }
-        }
-
-        public bool SpinnerVisible
-        {
-            get { return _spinnerVisible; }
-            set { SetField(ref _spinnerVisible, value); }
-        }
-
-        public bool ShowErrorMessage
-        {
-            get { return _showErrorMessage; }
-            set { SetField(ref _showErrorMessage, value); }
-        }
-
-        public bool ShowQuestionsErrorMessage
-        {
-            get { return _showQuestionsErrorMessage; }
-            set { SetField(ref _showQuestionsErrorMessage, value); }
-        }
-
-        public bool ShowNoNetworkErrorMessage
-        {
-            get { return _showNoNetworkErrorMessage; }
-            set { SetField(ref _showNoNetworkErrorMessage, value); }
         }
 
         /// <summary>
@@ -169,20 +141,7 @@ namespace PrideRia.Core.ViewModels
                 return;
             }
 
-            try
-            {
-                SpinnerVisible = true;
-                await new RequestSupportRouter().GotoTroubleshootingQuestions(item.Product);
-            }
-            catch (Exception ex)
-            {
-                HelperMethods.ReportUserError($"Hierarchy:GotoTroubleshootingQuestions failed for {item.Product.EpmId}", ex);
-                ShowQuestionsErrorMessage = true;
-            }
-            finally
-            {
-                SpinnerVisible = false;
-            }
+            await GotoTroubleshootingQuestions(item.Product, "Hierarchy");
         }
 
         async Task RemoveHistoryUpThrough(ProductHierarchyItem item)

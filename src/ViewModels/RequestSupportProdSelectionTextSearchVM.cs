@@ -14,7 +14,7 @@ namespace PrideRia.Core.ViewModels
     /// Finds the product of a support request by its name: the text typed is searched on the support
     /// server, and a product of the results goes on to its troubleshooting questions.
     /// </summary>
-    public class RequestSupportProdSelectionTextSearchVM : ViewModelBase
+    public class RequestSupportProdSelectionTextSearchVM : RequestSupportProductChoiceVM
     {
         #region Fields
         ObservableCollection<SalesforceProduct> _results;
@@ -26,10 +26,6 @@ namespace PrideRia.Core.ViewModels
         bool _noSearchResultsVisible;
         bool _listViewVisible;
         double _progress;
-        bool _spinnerVisible;
-        bool _showErrorMessage;
-        bool _showQuestionsErrorMessage;
-        bool _showNoNetworkErrorMessage;
         bool _showNoNetworkSearchErrorMessage;
         bool _showLoadErrorMessage;
         SalesforceProduct _getCommandParameter;
@@ -97,30 +93,6 @@ namespace PrideRia.Core.ViewModels
         {
             get { return _progress; }
             set { SetField(ref _progress, value); }
-        }
-
-        public bool SpinnerVisible
-        {
-            get { return _spinnerVisible; }
-            set { SetField(ref _spinnerVisible, value); }
-        }
-
-        public bool ShowErrorMessage
-        {
-            get { return _showErrorMessage; }
-            set { SetField(ref _showErrorMessage, value); }
-        }
-
-        public bool ShowQuestionsErrorMessage
-        {
-            get { return _showQuestionsErrorMessage; }
-            set { SetField(ref _showQuestionsErrorMessage, value); }
-        }
-
-        public bool ShowNoNetworkErrorMessage
-        {
-            get { return _showNoNetworkErrorMessage; }
-            set { SetField(ref _showNoNetworkErrorMessage, value); }
         }
 
         public bool ShowNoNetworkSearchErrorMessage
@@ -266,23 +238,7 @@ namespace PrideRia.Core.ViewModels
                 return;
             }
 
-            Device.BeginInvokeOnMainThread(async () =>
-            {
-                try
-                {
-                    SpinnerVisible = true;
-                    await new RequestSupportRouter().GotoTroubleshootingQuestions(product);
-                }
-                catch (Exception ex)
-                {
-                    HelperMethods.ReportUserError($"TextSearch:GotoTroubleshootingQuestions failed for {product.EpmId}", ex);
-                    ShowQuestionsErrorMessage = true;
-                }
-                finally
-                {
-                    SpinnerVisible = false;
-                }
-            });
+            Device.BeginInvokeOnMainThread(async () => { await GotoTroubleshootingQuestions(product, "TextSearch"); });
         }
 
         private void CloseAlert()

@@ -15,7 +15,7 @@ namespace PrideRia.Core.ViewModels
     /// Finds the product of a support request by its type and the numbers marked on it (part
     /// number, stocking ID or serial number), searched on the support server.
     /// </summary>
-    public class RequestSupportProdSelectionTypeSearchVM : ViewModelBase
+    public class RequestSupportProdSelectionTypeSearchVM : RequestSupportProductChoiceVM
     {
         #region Fields
         private static readonly ProductType[] _types = { ProductType.Processor, ProductType.Memory, ProductType.Board, ProductType.MiniPc, ProductType.Other };
@@ -26,10 +26,6 @@ namespace PrideRia.Core.ViewModels
         string _input2Label;
         ObservableCollection<SalesforceProduct> _results;
         bool _noSearchResultsVisible;
-        bool _spinnerVisible;
-        bool _showErrorMessage;
-        bool _showQuestionsErrorMessage;
-        bool _showNoNetworkErrorMessage;
         #endregion
 
         #region Properties
@@ -107,30 +103,6 @@ namespace PrideRia.Core.ViewModels
         {
             get { return _noSearchResultsVisible; }
             set { SetField(ref _noSearchResultsVisible, value); }
-        }
-
-        public bool SpinnerVisible
-        {
-            get { return _spinnerVisible; }
-            set { SetField(ref _spinnerVisible, value); }
-        }
-
-        public bool ShowErrorMessage
-        {
-            get { return _showErrorMessage; }
-            set { SetField(ref _showErrorMessage, value); }
-        }
-
-        public bool ShowQuestionsErrorMessage
-        {
-            get { return _showQuestionsErrorMessage; }
-            set { SetField(ref _showQuestionsErrorMessage, value); }
-        }
-
-        public bool ShowNoNetworkErrorMessage
-        {
-            get { return _showNoNetworkErrorMessage; }
-            set { SetField(ref _showNoNetworkErrorMessage, value); }
         }
 
         public ICommand SearchCommand { get; protected set; }
@@ -255,20 +227,7 @@ namespace PrideRia.Core.ViewModels
                 return;
             }
 
-            try
-            {
-                SpinnerVisible = true;
-                await new RequestSupportRouter().GotoTroubleshootingQuestions(product);
-            }
-            catch (Exception ex)
-            {
-                HelperMethods.ReportUserError($"TypeSearch:GotoTroubleshootingQuestions failed for {product.EpmId}", ex);
-                ShowQuestionsErrorMessage = true;
-            }
-            finally
-            {
-                SpinnerVisible = false;
-            }
+            await GotoTroubleshootingQuestions(product, "TypeSearch");
         }
 
         #endregion

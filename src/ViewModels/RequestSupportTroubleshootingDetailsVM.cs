@@ -16,54 +16,23 @@ namespace PrideRia.Core.ViewModels
     /// One troubleshooting question of a product, one page per question. An answer leads to the
     /// question it names, or, when it names none, to the description step with the answers given.
     /// </summary>
-    public class RequestSupportTroubleshootingDetailsVM : ViewModelBase
+    public class RequestSupportTroubleshootingDetailsVM : RequestSupportQuestionVM
     {
         #region Fields
         private readonly SalesforceProduct _product;
         private readonly List<CaseDetail> _questions;
-        private readonly List<CaseDetail> _questionAnswers;
         private readonly Case _supportRequest;
-        private readonly CaseDetail _question;
-        ObservableCollection<RadioButtonVM> _radioButtons;
-        string _mainQuestionText;
-        string _subQuestionText;
-        bool _spinnerVisible;
         bool _showErrorMessage;
         RadioButtonVM _selectedButton;
         #endregion
 
         #region Properties
-        public ObservableCollection<RadioButtonVM> RadioButtons
-        {
-            get { return _radioButtons; }
-            set { SetField(ref _radioButtons, value); }
-        }
-
-        public string MainQuestionText
-        {
-            get { return _mainQuestionText; }
-            set { SetField(ref _mainQuestionText, value); }
-        }
-
-        public string SubQuestionText
-        {
-            get { return _subQuestionText; }
-            set { SetField(ref _subQuestionText, value); }
-        }
-
-        public bool SpinnerVisible
-        {
-            get { return _spinnerVisible; }
-            set { SetField(ref _spinnerVisible, value); }
-        }
-
         public bool ShowErrorMessage
         {
             get { return _showErrorMessage; }
             set { SetField(ref _showErrorMessage, value); }
         }
 
-        public ICommand SelectedCommand { get; protected set; }
         public ICommand RetryLoadCommand { get; protected set; }
         public ICommand ErrorCancelCommand { get; protected set; }
         #endregion
@@ -75,14 +44,11 @@ namespace PrideRia.Core.ViewModels
         /// <param name="supportRequest">The draft being completed, or null for a new request.</param>
         public RequestSupportTroubleshootingDetailsVM(SalesforceProduct product, List<CaseDetail> questions, string nextQuestionNumber,
             List<CaseDetail> questionAnswers, Case supportRequest)
+            : base(questions.FirstOrDefault(q => nextQuestionNumber != null && q.QuestionNumber == nextQuestionNumber) ?? questions.First(), questionAnswers)
         {
             _product = product;
             _questions = questions;
-            _questionAnswers = questionAnswers;
             _supportRequest = supportRequest;
-            _question = nextQuestionNumber == null
-                ? questions.First()
-                : questions.FirstOrDefault(q => q.QuestionNumber == nextQuestionNumber) ?? questions.First();
 
             MainQuestionText = $"{LocalizationController.ApiTranslations.ICS_CX_Tell_us_about_your_issue_or_question} {product.Name}";
             SubQuestionText = _question.Question;
@@ -100,19 +66,6 @@ namespace PrideRia.Core.ViewModels
             SpinnerVisible = false;
         }
 
-        /// <summary>
-        /// Forgets the answer to this page's question and the answers after it, as the user is back
-        /// on this question.
-        /// </summary>
-        public void RemoveFromQuestionAnswers()
-        {
-            var index = _questionAnswers.FindIndex(a => a.QuestionNumber == _question.QuestionNumber);
-            if (index >= 0)
-            {
-                _questionAnswers.RemoveRange(index, _questionAnswers.Count - index);
-            }
-        }
-
         #region Async Task
 
         async Task Select(RadioButtonVM button)
@@ -124,13 +77,7 @@ namespace PrideRia.Core.ViewModels
 
             _selectedButton = button;
             ShowErrorMessage = false;
-            foreach (var btn in RadioButtons)
-            {
-                if (btn.Selected != (btn == button))
-                {
-                    btn.ToggleSelected();
-                }
-            }
+            SelectOnly(button);
 
             var answer = _question.Answers[RadioButtons.IndexOf(button)];
             RemoveFromQuestionAnswers();

@@ -3,9 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using PrideRia.Core.Controllers;
+using PrideRia.Core.Helpers;
 using PrideRia.Core.Resources;
 using PrideRia.Core.ViewModels;
 using PrideRia.Core.Views;
+using StandIn;
 using Xamarin.Forms;
 using Xunit;
 using Tr = PrideRia.Core.Controllers.LocalizationController.ApiTranslations;
@@ -25,22 +27,19 @@ namespace PrideRia.Tests
         }
 
         /// <summary>Signs the configured server user in, as the web login leaves it: tokens in the settings and the user read.</summary>
-        private void SignIn()
+        private void SignInUser()
         {
-            var (access, refresh) = ServerStore.SignIn(ServerStore.UserEmail);
-            SettingsController.AccessToken = access;
-            SettingsController.RefreshToken = refresh;
-            SettingsController.AccessTokenExpiration = DateTime.UtcNow.AddHours(1);
+            SignIn();
             new SalesforceApiController().GetUser().GetAwaiter().GetResult();
         }
 
-        /// <summary>The number of the first enabled element (not a bare list row) whose screen line contains the text.</summary>
-        private int Find(string text, int after = 0)
+        /// <summary>The number of the first element whose screen line contains the text; a list row only when the text starts with "row: ".</summary>
+        private int Find(string text)
         {
             foreach (string line in Phone.Screen().Split(Environment.NewLine))
             {
                 var m = Regex.Match(line, @"^\[(\d+)\] (.*)$");
-                if (m.Success && int.Parse(m.Groups[1].Value) > after && !m.Groups[2].Value.StartsWith("row: ") && m.Groups[2].Value.Contains(text))
+                if (m.Success && (text.StartsWith("row: ") || !m.Groups[2].Value.StartsWith("row: ")) && m.Groups[2].Value.Contains(text))
                 {
                     return int.Parse(m.Groups[1].Value);
                 }
@@ -53,6 +52,18 @@ namespace PrideRia.Tests
         private void WaitForScreen(string text) => WaitFor(() => Phone.Screen().Contains(text));
 
         private void WaitForPage<T>() => WaitFor(() => Phone.CurrentPage is T);
+
+        /// <summary>Signs in, opens the support home and starts a request: the first step of the wizard.</summary>
+        private void StartRequest()
+        {
+            StartPhone(withServer: true);
+            Phone.Launch();
+            SignInUser();
+            OpenGetSupportHome();
+            Tap(Global.RequestSupport);
+            WaitForScreen(Tr.ICS_CX_A_product_or_service_I_already_own_or_use);
+            Tap(Tr.ICS_CX_A_product_or_service_I_already_own_or_use);
+        }
 
         #endregion
 
@@ -84,7 +95,7 @@ namespace PrideRia.Tests
         {
             StartPhone(withServer: true);
             Phone.Launch();
-            SignIn();
+            SignInUser();
             OpenGetSupportHome();
             Tap(Global.OtherWaysContactIntel);
 
@@ -116,31 +127,31 @@ namespace PrideRia.Tests
         [Fact]
         public void RequestFromProductSearchReachesTheConfirmationAndTheServerHoldsTheCase()
         {
-            StartPhone(withServer: true);
-            Phone.Launch();
-            SignIn();
+            StartRequest();
             string file = Path.Combine(DataDir, "fan-noise.txt");
             File.WriteAllText(file, "whirr");
-            OpenGetSupportHome();
-
-            Tap(Global.RequestSupport);
-            WaitForScreen(Tr.ICS_CX_A_product_or_service_I_already_own_or_use);
-            Tap(Tr.ICS_CX_A_product_or_service_I_already_own_or_use);
             WaitForScreen(Tr.ICS_CX_Search_for_a_product_or_service_by_name);
             Tap(Tr.ICS_CX_Search_for_a_product_or_service_by_name);
             Assert.IsType<RequestSupportProdSelectionTextSearch>(Phone.CurrentPage);
 
             int entry = Find("CustomEntry");
+            Phone.Type(entry, "Z9-999");
+            Phone.Tap(entry + 1);
+            Assert.Contains(Global.NoResults, Phone.Screen());
             Phone.Type(entry, "A3-310");
             Phone.Tap(entry + 1);
             Tap("Auklet A3-310 Processor");
             Assert.IsType<RequestSupportTroubleshootingDetails>(Phone.CurrentPage);
             Assert.Contains("What happens with the processor?", Phone.Screen());
 
+            // An answer leads to the question it names; back there, another answer forgets the later ones
+            Tap("The computer does not start");
+            Assert.Contains("Did it ever start?", Phone.Screen());
+            Phone.Back();
             Tap("It runs too hot");
             Assert.IsType<RequestSupportDescription>(Phone.CurrentPage);
             Tap(Global.DescribeYourIssue);
-            Phone.Type(Find("Editor"), "The fan is loud");
+            Phone.Type(Find("Editor"), "The \"fan\" is loud\nwhen busy");
             Tap(Global.NextStep);
 
             Assert.IsType<RequestSupportAdditionalDetails>(Phone.CurrentPage);
@@ -161,7 +172,7 @@ namespace PrideRia.Tests
             var saved = ServerStore.Read(s => s.Cases.Single());
             Assert.Contains(saved.CaseNumber, Phone.Screen());
             Assert.Equal("70001", saved.ProductEPMId);
-            Assert.Equal("The fan is loud", saved.Description);
+            Assert.Equal("The \"fan\" is loud\nwhen busy", saved.Description);
             Assert.Equal("TA-P2", saved.TSDetails.Single().AnswerNumber);
             Assert.Equal(new[] { "EA-P2", null }, saved.EVDetails.Select(d => d.AnswerNumber));
             Assert.Equal("DB-200", saved.EVDetails[1].Answer);
@@ -174,24 +185,21 @@ namespace PrideRia.Tests
         [Fact]
         public void DiscontinuedProductFromTheListReachesItsPage()
         {
-            StartPhone(withServer: true);
-            Phone.Launch();
-            SignIn();
-            OpenGetSupportHome();
-
-            Tap(Global.RequestSupport);
-            WaitForScreen(Tr.ICS_CX_A_product_or_service_I_already_own_or_use);
-            Tap(Tr.ICS_CX_A_product_or_service_I_already_own_or_use);
+            StartRequest();
             WaitForScreen(Tr.ICS_CX_Choose_from_a_list);
             Tap(Tr.ICS_CX_Choose_from_a_list);
             WaitForScreen("Processors");
             Tap("Processors");
+            Tap("Auklet Processors");
+            // The button of a chosen row goes back up to the list it was chosen from
+            Phone.Tap(Find("row: Auklet Processors") + 1);
             Tap("Petrel Server Processors");
             Tap("Petrel P9 Family");
             Tap("Petrel P9-3200 Processor");
 
             Assert.IsType<RequestSupportProdSelectionDiscontinued>(Phone.CurrentPage);
-            Assert.Contains(Global.DownloadsDrivers, Phone.Screen());
+            Tap(Global.DownloadsDrivers);
+            Assert.EndsWith("/product/70012", Phone.OpenedUris.Single());
             Assert.Empty(ServerStore.Read(s => s.Cases.ToList()));
             Assert.Empty(Phone.Errors);
         }
@@ -199,14 +207,7 @@ namespace PrideRia.Tests
         [Fact]
         public void ProductFoundByTypeAndPartNumberGoesOnToItsQuestions()
         {
-            StartPhone(withServer: true);
-            Phone.Launch();
-            SignIn();
-            OpenGetSupportHome();
-
-            Tap(Global.RequestSupport);
-            WaitForScreen(Tr.ICS_CX_A_product_or_service_I_already_own_or_use);
-            Tap(Tr.ICS_CX_A_product_or_service_I_already_own_or_use);
+            StartRequest();
             WaitForScreen(Tr.ICS_CX_Identify_by_part_number_stocking_ID_or_serial_number);
             Tap(Tr.ICS_CX_Identify_by_part_number_stocking_ID_or_serial_number);
             Assert.IsType<RequestSupportProdSelectionTypeSearch>(Phone.CurrentPage);
@@ -222,22 +223,60 @@ namespace PrideRia.Tests
         }
 
         [Fact]
-        public void NextIsUnavailableOnTheDescriptionUntilOneIsTyped()
+        public void UnknownProductGoesStraightToTheDescriptionWhereNextWaitsForOne()
         {
-            StartPhone(withServer: true);
-            Phone.Launch();
-            SignIn();
-            var supportRequest = new PrideRia.Core.Models.Case();
-            supportRequest.Products.Add(PrideRia.Core.Controllers.SalesforceApiController.UnknownProduct);
-            Phone.Invoke(() => Phone.App.MainPage = new NavigationPage(new RequestSupportDescription(supportRequest)));
-            Phone.WaitIdle();
+            StartRequest();
+            WaitForScreen(Tr.ICS_CX_I_don_t_know_what_product_or_service_I_have_or_I_can_t_find_it);
+            Tap(Tr.ICS_CX_I_don_t_know_what_product_or_service_I_have_or_I_can_t_find_it);
+            WaitForScreen(Tr.ICS_CX_Step_1_I_Don_t_Know_Sub_Text);
+            Tap(Global.NextStep);
 
+            // The unknown product has no troubleshooting questions
+            Assert.IsType<RequestSupportDescription>(Phone.CurrentPage);
             Assert.Contains("(disabled) " + Global.NextStep, Phone.Screen());
             Tap(Global.DescribeYourIssue);
             Phone.Type(Find("Editor"), "It stopped");
             Assert.DoesNotContain("(disabled) " + Global.NextStep, Phone.Screen());
             Phone.Type(Find("Editor"), " ");
             Assert.Contains("(disabled) " + Global.NextStep, Phone.Screen());
+            Assert.Empty(Phone.Errors);
+        }
+
+        [Fact]
+        public void DraftFromTheHistoryIsCompletedAsAnUpdateOfItsCase()
+        {
+            StartPhone(withServer: true);
+            ServerStore.Change(s =>
+            {
+                s.Cases.Add(new CaseRecord
+                {
+                    CaseNumber = "10003", Subject = "Half done", Status = "Draft", CaseType = "Technical", ContactName = ServerStore.UserName,
+                    ContactEmail = ServerStore.UserEmail, ProductName = "Auklet A3-310 Processor", Description = "Half done",
+                    Created = DateTime.UtcNow.AddDays(-1), Modified = DateTime.UtcNow.AddDays(-1)
+                });
+                return 0;
+            });
+            Phone.Launch();
+            SignInUser();
+            Phone.Invoke(() => new LoginRouter().GotoSupportHistory(null));
+            Phone.WaitIdle();
+            Tap(Global.OneDraftRequest);
+            Tap("10003");
+
+            Tap("It runs too hot");
+            Assert.Contains("Editor: Half done", Phone.Screen());
+            Tap(Global.NextStep);
+            Tap("Linux");
+            Tap(Global.NextStep);
+            // The optional question left empty is not sent
+            Tap(Global.NextStep);
+            Tap(Global.Submit);
+
+            Assert.IsType<RequestSupportConfirmation>(Phone.CurrentPage);
+            var saved = ServerStore.Read(s => s.Cases.Single());
+            Assert.Equal(("10003", "New", "Half done"), (saved.CaseNumber, saved.Status, saved.Description));
+            Assert.Equal(new[] { "EA-P2" }, saved.EVDetails.Select(d => d.AnswerNumber));
+            Assert.Empty(Phone.Errors);
         }
     }
 }
