@@ -58,7 +58,6 @@ namespace PrideRia.Core.ViewModels
 
         public ICommand SelectCommand { get; protected set; }
         public ICommand RemoveHistoryUpThroughCommand { get; protected set; }
-        public ICommand CloseAlertCommand { get; protected set; }
         #endregion
 
         #region Constructor
@@ -68,7 +67,6 @@ namespace PrideRia.Core.ViewModels
             Products = new ObservableCollection<ProductHierarchyItem>();
             SelectCommand = new Command<ProductHierarchyItem>(async (item) => { await Select(item); });
             RemoveHistoryUpThroughCommand = new Command<ProductHierarchyItem>(async (item) => { await RemoveHistoryUpThrough(item); });
-            CloseAlertCommand = new Command(CloseAlert);
         }
 
         #endregion
@@ -156,12 +154,5 @@ namespace PrideRia.Core.ViewModels
         }
 
         #endregion
-
-        void CloseAlert()
-        {
-            ShowErrorMessage = false;
-            ShowQuestionsErrorMessage = false;
-            ShowNoNetworkErrorMessage = false;
-        }
     }
 }

@@ -120,7 +120,6 @@ namespace PrideRia.Core.ViewModels
         public ICommand CloseSearchCommand { get; protected set; }
         public ICommand RetrySearchCommand { get; protected set; }
         public ICommand NextPageCommand { get; protected set; }
-        public ICommand CloseAlertCommand { get; protected set; }
         public ICommand CloseAlertAndRedirectCommand { get; protected set; }
         public ICommand RetryLoadCommand { get; protected set; }
         public ICommand ErrorCancelCommand { get; protected set; }
@@ -136,7 +135,6 @@ namespace PrideRia.Core.ViewModels
             RetrySearchCommand = SearchCommand;
             CloseSearchCommand = new Command(CloseSearch);
             NextPageCommand = new Command<SalesforceProduct>(NextPage);
-            CloseAlertCommand = new Command(CloseAlert);
             CloseAlertAndRedirectCommand = new Command(CloseAlertAndRedirect);
             RetryLoadCommand = new Command(async () => { await LoadTexts(); });
             ErrorCancelCommand = new Command(async () => { await Application.Current.MainPage.Navigation.PopAsync(); });
@@ -241,7 +239,7 @@ namespace PrideRia.Core.ViewModels
             Device.BeginInvokeOnMainThread(async () => { await GotoTroubleshootingQuestions(product, "TextSearch"); });
         }
 
-        private void CloseAlert()
+        protected override void CloseAlert()
         {
             ShowQuestionsErrorMessage = false;
             ShowNoNetworkErrorMessage = false;

@@ -107,7 +107,6 @@ namespace PrideRia.Core.ViewModels
 
         public ICommand SearchCommand { get; protected set; }
         public ICommand NextPageCommand { get; protected set; }
-        public ICommand CloseAlertCommand { get; protected set; }
         #endregion
 
         #region Constructor
@@ -131,7 +130,6 @@ namespace PrideRia.Core.ViewModels
 
             SearchCommand = new Command(async () => { await Search(); }, CanSearch);
             NextPageCommand = new Command<SalesforceProduct>(async (product) => { await NextPage(product); });
-            CloseAlertCommand = new Command(CloseAlert);
         }
 
         #endregion
@@ -170,13 +168,6 @@ namespace PrideRia.Core.ViewModels
         void UpdateCanSearch()
         {
             (SearchCommand as Command)?.ChangeCanExecute();
-        }
-
-        void CloseAlert()
-        {
-            ShowErrorMessage = false;
-            ShowQuestionsErrorMessage = false;
-            ShowNoNetworkErrorMessage = false;
         }
 
         #endregion

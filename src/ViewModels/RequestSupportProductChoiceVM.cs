@@ -1,7 +1,9 @@
 using System;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using PrideRia.Core.Helpers;
 using PrideRia.Core.Models;
+using Xamarin.Forms;
 
 namespace PrideRia.Core.ViewModels
 {
@@ -42,7 +44,21 @@ namespace PrideRia.Core.ViewModels
             get { return _showNoNetworkErrorMessage; }
             set { SetField(ref _showNoNetworkErrorMessage, value); }
         }
+
+        public ICommand CloseAlertCommand { get; }
         #endregion
+
+        protected RequestSupportProductChoiceVM()
+        {
+            CloseAlertCommand = new Command(CloseAlert);
+        }
+
+        protected virtual void CloseAlert()
+        {
+            ShowErrorMessage = false;
+            ShowQuestionsErrorMessage = false;
+            ShowNoNetworkErrorMessage = false;
+        }
 
         /// <summary>
         /// Goes on with the product; a failure shows the questions alert.
