@@ -14,7 +14,7 @@ namespace PrideRia.Core.ViewModels
     /// Finds the product of a support request by its name: the text typed is searched on the support
     /// server, and a product of the results goes on to its troubleshooting questions.
     /// </summary>
-    public class RequestSupportProdSelectionTextSearchVM : ViewModelBase
+    public class RequestSupportProdSelectionTextSearchVM : RequestSupportProductChoiceVM
     {
         #region Fields
         ObservableCollection<SalesforceProduct> _results;
@@ -26,10 +26,6 @@ namespace PrideRia.Core.ViewModels
         bool _noSearchResultsVisible;
         bool _listViewVisible;
         double _progress;
-        bool _spinnerVisible;
-        bool _showErrorMessage;
-        bool _showQuestionsErrorMessage;
-        bool _showNoNetworkErrorMessage;
         bool _showNoNetworkSearchErrorMessage;
         bool _showLoadErrorMessage;
         SalesforceProduct _getCommandParameter;
@@ -99,30 +95,6 @@ namespace PrideRia.Core.ViewModels
             set { SetField(ref _progress, value); }
         }
 
-        public bool SpinnerVisible
-        {
-            get { return _spinnerVisible; }
-            set { SetField(ref _spinnerVisible, value); }
-        }
-
-        public bool ShowErrorMessage
-        {
-            get { return _showErrorMessage; }
-            set { SetField(ref _showErrorMessage, value); }
-        }
-
-        public bool ShowQuestionsErrorMessage
-        {
-            get { return _showQuestionsErrorMessage; }
-            set { SetField(ref _showQuestionsErrorMessage, value); }
-        }
-
-        public bool ShowNoNetworkErrorMessage
-        {
-            get { return _showNoNetworkErrorMessage; }
-            set { SetField(ref _showNoNetworkErrorMessage, value); }
-        }
-
         public bool ShowNoNetworkSearchErrorMessage
         {
             get { return _showNoNetworkSearchErrorMessage; }
@@ -148,7 +120,6 @@ namespace PrideRia.Core.ViewModels
         public ICommand CloseSearchCommand { get; protected set; }
         public ICommand RetrySearchCommand { get; protected set; }
         public ICommand NextPageCommand { get; protected set; }
-        public ICommand CloseAlertCommand { get; protected set; }
         public ICommand CloseAlertAndRedirectCommand { get; protected set; }
         public ICommand RetryLoadCommand { get; protected set; }
         public ICommand ErrorCancelCommand { get; protected set; }
@@ -164,7 +135,6 @@ namespace PrideRia.Core.ViewModels
             RetrySearchCommand = SearchCommand;
             CloseSearchCommand = new Command(CloseSearch);
             NextPageCommand = new Command<SalesforceProduct>(NextPage);
-            CloseAlertCommand = new Command(CloseAlert);
             CloseAlertAndRedirectCommand = new Command(CloseAlertAndRedirect);
             RetryLoadCommand = new Command(async () => { await LoadTexts(); });
             ErrorCancelCommand = new Command(async () => { await Application.Current.MainPage.Navigation.PopAsync(); });
@@ -266,26 +236,10 @@ namespace PrideRia.Core.ViewModels
                 return;
             }
 
-            Device.BeginInvokeOnMainThread(async () =>
-            {
-                try
-                {
-                    SpinnerVisible = true;
-                    await new RequestSupportRouter().GotoTroubleshootingQuestions(product);
-                }
-                catch (Exception ex)
-                {
-                    HelperMethods.ReportUserError($"TextSearch:GotoTroubleshootingQuestions failed for {product.EpmId}", ex);
-                    ShowQuestionsErrorMessage = true;
-                }
-                finally
-                {
-                    SpinnerVisible = false;
-                }
-            });
+            Device.BeginInvokeOnMainThread(async () => { await GotoTroubleshootingQuestions(product, "TextSearch"); });
         }
 
-        private void CloseAlert()
+        protected override void CloseAlert()
         {
             ShowQuestionsErrorMessage = false;
             ShowNoNetworkErrorMessage = false;
