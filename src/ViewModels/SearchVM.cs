@@ -555,12 +555,23 @@ namespace PrideRia.Core.ViewModels
 					return;
 				}
 
-				var result = await new SalesforceApiController().GetSupportHistoryByText(searchString);
+				List<Case> result;
+				try
+				{
+					result = await new SalesforceApiController().GetSupportHistoryByText(searchString);
+				}
+				catch (Exception ex)
+				{
+					HelperMethods.ReportUserError("Search:GetSupportHistoryByText failed", ex);
+					ShowSearchErrorMessage = true;
+					return;
+				}
 
 				if (result != null)
 				{
 					SupportRequestResults = new ObservableCollection<Case>(result);
 					ShowNoNetworkErrorMessage = false;
+					ShowSearchErrorMessage = false;
 				}
 			}
 		}

@@ -40,6 +40,7 @@ namespace PrideRia.Core.Views
             {
                 BindingContext = new ProdSpecsCompareProductsQueueVM();
                 NavigationPage.SetHasNavigationBar(this, false);
+                ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
                 InitializeComponent();
 
                 //Make sure alert is above all else

@@ -49,6 +49,21 @@ namespace PrideRia.Tests
         }
 
         [Fact]
+        public void WithoutTheProductDatabaseTheHomeOffersItsDownload()
+        {
+            StartPhone(withServer: true);
+            SettingsController.RefreshData = SettingsRefreshDataType.Never;
+            SqliteController.RefreshConnection(); // as a fresh start finds it: no database file yet
+            Phone.Launch();
+            Phone.Invoke(() => Phone.App.MainPage = new NavigationPage(new ProdSpecsHome()));
+            WaitFor(() => Phone.Screen().Contains(Global.NoDatabase));
+
+            TapOn(Global.RetryDownloadingDatabase);
+            WaitFor(() => Phone.Screen().Contains("row: Processors"));
+            Assert.DoesNotContain(Global.NoDatabase, Phone.Screen());
+        }
+
+        [Fact]
         public void MarketSegmentTabsFilterTheSeries()
         {
             StartAtProductSpecifications();
@@ -69,7 +84,8 @@ namespace PrideRia.Tests
             StartAtProductSpecifications();
             OpenSeries();
             TapCheckBoxOf("Auklet A3-310 Processor");
-            TapCheckBoxOf("Auklet A3-320U Processor");
+            TapOn("Auklet A3-320U Processor");
+            TapOn(Global.AddToCompare);
             Assert.Equal(2, SettingsController.ProductCompareList.Count);
 
             TapOn(Global.Compare + " / 2");
@@ -82,6 +98,13 @@ namespace PrideRia.Tests
             TapOn("Base Frequency");
             Assert.Matches(@"Auklet A3-320U Processor / \d", Phone.Screen());
             Assert.Matches(@"Auklet A3-310 Processor / 3\.2 GHz", Phone.Screen());
+
+            // Back on the queue, which lists the products again; one product alone is not compared.
+            Phone.Back();
+            TapCheckBoxOf("Auklet A3-320U Processor");
+            TapOn(Global.CompareNow);
+            Assert.IsType<ProdSpecsCompareProductsQueue>(Phone.CurrentPage);
+            Assert.Single(SettingsController.ProductCompareList);
         }
 
         [Fact]
@@ -120,6 +143,15 @@ namespace PrideRia.Tests
             WaitFor(() => SettingsController.HasUpdatedFavorites);
 
             AssertFavoritesListed();
+
+            // Chosen in the request-support wizard: a series is no end level, a product is.
+            SignIn();
+            Phone.Invoke(() => Phone.App.MainPage = new NavigationPage(new Favorites(true)));
+            WaitFor(() => Phone.Screen().Contains("row: Auklet A3-310 Processor"));
+            TapOn("row: Auklet 3 Series");
+            Assert.IsType<Favorites>(Phone.CurrentPage);
+            TapOn("row: Auklet A3-310 Processor");
+            Assert.IsType<RequestSupportTroubleshootingDetails>(Phone.CurrentPage);
         }
 
         [Fact]
@@ -142,17 +174,47 @@ namespace PrideRia.Tests
             StartAtProductSpecifications();
             Phone.Invoke(() => Phone.App.MainPage.Navigation.PushAsync(new Search()));
 
-            Search("A5-510");
+            Search("A5-510", "Auklet A5-510");
+            TapCheckBoxOf("Auklet A5-510 Processor");
+            Assert.Contains(Global.Compare + " / 1", Phone.Screen());
             TapOn("Auklet A5-510 Processor");
             Assert.IsType<ProdSpecsDetailsHome>(Phone.CurrentPage);
             Assert.Contains("Auklet A5-510 Processor", Phone.Screen());
 
             Phone.Back();
-            Search("bramble");
+            Search("bramble", "Bramble Creek");
             TapOn("Bramble Creek");
             Assert.IsType<ProdSpecsSeries>(Phone.CurrentPage);
             Assert.Contains("Auklet A3-310 Processor", Phone.Screen());
             Assert.Contains("Auklet A5-540K Processor", Phone.Screen());
+        }
+
+        [Fact]
+        public void SearchFindsSupportRequestsAndReportsAFailedSearch()
+        {
+            StartAtProductSpecifications();
+            ServerStore.Change(s =>
+            {
+                s.Cases.Add(new CaseRecord
+                {
+                    CaseNumber = "10001", Subject = "Boot fails", Status = "Open", CaseType = "Technical", ContactName = ServerStore.UserName,
+                    ContactEmail = ServerStore.UserEmail, ProductName = "Auklet A3-310 Processor", Created = DateTime.UtcNow, Modified = DateTime.UtcNow
+                });
+                return 0;
+            });
+            SignIn();
+            Phone.Invoke(() => Phone.App.MainPage.Navigation.PushAsync(new Search()));
+            TapOn(Global.SupportHistory);
+
+            Search("boot", "10001");
+            TapOn("10001");
+            Assert.IsType<SupportRequestSummary>(Phone.CurrentPage);
+
+            // The session ended on the server: the search says it failed.
+            Phone.Back();
+            ServerStore.Change(s => { s.AccessTokens.Clear(); s.RefreshTokens.Clear(); return 0; });
+            TapOn(Global.SupportHistory);
+            Assert.Contains(Global.SearchErrorMessage, Phone.Screen());
         }
 
         #region Helpers
@@ -188,10 +250,10 @@ namespace PrideRia.Tests
             Assert.Contains("row: Auklet A3-310 Processor", screen);
         }
 
-        private void Search(string text)
+        private void Search(string text, string found)
         {
             Phone.Type(Number(Lines().Last(l => l.Contains("Entry:"))), text);
-            WaitFor(() => Phone.Screen().Contains(text == "bramble" ? "Bramble Creek" : "Auklet " + text));
+            WaitFor(() => Phone.Screen().Contains(found));
         }
 
         /// <summary>Taps the last element whose line shows the text.</summary>
