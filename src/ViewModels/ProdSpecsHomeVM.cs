@@ -247,6 +247,7 @@ namespace PrideRia.Core.ViewModels
                 //Refresh table of contents
                 var tCategories = SqliteController.SharedInstance.GetTopLevelCategories();
                 TopLevelCategories = new ObservableCollection<TopLevelCategory>(tCategories);
+                ShowDatabaseErrorMessage = false;
                 
                 //Product compare visibilities
                 CompareProductCount = SettingsController.ProductCompareList.Count;

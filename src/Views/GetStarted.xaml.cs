@@ -22,7 +22,26 @@ namespace PrideRia.Core.Views
             InitializeComponent();
             hasBottomNav = false;
             UpdateLayout();
+            AddLinkTaps();
 
+            MessagingCenter.Subscribe<LanguageVM>(this, MessageKeys.Refresh.ToString(), (sender) =>
+            {
+                try
+                {
+                    BindingContext = new GetStartedVM(selectedIndex);
+                    ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
+                    InitializeComponent();
+                    AddLinkTaps();
+                }
+                catch (Exception e)
+                {
+                    e.ReportSilentError("GetStarted:RefreshSubscribe failed");
+                }
+            });
+        }
+
+        private void AddLinkTaps()
+        {
             oscLink.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = new Command(() => {
@@ -35,20 +54,6 @@ namespace PrideRia.Core.Views
                 Command = new Command(() => {
                     OnTapGestureRecognizerTapped2();
                 })
-            });
-
-            MessagingCenter.Subscribe<LanguageVM>(this, MessageKeys.Refresh.ToString(), (sender) =>
-            {
-                try
-                {
-                    BindingContext = new GetStartedVM(selectedIndex);
-                    ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
-                    InitializeComponent();
-                }
-                catch (Exception e)
-                {
-                    e.ReportSilentError("GetStarted:RefreshSubscribe failed");
-                }
             });
         }
 

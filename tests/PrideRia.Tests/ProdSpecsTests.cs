@@ -58,6 +58,16 @@ namespace PrideRia.Tests
             Phone.Invoke(() => Phone.App.MainPage = new NavigationPage(new ProdSpecsHome()));
             WaitFor(() => Phone.Screen().Contains(Global.NoDatabase));
 
+            // The download App starts finishes on its own: the categories show and the alert goes.
+            System.Threading.Tasks.Task.Run(() => ODataController.UpdateDatabaseIfOutOfDate()).Wait();
+            WaitFor(() => Phone.Screen().Contains("row: Processors"));
+            Assert.DoesNotContain(Global.NoDatabase, Phone.Screen());
+
+            // Missing once more: Retry download fetches it.
+            Directory.Delete(Path.Combine(DataDir, "ArkDatabase"), true);
+            SqliteController.RefreshConnection();
+            Phone.Invoke(() => Phone.App.MainPage = new NavigationPage(new ProdSpecsHome()));
+            WaitFor(() => Phone.Screen().Contains(Global.NoDatabase));
             TapOn(Global.RetryDownloadingDatabase);
             WaitFor(() => Phone.Screen().Contains("row: Processors"));
             Assert.DoesNotContain(Global.NoDatabase, Phone.Screen());

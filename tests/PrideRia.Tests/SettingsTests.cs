@@ -59,6 +59,12 @@ namespace PrideRia.Tests
             Assert.NotSame(before, Phone.Invoke(() => ((ContentPage)settings).Content));
             Assert.Contains("한국어", Phone.Screen());
             Assert.Equal(served, LocalizationController.GetTranslation(key));
+
+            // The notice below was redrawn too, and its links still open their sites.
+            Phone.Back();
+            Assert.IsType<GetStarted>(Phone.CurrentPage);
+            Phone.Tap(1);
+            Assert.Equal("https://supporttickets.intel.com/s/?language=ko", Phone.OpenedUris.Single());
         }
 
         [Fact]
