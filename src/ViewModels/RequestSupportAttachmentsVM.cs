@@ -83,7 +83,8 @@ namespace PrideRia.Core.ViewModels
 
         private string _caseNumber;
 
-        private bool _retrySubmitCase = false;
+        // Submit and Retry make the case until it is made, then send the attachments left
+        private bool _retrySubmitCase = true;
         private int _retryIndex = 0;
         private bool _shouldProceed = false;
 
@@ -107,7 +108,7 @@ namespace PrideRia.Core.ViewModels
                 Device.BeginInvokeOnMainThread(async () => { await InitializeFileAttachment(); });
             });
 
-            SubmitCommand = new Command(async () => { await SubmitCase(); }, () => _canSubmit);
+            SubmitCommand = new Command(async () => { await RetrySubmit(); }, () => _canSubmit);
             AttachFileCommand = new Command(AttachFile, () => _canAttachFile);
             DeleteAttachmentCommand = new Command<Attachment>(DeleteAttachment);
             CloseAlertCommand = new Command(async () => { await CloseAlert(); });

@@ -166,6 +166,17 @@ namespace PrideRia.Tests
             WaitFor(() => Phone.Invoke(() => ((RequestSupportAttachmentsVM)Phone.CurrentPage.BindingContext).AttachFileCommand.CanExecute(null)));
             Tap(Global.AttachPhotoFile);
             Assert.Contains("fan-noise.txt", Phone.Screen());
+
+            // A file refused after the case is made: Submit sends the file again and makes no second case
+            Phone.Invoke(() =>
+            {
+                ((RequestSupportAttachmentsVM)Phone.CurrentPage.BindingContext).SubmitCommand.Execute(null);
+                WaitFor(() => ServerStore.Read(s => s.Cases.Count) == 1);
+                ServerStore.Change(s => s.Cases[0].ContactEmail = "someone@else.example");
+            });
+            Phone.WaitIdle();
+            Assert.Contains(Global.FailedToAddAttachment, Phone.Screen());
+            ServerStore.Change(s => s.Cases[0].ContactEmail = ServerStore.UserEmail);
             Tap(Global.Submit);
 
             Assert.IsType<RequestSupportConfirmation>(Phone.CurrentPage);
