@@ -41,7 +41,6 @@ namespace PrideRia.Core.Controllers
                 throw new Exception(string.Format("Requested CaseNumber {0} doesn't match received CaseNumber {1} for {2}", caseNumber, returnValue.SuccessContent.CaseNumber, url));
             }
 
-            existingCase.Products.Clear();
             existingCase.TroubleshootingDetails.Clear();
             existingCase.EnvironmentVariableDetails.Clear();
 

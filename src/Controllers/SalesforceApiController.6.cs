@@ -38,7 +38,7 @@ namespace PrideRia.Core.Controllers
         {
             if (searchText == null || searchText.Length < MinimumProductSearchLength)
             {
-                throw new ArgumentOutOfRangeException(searchText, $"Need at least {MinimumProductSearchLength} characters to search");
+                throw new ArgumentOutOfRangeException(nameof(searchText), $"Need at least {MinimumProductSearchLength} characters to search");
             }
 
             string url = CreateUrl($"{CustomApiBaseUrl}{SEARCH_PRODUCT}", searchText);

@@ -4,6 +4,7 @@ using PrideRia.Core.Interfaces;
 using PrideRia.Core.Models;
 using PrideRia.Core.Resources;
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xamarin.Forms;
 
@@ -133,7 +134,8 @@ namespace PrideRia.Core.ViewModels
 
                 var matches = regex.Matches(phoneDescription);
 
-                foreach (var match in matches)
+                // Each number once: Replace links all its occurrences
+                foreach (var match in matches.Cast<Match>().Select(m => m.Value.Trim()).Distinct())
                 {
                     var phoneNumber = match.ToString().Trim();
 

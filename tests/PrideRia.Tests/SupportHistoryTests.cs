@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using PrideRia.Core.Controllers;
 using PrideRia.Core.Helpers;
+using PrideRia.Core.Models;
 using PrideRia.Core.Resources;
 using PrideRia.Core.ViewModels;
 using PrideRia.Core.Views;
@@ -81,6 +82,18 @@ namespace PrideRia.Tests
             Phone.Tap(Number("row: " + Global.SupportRequestStatus));
             Assert.IsType<SupportRequestStatus>(Phone.CurrentPage);
             Assert.Empty(Phone.Errors);
+        }
+
+        [Fact]
+        public void ReloadingASummaryKeepsTheProductsIds()
+        {
+            OpenHistory(("10002", "Open"));
+            var request = new Case { CaseNumber = "10002" };
+            request.Products.Add(new SalesforceProduct { Name = "Auklet", NodeId = "N-1", EpmId = "70001" });
+
+            Phone.Invoke(() => new SalesforceApiController().GetCaseSummary("10002", request)).GetAwaiter().GetResult();
+            var product = request.Products.Single();
+            Assert.Equal(("Auklet A3-310 Processor", "N-1", "70001"), (product.Name, product.NodeId, product.EpmId));
         }
 
         [Fact]
