@@ -120,9 +120,10 @@ namespace PrideRia.Core.Controllers
                 string lang = (string)json.GetValue("d")["language"] == "pt-br" ? "pt": (string)json.GetValue("d")["language"];
                 string dataBin = (string)json.GetValue("d")["data_bin"];
 
+                // decoded before the file is replaced, so a payload that fails to decode keeps the old database
+                byte[] decodedDbBytes = ODataController.DecodeBase64(dataBin);
                 using (Stream downloadedDbStream = await (await (await databaseFolder.CreateFolderAsync(lang, CreationCollisionOption.OpenIfExists)).CreateFileAsync("ark.sqlite", CreationCollisionOption.ReplaceExisting)).OpenAsync(PCLStorage.FileAccess.ReadAndWrite))
                 {
-                    byte[] decodedDbBytes = ODataController.DecodeBase64(dataBin);
                     downloadedDbStream.Write(decodedDbBytes, 0, decodedDbBytes.Length);
                 }
 
@@ -243,8 +244,11 @@ namespace PrideRia.Core.Controllers
                     catch (Exception ex)
                     {
                         HelperMethods.ReportSilentError("DecodeBase64:Failed", ex);
+                        throw;
                     }
                 }
+                // the padding of the last chunk decodes to fewer bytes than the estimate
+                Array.Resize(ref retVal, index);
             }
 
             return retVal;

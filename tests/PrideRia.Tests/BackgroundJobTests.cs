@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using PrideRia.Core.Controllers;
 using PrideRia.Core.Helpers;
 using PrideRia.Core.Views;
@@ -113,6 +116,29 @@ namespace PrideRia.Tests
             ODataController.UpdateDatabaseIfOutOfDate().GetAwaiter().GetResult();
             Assert.Equal(written, File.GetLastWriteTimeUtc(database));
             Assert.Equal(updated, SettingsController.DatabaseLastUpdatedEn);
+        }
+
+        [Fact]
+        public void ADatabaseThatFailsToDecodeFailsTheUpdateAndKeepsTheOldDatabase()
+        {
+            StartPhone(withServer: true);
+            SettingsController.Language = "en";
+            Assert.True(new ODataController().UpdateDatabase().GetAwaiter().GetResult());
+            var database = Path.Combine(DataDir, "ArkDatabase", "en", "ark.sqlite");
+            var good = File.ReadAllBytes(database);
+
+            // a download garbled after its first 16k characters
+            var garbled = WebApplication.Create();
+            garbled.Urls.Add("http://127.0.0.1:0");
+            garbled.MapGet("/API/v1_0/Products/{entity}", () => Results.Json(new { d = new { language = "en", checksum = "new", data_bin = Convert.ToBase64String(good).Insert(20000, "!") } }));
+            garbled.StartAsync().GetAwaiter().GetResult();
+            SettingsController.ServerUrl = garbled.Urls.First();
+            var update = new ODataController().UpdateDatabase();
+
+            Assert.True(update.Wait(TimeSpan.FromSeconds(20)));
+            Assert.False(update.Result);
+            Assert.Equal(good, File.ReadAllBytes(database));
+            garbled.StopAsync().GetAwaiter().GetResult();
         }
     }
 }
