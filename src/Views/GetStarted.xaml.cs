@@ -28,7 +28,7 @@ namespace PrideRia.Core.Views
             {
                 try
                 {
-                    BindingContext = new GetStartedVM(selectedIndex);
+                    BindingContext = _viewModel = new GetStartedVM(selectedIndex);
                     ClearValue(Xamarin.Forms.Internals.NameScope.NameScopeProperty);
                     InitializeComponent();
                     AddLinkTaps();
@@ -68,7 +68,7 @@ namespace PrideRia.Core.Views
             {
                 try
                 {
-                    BindingContext = new GetStartedVM(selectedIndex);
+                    BindingContext = _viewModel = new GetStartedVM(selectedIndex);
                     InitializeComponent();
                 }
                 catch (Exception e)

@@ -4,6 +4,7 @@ using PrideRia.Core.Controllers;
 using PrideRia.Core.Helpers;
 using PrideRia.Core.Models;
 using PrideRia.Core.Resources;
+using PrideRia.Core.ViewModels;
 using PrideRia.Core.Views;
 using Xamarin.Forms;
 using Xunit;
@@ -52,7 +53,9 @@ namespace PrideRia.Tests
 
             TapText(Global.Language);
             Assert.IsType<LanguagePage>(Phone.CurrentPage);
+            PrideRia.Core.App.showpopup = false;
             TapText("한국어");
+            PrideRia.Core.App.showpopup = true;
 
             Assert.Same(settings, Phone.CurrentPage);
             Assert.Equal("ko", SettingsController.CurrentLanguageCode);
@@ -65,6 +68,10 @@ namespace PrideRia.Tests
             Assert.IsType<GetStarted>(Phone.CurrentPage);
             Phone.Tap(1);
             Assert.Equal("https://supporttickets.intel.com/s/?language=ko", Phone.OpenedUris.Single());
+            // Its new view model is the one that shows the notice again on resume.
+            Phone.Sleep();
+            Phone.Resume();
+            Assert.True(Phone.Invoke(() => ((GetStartedVM)Phone.CurrentPage.BindingContext).ShowPopup));
         }
 
         [Fact]
