@@ -149,6 +149,10 @@ namespace PrideRia.Core.ViewModels
             ProductImageSource = PRODUCTS_ICON;
             GetSupportImageSource        = GET_SUPPORT_ICON;
             WarrantyImageSource        = WARRANTY_ICON;
+            MyIntelSelected = false;
+            ProductsSelected = false;
+            GetSupportSelected = false;
+            WarrantySelected = false;
 
             switch (selected)
             {

@@ -15,15 +15,15 @@ namespace PrideRia.Core.Views
             InitializeComponent();
         }
         /// <summary>
-        /// Registered under the name ImgSource to match the wrapper property, so bindings to
-        /// ImgSource resolve through this field even though the field's own name differs.
+        /// Registered under the name ImgSource and named ImgSourceProperty, so that XAML bindings to
+        /// ImgSource find this field.
         /// </summary>
-        public static readonly BindableProperty ImgProperty = BindableProperty.Create("ImgSource", typeof(string), typeof(CardsControl));
+        public static readonly BindableProperty ImgSourceProperty = BindableProperty.Create("ImgSource", typeof(string), typeof(CardsControl));
 
         public string ImgSource
         {
-            get { return (string)GetValue(ImgProperty); }
-            set { SetValue(ImgProperty, value); }
+            get { return (string)GetValue(ImgSourceProperty); }
+            set { SetValue(ImgSourceProperty, value); }
         }
 
         public static readonly BindableProperty SubheadTextProperty = BindableProperty.Create("SubheadText", typeof(string), typeof(CardsControl));

@@ -7,6 +7,7 @@ using PrideRia.Core.Resources;
 using PrideRia.Core.ViewModels;
 using PrideRia.Core.Views;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using Xunit;
 
 namespace PrideRia.Tests
@@ -192,6 +193,22 @@ namespace PrideRia.Tests
                 Phone.Back();
             }
             Assert.Empty(Phone.Errors);
+        }
+
+        [Fact]
+        public void TheBottomBarHighlightsOnlyTheLastTabAndACardTakesABoundIcon()
+        {
+            StartPhone();
+            Phone.Launch();
+            var nav = Phone.Invoke(() => new PrimaryNavigation { SelectedTab = "Products" });
+            Phone.Invoke(() => nav.SelectedTab = "MyIntel");
+            Assert.True(nav.ViewModel.MyIntelSelected);
+            Assert.False(nav.ViewModel.ProductsSelected);
+
+            var host = Phone.Invoke(() => new ContentView { BindingContext = new { Icon = "icon_error.png" } }.LoadFromXaml(
+                "<ContentView xmlns='http://xamarin.com/schemas/2014/forms' xmlns:views='clr-namespace:PrideRia.Core.Views;assembly=PrideRia'>"
+                + "<views:CardsControl ImgSource='{Binding Icon}' /></ContentView>"));
+            Assert.Equal("icon_error.png", ((CardsControl)host.Content).ImgSource);
         }
     }
 }
