@@ -1,6 +1,6 @@
 /*
  * Swaps the Spinner image through numbered frames every 100 ms, in a loop that the constructor
- * starts and that never ends.
+ * starts and that ends once the page holding the spinner has been shown and then closed.
  */
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -19,13 +19,21 @@ namespace PrideRia.Core.Views
 
 		async Task SpinnerCounter()
 		{
+			var shown = false;
 			for (var spinnerCount = 0; spinnerCount < 18; spinnerCount++)
 			{
 				await Task.Delay(100);
+				// A closed page no longer leads up to the application: stop, so the control is released.
+				Element root = this;
+				while (root.Parent != null)
+					root = root.Parent;
+				if (shown && !(root is Application))
+					return;
+				shown = root is Application;
 				SpinnerAnimation(spinnerCount);
-				// Resetting at the last frame keeps the loop running indefinitely.
+				// Resetting at the last frame, before the loop's increment, starts again at frame zero.
 				if (spinnerCount == 17)
-					spinnerCount = 0;
+					spinnerCount = -1;
 			}
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using PrideRia.Core.Controllers;
 using PrideRia.Core.Helpers;
 using PrideRia.Core.Models;
@@ -209,6 +210,24 @@ namespace PrideRia.Tests
                 "<ContentView xmlns='http://xamarin.com/schemas/2014/forms' xmlns:views='clr-namespace:PrideRia.Core.Views;assembly=PrideRia'>"
                 + "<views:CardsControl ImgSource='{Binding Icon}' /></ContentView>"));
             Assert.Equal("icon_error.png", ((CardsControl)host.Content).ImgSource);
+        }
+
+        [Fact]
+        public void ASpinnerStopsOnceItsPageCloses()
+        {
+            StartPhone();
+            Phone.Launch();
+            var spinner = Phone.Invoke(() => new SpinnerControl());
+            Func<string> frame = () => Phone.Invoke(() => ((FileImageSource)((Image)((AbsoluteLayout)spinner.Content).Children[1]).Source).File);
+            Push(Phone.Invoke(() => new ContentPage { Content = spinner }));
+            var shown = frame();
+            WaitFor(() => frame() != shown);
+
+            Phone.Back();
+            Thread.Sleep(300);
+            var closed = frame();
+            Thread.Sleep(500);
+            Assert.Equal(closed, frame());
         }
     }
 }
