@@ -42,7 +42,9 @@ namespace PrideRia.Core.Controllers
 
         private static void SetUpConnection(string methodName)
         {
+            var previous = _connection;
             _connection = GetSqLiteConnection();
+            previous?.Close();
             if (_connection == null)
             {
                 HelperMethods.ReportSilentError($"{methodName}:Failed to load database", null);
@@ -116,7 +118,15 @@ namespace PrideRia.Core.Controllers
         private static SQLiteConnection TrySqliteConnection(string systemPath, string localSubdirectoryName)
         {
             SQLiteConnection c = new SQLiteConnection(PortablePath.Combine(systemPath, "ArkDatabase", localSubdirectoryName, "ark.sqlite"), true);
-            TestConnection(c);
+            try
+            {
+                TestConnection(c);
+            }
+            catch
+            {
+                c.Close();
+                throw;
+            }
             return c;
         }
 

@@ -40,7 +40,7 @@ namespace PrideRia.Core.Helpers
             {"ICS_CX_Check_Warranty_Follow_the_steps_below_to_verify_and_request_warranty","Follow the steps below to verify and request warranty support for your products. Intel® products sold as part of a computer system are covered by the system manufacturer."},
             {"ICS_CX_Check_Warranty_FPO_Number","Batch Number (FPO)"},
             {"ICS_CX_Check_Warranty_Frequently_Asked_Questions","Frequently Asked Questions"},
-            {"ICS_CX_Check_Warranty_Need_help_locating_or_identifying_the_markings_on_your_Int","Need help locating or identifying the markings on your IntelÂ® processors"},
+            {"ICS_CX_Check_Warranty_Need_help_locating_or_identifying_the_markings_on_your_Int","Need help locating or identifying the markings on your Intel® processors"},
             {"ICS_CX_Check_Warranty_Note","Note"},
             {"ICS_CX_Check_Warranty_or_Serial_Number_on_box","or Serial Number (on box)"},
             {"ICS_CX_Check_Warranty_or_Serial_Number_on_drive","SN or ISN (on drive)"},
@@ -779,7 +779,7 @@ namespace PrideRia.Core.Helpers
             {"ICS_CX_A_summary_of_your_request_will_be_emailed_to","Сводная информация о вашей заявке будет отправлена по электронной почте для"},
             {"ICS_CX_Access_Warranty_Information","Гарантийная информация для вашей продукции с маркой Intel®."},
             {"ICS_CX_Additional_Details","Дополнительная информация"},
-            {"ICS_CX_Additional_Details_Subtext","Пожалуйста, предоставьте налоговую и таможенную информацию для службы международной доставки. (Эта информация может потребоваться для всех стран и регионов.)"},
+            {"ICS_CX_Additional_Details_Subtext","Пожалуйста, предоставьте налоговую и таможенную информацию для службы международной доставки. (Эта информация может не потребоваться для всех стран и регионов.)"},
             {"ICS_CX_Additional_Details_Subtext1","Идентификатор клиента (необязательно): содержит поле, где вы можете указать внутренние идентификаторы вашей компании для этой гарантийной заявки."},
             {"ICS_CX_AdditionalEmailAddress","Дополнительный адрес эл. почты (необязательно): это поле для добавления другого адреса электронной почты для получения оповещений об этой гарантийной заявке."},
 

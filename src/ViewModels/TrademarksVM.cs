@@ -17,7 +17,7 @@ namespace PrideRia.Core.ViewModels
         {
             // CSS
             var style = new StringBuilder();
-            style.AppendFormat("body {{-webkit-text-size-adjust: none; margin: 20px; background-color: #f3f3f3; {0}font-family: IntelClear; }} .body-text-size{{ font-size:{1}; }} p {{ color: #555555; margin-bottom: 10px; }} .p-text-size{{ font-size:{1}; }} p.disclaimer {{ font: IntelClear-LightItalic; font-style: italic; }} p.copyright {{ margin-top: 20px; }} a {{ color: #0071c5; text-decoration: none; }}", "", "12px");
+            style.AppendFormat("body {{-webkit-text-size-adjust: none; margin: 20px; background-color: #f3f3f3; {0}font-family: IntelClear; }} .body-text-size{{ font-size:{1}; }} p {{ color: #555555; margin-bottom: 10px; }} .p-text-size{{ font-size:{1}; }} p.disclaimer {{ font-family: IntelClear-LightItalic; font-style: italic; }} p.copyright {{ margin-top: 20px; }} a {{ color: #0071c5; text-decoration: none; }}", "", "12px");
             string css = style.ToString();
 
             // Copywrite terms
