@@ -1,11 +1,14 @@
 using System;
 using System.Linq;
+using System.Threading;
 using PrideRia.Core.Controllers;
 using PrideRia.Core.Helpers;
 using PrideRia.Core.Models;
 using PrideRia.Core.Resources;
+using PrideRia.Core.ViewModels;
 using PrideRia.Core.Views;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using Xunit;
 
 namespace PrideRia.Tests
@@ -52,7 +55,9 @@ namespace PrideRia.Tests
 
             TapText(Global.Language);
             Assert.IsType<LanguagePage>(Phone.CurrentPage);
+            PrideRia.Core.App.showpopup = false;
             TapText("한국어");
+            PrideRia.Core.App.showpopup = true;
 
             Assert.Same(settings, Phone.CurrentPage);
             Assert.Equal("ko", SettingsController.CurrentLanguageCode);
@@ -65,6 +70,10 @@ namespace PrideRia.Tests
             Assert.IsType<GetStarted>(Phone.CurrentPage);
             Phone.Tap(1);
             Assert.Equal("https://supporttickets.intel.com/s/?language=ko", Phone.OpenedUris.Single());
+            // Its new view model is the one that shows the notice again on resume.
+            Phone.Sleep();
+            Phone.Resume();
+            Assert.True(Phone.Invoke(() => ((GetStartedVM)Phone.CurrentPage.BindingContext).ShowPopup));
         }
 
         [Fact]
@@ -185,6 +194,40 @@ namespace PrideRia.Tests
                 Phone.Back();
             }
             Assert.Empty(Phone.Errors);
+        }
+
+        [Fact]
+        public void TheBottomBarHighlightsOnlyTheLastTabAndACardTakesABoundIcon()
+        {
+            StartPhone();
+            Phone.Launch();
+            var nav = Phone.Invoke(() => new PrimaryNavigation { SelectedTab = "Products" });
+            Phone.Invoke(() => nav.SelectedTab = "MyIntel");
+            Assert.True(nav.ViewModel.MyIntelSelected);
+            Assert.False(nav.ViewModel.ProductsSelected);
+
+            var host = Phone.Invoke(() => new ContentView { BindingContext = new { Icon = "icon_error.png" } }.LoadFromXaml(
+                "<ContentView xmlns='http://xamarin.com/schemas/2014/forms' xmlns:views='clr-namespace:PrideRia.Core.Views;assembly=PrideRia'>"
+                + "<views:CardsControl ImgSource='{Binding Icon}' /></ContentView>"));
+            Assert.Equal("icon_error.png", ((CardsControl)host.Content).ImgSource);
+        }
+
+        [Fact]
+        public void ASpinnerStopsOnceItsPageCloses()
+        {
+            StartPhone();
+            Phone.Launch();
+            var spinner = Phone.Invoke(() => new SpinnerControl());
+            Func<string> frame = () => Phone.Invoke(() => ((FileImageSource)((Image)((AbsoluteLayout)spinner.Content).Children[1]).Source).File);
+            Push(Phone.Invoke(() => new ContentPage { Content = spinner }));
+            var shown = frame();
+            WaitFor(() => frame() != shown);
+
+            Phone.Back();
+            Thread.Sleep(300);
+            var closed = frame();
+            Thread.Sleep(500);
+            Assert.Equal(closed, frame());
         }
     }
 }
