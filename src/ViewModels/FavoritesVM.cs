@@ -185,10 +185,24 @@ namespace PrideRia.Core.ViewModels
                             GetProductPageCommandParameter = favorite;
                             ShowNoNetworkNavigateErrorMessage = true;
                             SpinnerVisible = false;
+                            _canSelect = true;
                         });
                         return;
                     }
-                    SelectFavorite(await HelperMethods.ConvertProduct(new SeriesProduct(favorite)));
+                    SalesforceProduct product;
+                    try
+                    {
+                        product = await HelperMethods.ConvertProduct(new SeriesProduct(favorite));
+                    }
+                    catch (Exception e)
+                    {
+                        HelperMethods.ReportUserError("ProductPage:ConvertProduct failed", e);
+                        GetProductPageCommandParameter = favorite;
+                        ShowNoNetworkNavigateErrorMessage = true;
+                        _canSelect = true;
+                        return;
+                    }
+                    SelectFavorite(product);
                 }
                 else
                 {

@@ -259,6 +259,7 @@ namespace PrideRia.Core.ViewModels
             {
                 CompatibleProductsVisible = true;
             }
+            ShowLoadDataMessage = false;
         }
 
         private void ToggleCompare()

@@ -333,6 +333,7 @@ namespace PrideRia.Core.ViewModels
         {
             ShowNoNetworkErrorMessage = false;
             ShowDatabaseErrorMessage = false;
+            ShowErrorMessage = false;
             SpinnerVisible = true;
 
             var tOData = new ODataController();

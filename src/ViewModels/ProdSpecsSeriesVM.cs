@@ -300,6 +300,7 @@ namespace PrideRia.Core.ViewModels
             }
 
             FilteredProductList = FilterProductList(ProductList, MarketSegments.All);
+            ShowErrorMessage = false;
 
         }
 
@@ -350,6 +351,7 @@ namespace PrideRia.Core.ViewModels
             }
 
             FilteredProductList = FilterProductList(ProductList, MarketSegments.All);
+            ShowErrorMessage = false;
         }
 
         public ObservableCollection<SeriesProduct> FilterProductList(List<SeriesProduct> productList, MarketSegments marketSegment)
@@ -406,7 +408,7 @@ namespace PrideRia.Core.ViewModels
         {
             CompareQueueFull = HelperMethods.IsCompareQueueFull();
 
-            foreach (var product in FilteredProductList)
+            foreach (var product in ProductList)
             {
                 product.IsSelectedForCompare = SettingsController.IsInCompareList(product);
 

@@ -46,12 +46,12 @@ namespace PrideRia.Core.ViewModels
 			{
 				if (SetField(ref _searchText, value))
 				{					
-					if (_searchText.Length >= SalesforceApiController.MinimumProductSearchLength)
+					if (_searchText != null && _searchText.Length >= SalesforceApiController.MinimumProductSearchLength)
 					{
 						ExampleVisible = false;
 						ResultsVisible = true;
 
-						Task.Run(async () => await SearchAsync(_searchText));
+						Device.BeginInvokeOnMainThread(async () => await SearchAsync(value));
 					}
 					else
 					{
@@ -302,7 +302,8 @@ namespace PrideRia.Core.ViewModels
 
 		public async Task SearchAsync(string searchString)
 		{
-			if (string.IsNullOrEmpty(searchString))
+			// A search for text that has changed since is dropped, so that only the latest shows.
+			if (string.IsNullOrEmpty(searchString) || searchString != _searchText)
 			{
 				return;
 			}
@@ -315,6 +316,7 @@ namespace PrideRia.Core.ViewModels
 
 				var regex = new Regex(string.Format("^.*{0}.*$", Regex.Escape(searchString)), RegexOptions.IgnoreCase);
 				var results = new ObservableCollection<SearchDataResult>();
+				CodeNamesVisible = false;
 
 				if (SqliteController.CodeNames != null)
 				{
@@ -567,7 +569,7 @@ namespace PrideRia.Core.ViewModels
 					return;
 				}
 
-				if (result != null)
+				if (result != null && searchString == _searchText)
 				{
 					SupportRequestResults = new ObservableCollection<Case>(result);
 					ShowNoNetworkErrorMessage = false;

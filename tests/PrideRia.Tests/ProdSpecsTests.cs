@@ -6,6 +6,7 @@ using PrideRia.Core.Controllers;
 using PrideRia.Core.Helpers;
 using PrideRia.Core.Models;
 using PrideRia.Core.Resources;
+using PrideRia.Core.ViewModels;
 using PrideRia.Core.Views;
 using StandIn;
 using Xamarin.Forms;
@@ -68,9 +69,48 @@ namespace PrideRia.Tests
             SqliteController.RefreshConnection();
             Phone.Invoke(() => Phone.App.MainPage = new NavigationPage(new ProdSpecsHome()));
             WaitFor(() => Phone.Screen().Contains(Global.NoDatabase));
+            SettingsController.ServerUrl = "http://127.0.0.1:9"; // the download fails once
             TapOn(Global.RetryDownloadingDatabase);
+            WaitFor(() => Phone.Screen().Contains(Global.DownloadDatabaseErrorMessage));
+            SettingsController.ServerUrl = Server.Urls.First();
+            TapOn(Global.Retry);
             WaitFor(() => Phone.Screen().Contains("row: Processors"));
             Assert.DoesNotContain(Global.NoDatabase, Phone.Screen());
+            Assert.DoesNotContain(Global.DownloadDatabaseErrorMessage, Phone.Screen());
+        }
+
+        [Fact]
+        public void ScreensOpenedWhileTheDatabaseIsUnreadableLoadOnRetry()
+        {
+            StartAtProductSpecifications();
+            var processors = SqliteController.SharedInstance.GetTopLevelCategories().First(c => c.Name == "Processors");
+            var series = SqliteController.SharedInstance.GetCategoryByArkId("90111").First();
+            var codeName = SqliteController.CodeNames.First(c => c.Name == "Bramble Creek");
+            var id = SqliteController.Products.First(p => p.Name == "Auklet A3-310 Processor").ProductId.ToString();
+            var product = SqliteController.SharedInstance.GetProductsById(id, true).First();
+            var pages = new (Func<Page> Create, string Shown)[]
+            {
+                (() => new ProdSpecsCategory(processors), "Auklet Processors"),
+                (() => new ProdSpecsSeries(series), "Auklet A3-310 Processor"),
+                (() => new ProdSpecsSeries(codeName), "Auklet A5-540K Processor"),
+                (() => new ProdSpecsDetailsHome(new SeriesProduct(product), product.CategoryName), Global.OrderingCompliance),
+            };
+            var database = Path.Combine(DataDir, "ArkDatabase");
+            foreach (var page in pages)
+            {
+                Directory.Move(database, database + ".away");
+                SqliteController.RefreshConnection();
+                Phone.Invoke(() => Phone.App.MainPage.Navigation.PushAsync(page.Create()));
+                Phone.WaitIdle();
+                Assert.DoesNotContain(page.Shown, Phone.Screen());
+
+                Directory.Move(database + ".away", database);
+                SqliteController.RefreshConnection();
+                TapOn(Global.Retry);
+                Assert.Contains(page.Shown, Phone.Screen());
+                Assert.DoesNotContain(Global.Retry, Phone.Screen());
+                Phone.Back();
+            }
         }
 
         [Fact]
@@ -86,6 +126,16 @@ namespace PrideRia.Tests
             TapOn(Global.Desktop);
             Assert.DoesNotContain("Auklet A3-320U Processor", Phone.Screen());
             Assert.Contains("Auklet A3-310 Processor", Phone.Screen());
+
+            // Taken out of the compare queue while the filter hides it: shown again, it is chosen anew.
+            TapCheckBoxOf("Auklet A3-310 Processor");
+            TapOn(Global.Mobile);
+            TapOn(Global.Compare + " / 1");
+            TapCheckBoxOf("Auklet A3-310 Processor");
+            Phone.Back();
+            TapOn(Global.Desktop);
+            TapCheckBoxOf("Auklet A3-310 Processor");
+            Assert.Single(SettingsController.ProductCompareList);
         }
 
         [Fact]
@@ -160,6 +210,13 @@ namespace PrideRia.Tests
             WaitFor(() => Phone.Screen().Contains("row: Auklet A3-310 Processor"));
             TapOn("row: Auklet 3 Series");
             Assert.IsType<Favorites>(Phone.CurrentPage);
+
+            // The product cannot be looked up while the session is gone; it can be chosen again after.
+            ServerStore.Change(s => { s.AccessTokens.Clear(); s.RefreshTokens.Clear(); return 0; });
+            TapOn("row: Auklet A3-310 Processor");
+            Assert.Contains(Global.NoNetworkConnection, Phone.Screen());
+            TapOn(Global.Close);
+            SignIn();
             TapOn("row: Auklet A3-310 Processor");
             Assert.IsType<RequestSupportTroubleshootingDetails>(Phone.CurrentPage);
         }
@@ -197,6 +254,15 @@ namespace PrideRia.Tests
             Assert.IsType<ProdSpecsSeries>(Phone.CurrentPage);
             Assert.Contains("Auklet A3-310 Processor", Phone.Screen());
             Assert.Contains("Auklet A5-540K Processor", Phone.Screen());
+
+            // Text shortened at once, then cleared: no results of the longer text come back.
+            Phone.Back();
+            var search = (SearchVM)Phone.CurrentPage.BindingContext;
+            Phone.Invoke(() => { search.SearchText = "A5-510"; search.SearchText = "A5"; });
+            System.Threading.Thread.Sleep(500);
+            Assert.DoesNotContain("Auklet A5-510", Phone.Screen());
+            Phone.Type(Number(Lines().Last(l => l.Contains("Entry:"))), null);
+            Assert.DoesNotContain("Auklet A5-510", Phone.Screen());
         }
 
         [Fact]
@@ -214,6 +280,7 @@ namespace PrideRia.Tests
             });
             SignIn();
             Phone.Invoke(() => Phone.App.MainPage.Navigation.PushAsync(new Search()));
+            TapOn(Global.ProductSpecifications);
             TapOn(Global.SupportHistory);
 
             Search("boot", "10001");
@@ -239,7 +306,7 @@ namespace PrideRia.Tests
             Phone.Launch();
             WaitFor(() => SettingsController.LastDataRefresh > DateTime.MinValue && !ODataController.DatabaseUpdating);
             Phone.Invoke(() => Phone.App.MainPage = new NavigationPage(new ProdSpecsHome()));
-            Phone.WaitIdle();
+            WaitFor(() => Phone.Screen().Contains("row: Processors")); // the categories load in the background
         }
 
         /// <summary>Home → category → family → series of the catalogue's "Auklet 3 Series".</summary>
