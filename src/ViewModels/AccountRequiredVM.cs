@@ -161,6 +161,8 @@ namespace PrideRia.Core.ViewModels
 
         private static void AddSupportHistoryLoginHandler(Page page)
         {
+            // A sign-in or sign-up left unfinished keeps its handler: take it off first, so that only one runs
+            MessagingCenter.Unsubscribe<Login>(page, LoginRouter.LoginTargetMessages[LoginTarget.SupportHistory]);
             MessagingCenter.Subscribe<Login>(page, LoginRouter.LoginTargetMessages[LoginTarget.SupportHistory], (sender) =>
             {
                 Device.BeginInvokeOnMainThread(() => 
@@ -176,6 +178,7 @@ namespace PrideRia.Core.ViewModels
         {
             if (NetworkController.SharedInstance.NetworkConnected)
             {
+                MessagingCenter.Unsubscribe<Login>(page, LoginRouter.LoginTargetMessages[target]);
                 MessagingCenter.Subscribe<Login>(page, LoginRouter.LoginTargetMessages[target], (sender) =>
                 {
                     Device.BeginInvokeOnMainThread(async () =>
@@ -201,6 +204,7 @@ namespace PrideRia.Core.ViewModels
 
         private async static Task RequestSupportSignUp(LoginTarget target, Page page)
         {
+            MessagingCenter.Unsubscribe<Login>(page, LoginRouter.LoginTargetMessages[target]);
             MessagingCenter.Subscribe<Login>(page, LoginRouter.LoginTargetMessages[target], (sender) =>
             {
                 Device.BeginInvokeOnMainThread(async () => 
@@ -224,6 +228,7 @@ namespace PrideRia.Core.ViewModels
             if (NetworkController.SharedInstance.NetworkConnected)
             {
                 // Defines that when the user logs in from the Request Support Warranty, route to the correct URL of your area Troubleshooting Questions
+                MessagingCenter.Unsubscribe<Login>(page, LoginRouter.LoginTargetMessages[target]);
                 MessagingCenter.Subscribe<Login>(page, LoginRouter.LoginTargetMessages[target], (sender) =>
                 {
                     Device.BeginInvokeOnMainThread(async () => 
@@ -263,6 +268,7 @@ namespace PrideRia.Core.ViewModels
         private async Task RequestSupportTroubleshootingSignUp(LoginTarget target, Page page, SeriesProduct product)
         {
             // Defines that when the user Signs Up from the Request Support Warranty, route to the correct URL of your area Troubleshooting Questions
+            MessagingCenter.Unsubscribe<Login>(page, LoginRouter.LoginTargetMessages[target]);
             MessagingCenter.Subscribe<Login>(page, LoginRouter.LoginTargetMessages[target], (sender) =>
             {
                 Device.BeginInvokeOnMainThread(async () => 

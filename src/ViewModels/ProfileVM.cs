@@ -90,6 +90,7 @@ namespace PrideRia.Core.ViewModels
                 return;
             }
 
+            MessagingCenter.Unsubscribe<Login>(this, LoginRouter.LoginTargetMessages[LoginTarget.Profile]);
             MessagingCenter.Subscribe<Login>(this, LoginRouter.LoginTargetMessages[LoginTarget.Profile], sender =>
             {
                 Device.BeginInvokeOnMainThread(async () =>
@@ -110,6 +111,7 @@ namespace PrideRia.Core.ViewModels
 
         async Task SignUp()
         {
+            MessagingCenter.Unsubscribe<Login>(this, LoginRouter.LoginTargetMessages[LoginTarget.Profile]);
             MessagingCenter.Subscribe<Login>(this, LoginRouter.LoginTargetMessages[LoginTarget.Profile], sender =>
 
             {

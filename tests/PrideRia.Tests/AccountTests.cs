@@ -37,6 +37,18 @@ namespace PrideRia.Tests
             Assert.IsType<AccountRequired>(Phone.CurrentPage);
         }
 
+        /// <summary>Opens sign-in or sign-up with the element of that text and backs out before signing in; the sign-in page waits for the user meanwhile.</summary>
+        private void LeaveWithoutSigningIn(string text)
+        {
+            var page = Phone.CurrentPage;
+            Phone.MapUrl = url => SettingsController.ApplyServerUrl(url.Replace("/oauth2/authorize", "/oauth2/success"));
+            Phone.Tap(Number(text));
+            Assert.NotSame(page, Phone.CurrentPage);
+            Phone.Back();
+            Assert.Same(page, Phone.CurrentPage);
+            Phone.MapUrl = SettingsController.ApplyServerUrl;
+        }
+
         private string[] Stack() => Phone.Invoke(() => Phone.App.MainPage.Navigation.NavigationStack.Select(p => p.GetType().Name).ToArray());
 
         /// <summary>Fills the first two sign-up pages and goes on to the legal page.</summary>
@@ -61,16 +73,37 @@ namespace PrideRia.Tests
         public void SignInStoresTheTokensReadsTheUserAndOpensTheTarget()
         {
             OpenAccountWall();
+            LeaveWithoutSigningIn(Global.SignUp);
+            LeaveWithoutSigningIn(Global.SignIn);
+            var pushed = 0;
+            Phone.Invoke(() => ((NavigationPage)Phone.App.MainPage).Pushed += (s, e) => pushed += e.Page is RequestSupportProdSelection ? 1 : 0);
 
             Phone.Tap(Number(Global.SignIn));
 
             WaitFor(() => Phone.CurrentPage is RequestSupportProdSelection);
+            Phone.WaitIdle();
+            Assert.Equal(1, pushed);
             Assert.Equal(new[] { nameof(GetStarted), nameof(RequestSupportProdSelection) }, Stack());
             Assert.True(SalesforceApiController.LoggedIn());
             Assert.False(string.IsNullOrEmpty(SettingsController.RefreshToken));
             WaitFor(() => SalesforceApiController.User != null);
             Assert.Equal(ServerStore.UserEmail, SalesforceApiController.User.Email);
             Assert.Equal(ServerStore.UserName, SalesforceApiController.User.Name);
+        }
+
+        [Fact]
+        public void SignInOnTheTroubleshootingWallAfterALeftOneOpensTheQuestionsOnce()
+        {
+            StartPhone(withServer: true);
+            Phone.Launch();
+            Phone.Invoke(() => new LoginRouter().GotoRequestSupportTroubleshooting((ContentPage)Phone.CurrentPage, Product));
+            Phone.WaitIdle();
+            LeaveWithoutSigningIn(Global.SignIn);
+
+            Phone.Tap(Number(Global.SignIn));
+            WaitFor(() => Phone.CurrentPage is RequestSupportTroubleshootingDetails);
+            Phone.WaitIdle();
+            Assert.Equal(new[] { nameof(GetStarted), nameof(RequestSupportTroubleshootingDetails) }, Stack());
         }
 
         [Fact]
@@ -188,9 +221,12 @@ namespace PrideRia.Tests
             Phone.Launch();
             Phone.Invoke(() => Phone.App.MainPage.Navigation.PushAsync(new Profile()));
             Phone.WaitIdle();
+            LeaveWithoutSigningIn(Global.SignUp);
+            LeaveWithoutSigningIn(Global.SignIn);
             Phone.Tap(Number(Global.SignIn));
-            WaitFor(() => Phone.CurrentPage is Profile);
+            WaitFor(() => !(Phone.CurrentPage is Login));
             Phone.WaitIdle();
+            Assert.Equal(new[] { nameof(GetStarted), nameof(Profile) }, Stack());
             Assert.Contains(ServerStore.UserName, Phone.Screen());
 
             // A copy of the data folder is the saved session a restart finds
