@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 using PrideRia.Core.Helpers;
 using PrideRia.Core.Models;
 
+using Newtonsoft.Json;
+
 using Xamarin.Forms;
 
 namespace PrideRia.Core.Controllers
@@ -126,24 +128,24 @@ namespace PrideRia.Core.Controllers
             string url = string.Format("{0}{1}{2}", Domain, BASE_API_PATH, REGISTER);
             var content = new StringBuilder();
             content.Append("{ ");
-            content.AppendFormat("\"{0}\": \"{1}\", ", "FirstName",
-                newUser.FirstName.Replace("\\", "\\\\").Replace("\"", "\\\""));
-            content.AppendFormat("\"{0}\": \"{1}\", ", "LastName",
-                newUser.LastName.Replace("\\", "\\\\").Replace("\"", "\\\""));
-            content.AppendFormat("\"{0}\": \"{1}\", ", "Email",
-                newUser.Email.Replace("\\", "\\\\").Replace("\"", "\\\""));
-            content.AppendFormat("\"{0}\": \"{1}\", ", "CountryPhone",
-                newUser.PhoneCountryCode.Replace("\"", "\\\""));
-            content.AppendFormat("\"{0}\": \"{1}\", ", "Phone",
-                newUser.Phone.Replace("\"", "\\\""));
-            content.AppendFormat("\"{0}\": \"{1}\", ", "Country",
-                newUser.CountryCode.Replace("\"", "\\\""));
-            content.AppendFormat("\"{0}\": \"{1}\", ", "Language",
-                newUser.LanguageCode.Replace("\"", "\\\""));
-            content.AppendFormat("\"{0}\": \"{1}\", ", "UserName",
-                newUser.Username.Replace("\\", "\\\\").Replace("\"", "\\\""));
-            content.AppendFormat("\"{0}\": \"{1}\"", "Password",
-                newUser.ThatWhichCannotBeNamed.Replace("\\", "\\\\").Replace("\"", "\\\""));
+            content.AppendFormat("\"{0}\": {1}, ", "FirstName",
+                JsonConvert.ToString(newUser.FirstName));
+            content.AppendFormat("\"{0}\": {1}, ", "LastName",
+                JsonConvert.ToString(newUser.LastName));
+            content.AppendFormat("\"{0}\": {1}, ", "Email",
+                JsonConvert.ToString(newUser.Email));
+            content.AppendFormat("\"{0}\": {1}, ", "CountryPhone",
+                JsonConvert.ToString(newUser.PhoneCountryCode));
+            content.AppendFormat("\"{0}\": {1}, ", "Phone",
+                JsonConvert.ToString(newUser.Phone));
+            content.AppendFormat("\"{0}\": {1}, ", "Country",
+                JsonConvert.ToString(newUser.CountryCode));
+            content.AppendFormat("\"{0}\": {1}, ", "Language",
+                JsonConvert.ToString(newUser.LanguageCode));
+            content.AppendFormat("\"{0}\": {1}, ", "UserName",
+                JsonConvert.ToString(newUser.Username));
+            content.AppendFormat("\"{0}\": {1}", "Password",
+                JsonConvert.ToString(newUser.ThatWhichCannotBeNamed));
             content.Append(" }");
 
             var request = new ApiController();
@@ -153,6 +155,11 @@ namespace PrideRia.Core.Controllers
                 (long)(DateTime.UtcNow - startTime).TotalMilliseconds, ANALYTICS_NAME, REGISTER);
             content.Clear();
 
+            var failure = response as string;
+            if (failure != null)
+            {
+                throw new Exception(failure);
+            }
             HelperMethods.DebugLog(string.Format("personid={0}", (string)response.personid));
             HelperMethods.DebugLog(string.Format("enterpriseid={0}", (string)response.enterpriseid));
             var result = new MulesoftBaseResult((string)response.result);
@@ -180,12 +187,12 @@ namespace PrideRia.Core.Controllers
             string url = string.Format("{0}{1}{2}", Domain, BASE_API_PATH, RESEND_REGISTER_EMAIL);
             var content = new StringBuilder();
             content.Append("{ ");
-            content.AppendFormat("\"{0}\": \"{1}\", ", "login_id",
-                user.Username.Replace("\\", "\\\\").Replace("\"", "\\\""));
-            content.AppendFormat("\"{0}\": \"{1}\", ", "email_address",
-                user.Email.Replace("\\", "\\\\").Replace("\"", "\\\""));
-            content.AppendFormat("\"{0}\": \"{1}\"", "language_code",
-                user.LanguageCode.Replace("\"", "\\\""));
+            content.AppendFormat("\"{0}\": {1}, ", "login_id",
+                JsonConvert.ToString(user.Username));
+            content.AppendFormat("\"{0}\": {1}, ", "email_address",
+                JsonConvert.ToString(user.Email));
+            content.AppendFormat("\"{0}\": {1}", "language_code",
+                JsonConvert.ToString(user.LanguageCode));
             content.Append(" }");
 
             var request = new ApiController();
@@ -193,6 +200,11 @@ namespace PrideRia.Core.Controllers
             dynamic response = await request.Post(url, content.ToString(), Mellon);
             DependencyService.Get<IAnalytics>().LogTiming("api",
                 (long)(DateTime.UtcNow - startTime).TotalMilliseconds, ANALYTICS_NAME, RESEND_REGISTER_EMAIL);
+            var failure = response as string;
+            if (failure != null)
+            {
+                throw new Exception(failure);
+            }
             var result = new MulesoftBaseResult((string)response.result);
             if (!result.IsSuccess)
             {

@@ -119,6 +119,7 @@ namespace PrideRia.Core.ViewModels
 
         private bool ValidateConfirmThatWhichCannotBeNamed()
         {
+            ((DoesStringMatchValueRule<string>)_confirmThatWhichCannotBeNamed.Validations[2]).ComparisonString = _thatWhichCannotBeNamed.Value;
             return _confirmThatWhichCannotBeNamed.Validate();
         }
 

@@ -89,6 +89,7 @@ namespace PrideRia.Core.ViewModels
 
                 var mulesoftControler = new MulesoftApiController();
                 await mulesoftControler.RegisterNewAccount(NewUser);
+                SpinnerVisible = false;
 
                 await Application.Current.MainPage.Navigation.PushAsync(new SignUpConfirmation(NewUser, _target));
             }

@@ -116,6 +116,8 @@ namespace PrideRia.Core.Views
                     }
                     else
                     {
+                        MessagingCenter.Unsubscribe<NavbarControlVM>(this,
+                            NavbarControlVM.MessagesDictionary[MessageKeys.LoginGoBack]);
                         if (Navigation.NavigationStack.Count <= 1)
                         {
                             GotoInitialView();
