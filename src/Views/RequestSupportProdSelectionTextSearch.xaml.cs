@@ -45,7 +45,7 @@ namespace PrideRia.Core.Views
 			NavigationPage.SetHasNavigationBar(this, false);
 			InitializeComponent();
 
-			// The results show the products the view model found, with the template of the .2 piece
+			// The results show the products the view model found, with the template of CreateSearchListItemTemplate
 			resultsList.ItemTemplate = CreateSearchListItemTemplate();
 		}
 
