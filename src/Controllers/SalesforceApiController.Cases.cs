@@ -20,7 +20,7 @@ namespace PrideRia.Core.Controllers
         public async Task<string> CreateCase(Case newCase)
         {
             string postBody = CreateCasePostBody(newCase);
-            var result = await Post($"{CustomApiBaseUrl}cases/createrequest", postBody, "cases/createrequest");
+            var result = await Post($"{CustomApiBaseUrl}{CREATE_CASE}", postBody, ANALYTICS_CREATE_CASE);
 
             if(!result.IsSuccess)
             {
@@ -37,7 +37,7 @@ namespace PrideRia.Core.Controllers
         public async Task<string> UpdateCase(Case draftCase)
         {
             string postBody = CreateCasePostBody(draftCase);
-            var result = await Post($"{CustomApiBaseUrl}cases/updaterequest", postBody, "cases/updaterequest");
+            var result = await Post($"{CustomApiBaseUrl}{UPDATE_CASE}", postBody, ANALYTICS_UPDATE_CASE);
 
             if (!result.IsSuccess)
             {

@@ -16,13 +16,13 @@ namespace PrideRia.Core.Controllers
         private static readonly Version _appSupportedApiVersion = new Version(1,0);
 
         private readonly String
-            ANALYTICS_CASE_ACTIVITY_CLOSE = String.Format("{0} close","cases/caseactivity");
+            ANALYTICS_CASE_ACTIVITY_CLOSE = String.Format("{0} close",CASE_ACTIVITY);
 
         private readonly String
-             ANALYTICS_CASE_ACTIVITY_COMMENT = String.Format("{0} comment","cases/caseactivity");
+             ANALYTICS_CASE_ACTIVITY_COMMENT = String.Format("{0} comment",CASE_ACTIVITY);
                
          private readonly String
-             ANALYTICS_CASE_ACTIVITY_COMMENT_WITH_FILE = String.Format("{0} comment and file", "cases/caseactivity");
+             ANALYTICS_CASE_ACTIVITY_COMMENT_WITH_FILE = String.Format("{0} comment and file", CASE_ACTIVITY);
 
         /// <summary>
         /// The number of characters required before a product search string will trigger an http request

@@ -36,7 +36,7 @@ namespace PrideRia.Core.Controllers
             localizationBody.Append(" ]");
             localizationBody.Append(" }");
 
-            SalesforceWrapper wrapper = await Post(string.Format("{0}{1}", CustomApiBaseUrl, "localization"), localizationBody.ToString(), "localization");
+            SalesforceWrapper wrapper = await Post(string.Format("{0}{1}", CustomApiBaseUrl, LOCALIZATION), localizationBody.ToString(), ANALYTICS_LOCALIZATION);
             
             if (!wrapper.IsSuccess){ throw new SalesforceException(wrapper.Code, wrapper.ErrorContent); }
 

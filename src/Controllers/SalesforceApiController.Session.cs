@@ -25,9 +25,9 @@ namespace PrideRia.Core.Controllers
 			try
 			{
 				var requestStarted = DateTime.UtcNow;
-				var response = await api.Post(string.Format("{0}{1}", AuthApiBaseUrl, "oauth2/token"), data.ToString(), "application/x-www-form-urlencoded", AccessCode, ClientId);
+				var response = await api.Post(string.Format("{0}{1}", AuthApiBaseUrl, TOKEN), data.ToString(), "application/x-www-form-urlencoded", AccessCode, ClientId);
 				
-				DependencyService.Get<IAnalytics>().LogTiming("api", (int)(DateTime.UtcNow - requestStarted).TotalMilliseconds, ANALYTICS_NAME, "oauth2/token");
+				DependencyService.Get<IAnalytics>().LogTiming("api", (int)(DateTime.UtcNow - requestStarted).TotalMilliseconds, ANALYTICS_NAME, ANALYTICS_TOKEN);
 				if (!response.IsSuccess)
 				{
 					ClearUserData();
@@ -52,7 +52,7 @@ namespace PrideRia.Core.Controllers
 		{
 			var postData = string.Format("token={0}", WebUtility.UrlEncode(AccessCode));
 
-			var response = await Post($"{SalesforceBaseUrl}oauth2/revoke", postData, "oauth2/revoke", "application/x-www-form-urlencoded");
+			var response = await Post($"{SalesforceBaseUrl}{REVOKE}", postData, ANALYTICS_REVOKE, "application/x-www-form-urlencoded");
 			if (!response.IsSuccess)
 			{
 				throw new SalesforceException(response.Code, response.ErrorContent);
@@ -66,7 +66,7 @@ namespace PrideRia.Core.Controllers
 		{
 			var postData = string.Format("token={0}", WebUtility.UrlEncode(AccessCode));
 
-			var response = await Post($"{SalesforceBaseUrl}oauth2/revoke", postData, "oauth2/revoke", "application/x-www-form-urlencoded");
+			var response = await Post($"{SalesforceBaseUrl}{REVOKE}", postData, ANALYTICS_REVOKE, "application/x-www-form-urlencoded");
 			if (!response.IsSuccess)
 			{
 				throw new SalesforceException(response.Code, response.ErrorContent);

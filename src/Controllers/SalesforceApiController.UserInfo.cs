@@ -23,7 +23,7 @@ namespace PrideRia.Core.Controllers
 
 			try
 			{
-				response = await Get(string.Format("{0}{1}", SalesforceBaseUrl, "oauth2/userinfo"), "oauth2/userinfo");
+				response = await Get(string.Format("{0}{1}", SalesforceBaseUrl, USER_INFO), ANALYTICS_USER_INFO);
 			}
 			catch (Exception e)
 			{
