@@ -122,10 +122,10 @@ namespace PrideRia.Core.Controllers
                 throw new Exception("GetCaseTimeline: caseNumber cannot be null");
             }
 
-            var wrapper = new Case { CaseNumber = caseNumber };
-            wrapper = await GetCaseTimeline(wrapper);
+            var supportRequest = new Case { CaseNumber = caseNumber };
+            supportRequest = await GetCaseTimeline(supportRequest);
 
-            return wrapper.TimeLine;
+            return supportRequest.TimeLine;
         }
     }
 }

@@ -17,8 +17,7 @@ namespace PrideRia.Core.Controllers
             if (!result.IsSuccess)
                 throw new SalesforceException(result.Code, result.ErrorContent);
 
-            var tempEpmConfig = (string)result.SuccessContent.ProductEPMId;
-            if (tempEpmConfig != epmId)
+            if ((string)result.SuccessContent.ProductEPMId != epmId)
                 throw new Exception(string.Format("Returned product EPM Id {0} doesn't match requested product {1} for {2}", (string)result.SuccessContent.ProductEPMId, epmId, url));
 
             var childProducts = new List<SalesforceProduct> ();

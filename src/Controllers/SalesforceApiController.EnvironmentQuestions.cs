@@ -49,27 +49,26 @@ namespace PrideRia.Core.Controllers
                     HelpText = (string)evInfo.EVHelpText
                 };
 
-                CaseDetail x = caseDetail;
                 switch ((string)evInfo.EVFieldType)
                 {
                     case "TextBox":
-                        x.FieldType = FieldType.TextBox;
+                        caseDetail.FieldType = FieldType.TextBox;
                         break;
                     case "PickList":
-                        x.FieldType = FieldType.PickList;
+                        caseDetail.FieldType = FieldType.PickList;
                         break;
                     default:
-                        x.FieldType = FieldType.TextBox;
+                        caseDetail.FieldType = FieldType.TextBox;
                         break;
                 }
 
 
-                if (x.FieldType == FieldType.PickList)
+                if (caseDetail.FieldType == FieldType.PickList)
                 {
                     if (evInfo.EVAnswers == null)
                     {
                         HelperMethods.ReportSilentError(
-                            $"SalesforceApiController:No answers (null) for {x.QuestionNumber} from {url}", null);
+                            $"SalesforceApiController:No answers (null) for {caseDetail.QuestionNumber} from {url}", null);
                         continue;
                     }
 
@@ -80,18 +79,18 @@ namespace PrideRia.Core.Controllers
                             AnswerNumber = (string)evAnswers.EVAnswerNumber,
                             Answer = (string)evAnswers.EVAnswer
                         };
-                        x.Answers.Add(caseDetailAnswer);
+                        caseDetail.Answers.Add(caseDetailAnswer);
                     }
 
-                    if (x.Answers.Count == 0)
+                    if (caseDetail.Answers.Count == 0)
                     {
                         HelperMethods.ReportSilentError(
-                            $"SalesforceApiController:No answers (0 count) for {x.QuestionNumber} from {url}", null);
+                            $"SalesforceApiController:No answers (0 count) for {caseDetail.QuestionNumber} from {url}", null);
                         continue;
                     }
                 }
 
-                caseDetailsList.Add(x);
+                caseDetailsList.Add(caseDetail);
 
             }
             return caseDetailsList;

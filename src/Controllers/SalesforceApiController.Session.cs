@@ -92,7 +92,7 @@ namespace PrideRia.Core.Controllers
 		public static DateTime CalculateTokenExpiration(string issuedAtMillisecondsString)
 		{
 			long time = 0;
-			var parsed = long.TryParse(issuedAtMillisecondsString, out time);
+			long.TryParse(issuedAtMillisecondsString, out time);
 			var issueTimeEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(time);
 			return issueTimeEpoch.AddHours(TokenExpirationHours).AddMinutes(-5);
 		}

@@ -39,49 +39,49 @@ namespace PrideRia.Core.Controllers
 	            nodeId,
 	            epmId);
 
-	        var m = await Get(
+	        var result = await Get(
 	            url,
 	            ANALYTICS_TROUBLESHOOTING_QUESTIONS);
 
-            if (!m.IsSuccess)
+            if (!result.IsSuccess)
 	        {
-	            throw new SalesforceException(m.Code, m.ErrorContent);
+	            throw new SalesforceException(result.Code, result.ErrorContent);
 	        }
 
 	        var ret = new List<CaseDetail>();
 
-	        if (m.SuccessContent == null)
+	        if (result.SuccessContent == null)
 	        {
 	            return ret;
 	        }
 
-	        if (m.SuccessContent.ProductEPMId != epmId)
+	        if (result.SuccessContent.ProductEPMId != epmId)
 	        {
-	            throw new Exception($"Returned product EPM Id {(string)m.SuccessContent.ProductEPMId} doesn't match requested product {epmId}");
+	            throw new Exception($"Returned product EPM Id {(string)result.SuccessContent.ProductEPMId} doesn't match requested product {epmId}");
 	        }
             
-            if (m.SuccessContent.TSInfo == null)
+            if (result.SuccessContent.TSInfo == null)
             {
                 return ret;
             }
 
-            foreach (var jt in m.SuccessContent.TSInfo)
+            foreach (var tsInfo in result.SuccessContent.TSInfo)
             {
                 var item = 
                     new CaseDetail
                     {
-                        QuestionNumber = (string)jt.TSQuestionNumber,
-                        Question = (string)jt.TSQuestion,
-                        Level = (int?)jt.TSLevel
+                        QuestionNumber = (string)tsInfo.TSQuestionNumber,
+                        Question = (string)tsInfo.TSQuestion,
+                        Level = (int?)tsInfo.TSLevel
                     };
 
-                if (jt.TSAnswers == null)
+                if (tsInfo.TSAnswers == null)
                 {
                     HelperMethods.ReportSilentError($"ProductTroubleshootingQuestions:No answers (null) for {item.QuestionNumber} from {url}", null);
                 }
                 else
                 {
-                    foreach (var answer in jt.TSAnswers)
+                    foreach (var answer in tsInfo.TSAnswers)
                     {
                         var detailAnswer = new CaseDetailAnswer
                         {
