@@ -108,9 +108,7 @@ namespace PrideRia.Core.Controllers
         private async Task<string> LoadCachedJson()
         {
             var fileHelper = new FileHelper();
-            var cachedJson = await fileHelper.ReadJson(string.Format(CONTACT_SUPPORT_FILE_NAME_BASE, SettingsController.GetSupportedLanguageCode()));
-
-            return cachedJson;
+            return await fileHelper.ReadJson(string.Format(CONTACT_SUPPORT_FILE_NAME_BASE, SettingsController.GetSupportedLanguageCode()));
         }
 
 		public ContactSupportController()
