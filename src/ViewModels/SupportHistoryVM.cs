@@ -388,9 +388,7 @@ namespace PrideRia.Core.ViewModels
                     SalesforceApiController salesforceApiContoller = new SalesforceApiController();
 
                     // Draft needs completing - goto TSQ (tell them they need a question answered) 
-                    Case caseDetail = await salesforceApiContoller.GetCaseSummary(supportRequest.CaseNumber, supportRequest); //  TSQ
-
-                    supportRequest = caseDetail;
+                    supportRequest = await salesforceApiContoller.GetCaseSummary(supportRequest.CaseNumber, supportRequest); //  TSQ
 
 
 

@@ -204,15 +204,15 @@ namespace PrideRia.Core.ViewModels
             Device.BeginInvokeOnMainThread(async () =>
             {
                 CanPost(false);
-                var attachment = await AttachmentHelpers.AttachFile();
-                if (attachment.Success)
+                var wrapper = await AttachmentHelpers.AttachFile();
+                if (wrapper.Success)
                 {
-                    Attachments.Add(attachment.Attachment);
+                    Attachments.Add(wrapper.Attachment);
                     ShowAttachments = true;
                 }
-                else if (attachment.ErrorMessage != null)
+                else if (wrapper.ErrorMessage != null)
                 {
-                    ErrorMessage = attachment.ErrorMessage;
+                    ErrorMessage = wrapper.ErrorMessage;
                     ShowErrorMessage = true;
                 }
 

@@ -25,31 +25,31 @@ namespace PrideRia.Core.ViewModels
             }, null);
             SupportRequest = supportRequest;
             Details = new List<CaseDetailListViewItem>();
-            var first = true;
-            var first2 = true;
+            var firstTroubleshooting = true;
+            var firstEnvironment = true;
             foreach (var detail in supportRequest.TroubleshootingDetails)
             {
-                var focus = new CaseDetailListViewItem()
+                var item = new CaseDetailListViewItem()
                 {
                     Question = detail.Question,
                     Answer = detail.Answer,
-                    DisplayTroubleshootingHeader = first,
+                    DisplayTroubleshootingHeader = firstTroubleshooting,
                     DisplayEnvironmentHeader = false
                 };
-                Details.Add(focus);
-                first = false;
+                Details.Add(item);
+                firstTroubleshooting = false;
             }
             foreach (var detail in supportRequest.EnvironmentVariableDetails)
             {
-                var focus = new CaseDetailListViewItem()
+                var item = new CaseDetailListViewItem()
                 {
                     Question = detail.Question,
                     Answer = detail.Answer,
                     DisplayTroubleshootingHeader = false,
-                    DisplayEnvironmentHeader = first2
+                    DisplayEnvironmentHeader = firstEnvironment
                 };
-                Details.Add(focus);
-                first2 = false;
+                Details.Add(item);
+                firstEnvironment = false;
             }
         }
 
