@@ -27,7 +27,7 @@ namespace PrideRia.Core.Views
         }
 
         /// <summary>
-        /// Gives the ordering and compatible-product lists the templates built in code (the piece
+        /// Gives the ordering and compatible-product lists the templates built in code (the other partial
         /// files), and raises the alert over the content.
         /// </summary>
         void InitPage()
