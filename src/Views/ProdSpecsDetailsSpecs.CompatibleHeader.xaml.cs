@@ -5,7 +5,7 @@ namespace PrideRia.Core.Views
 {
 	public partial class ProdSpecsDetailsSpecs : SupportContentPage
 	{
-		private DataTemplate CreateSpecsGroupHeaderTemplate()
+		private DataTemplate CreateCompatibleProductsGroupHeaderTemplate()
 		{
 			return new DataTemplate(() =>
 			{

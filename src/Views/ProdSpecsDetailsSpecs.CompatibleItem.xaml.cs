@@ -3,7 +3,7 @@ using Xamarin.Forms.Xaml;
 
 namespace PrideRia.Core.Views {
 	public partial class ProdSpecsDetailsSpecs : SupportContentPage {
-		object LoadSpecsItemTemplate () {
+		object LoadCompatibleProductItemTemplate () {
 			var listItemLayout = new StackLayout {
 				Orientation = StackOrientation.Horizontal,
 				Style = (Style) FindStaticResource ("listItem")

@@ -6,7 +6,7 @@ namespace PrideRia.Core.Views {
     
     public partial class ProdSpecsDetailsSpecs : SupportContentPage {
         
-        private sealed class SpecsItemTemplate {
+        private sealed class OrderSpecItemTemplate {
             
             internal object LoadDataTemplate() {
                 Label NameSpecsLabel = new Label();

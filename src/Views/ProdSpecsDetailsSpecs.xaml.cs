@@ -32,9 +32,9 @@ namespace PrideRia.Core.Views
         /// </summary>
         void InitPage()
         {
-            OrderSpecsListView.ItemTemplate = new DataTemplate(new SpecsItemTemplate().LoadDataTemplate);
-            CompatibleProductListView.GroupHeaderTemplate = CreateSpecsGroupHeaderTemplate();
-            CompatibleProductListView.ItemTemplate = new DataTemplate(LoadSpecsItemTemplate);
+            OrderSpecsListView.ItemTemplate = new DataTemplate(new OrderSpecItemTemplate().LoadDataTemplate);
+            CompatibleProductListView.GroupHeaderTemplate = CreateCompatibleProductsGroupHeaderTemplate();
+            CompatibleProductListView.ItemTemplate = new DataTemplate(LoadCompatibleProductItemTemplate);
             contentContainer.RaiseChild(alertContainer);
         }
 
