@@ -100,7 +100,7 @@ namespace PrideRia.Core.ViewModels
 
             ImageSource = topLevelCategory.TopLevelCategoryName;
 
-            CompareProductCount = (int)SettingsController.ProductCompareList.Count;
+            CompareProductCount = SettingsController.ProductCompareList.Count;
             CompareVisible = CompareProductCount > 0;
 
             CompareQueueCommand = new Command(async () =>
@@ -160,7 +160,7 @@ namespace PrideRia.Core.ViewModels
 
         private void RefreshCompare()
         {
-            CompareProductCount = (int)SettingsController.ProductCompareList.Count;
+            CompareProductCount = SettingsController.ProductCompareList.Count;
             CompareVisible = CompareProductCount > 0;
         }
     }

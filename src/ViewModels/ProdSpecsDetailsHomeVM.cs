@@ -316,7 +316,7 @@ namespace PrideRia.Core.ViewModels
             SeriesProduct.IsSelectedForCompare = SettingsController.IsInCompareList(SeriesProduct);
             _toggleCompareAllowed = SeriesProduct.IsSelectedForCompare || !CompareQueueFull;
             ((Command)ToggleCompareCommand)?.ChangeCanExecute();
-            CompareProductCount = (int)SettingsController.ProductCompareList.Count;
+            CompareProductCount = SettingsController.ProductCompareList.Count;
             CompareVisible = CompareProductCount > 0;
         }
 

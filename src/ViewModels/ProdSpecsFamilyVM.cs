@@ -90,7 +90,7 @@ namespace PrideRia.Core.ViewModels
             ImageSource = category.TopLevelCategory ?? "";
             ImageLabel = category.Name;
 
-            CompareProductCount = (int)SettingsController.ProductCompareList.Count;
+            CompareProductCount = SettingsController.ProductCompareList.Count;
             CompareVisible = CompareProductCount > 0;
 
             CompareQueueCommand = new Command(async () =>
@@ -145,7 +145,7 @@ namespace PrideRia.Core.ViewModels
 
         private void RefreshCompare()
         {
-            CompareProductCount = (int)SettingsController.ProductCompareList.Count;
+            CompareProductCount = SettingsController.ProductCompareList.Count;
             CompareVisible = CompareProductCount > 0;
         }
     }    

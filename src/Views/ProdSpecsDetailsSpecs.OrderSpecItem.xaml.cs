@@ -60,7 +60,7 @@ namespace PrideRia.Core.Views {
             private static string Translate(string key) {
                 TranslateExtension translate = new TranslateExtension();
                 translate.Text = key;
-                return (string)((IMarkupExtension)translate).ProvideValue(null);
+                return (string)translate.ProvideValue(null);
             }
         }
     }

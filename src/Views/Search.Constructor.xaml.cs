@@ -47,7 +47,7 @@ namespace PrideRia.Core.Views
 
                 var requestListItemSubjectItemLabel = new Label
                 {
-                    Text = (string)((IMarkupExtension)new ApiTranslateExtension { Text = "ICS_CX_Request" }).ProvideValue(null),
+                    Text = (string)new ApiTranslateExtension { Text = "ICS_CX_Request" }.ProvideValue(null),
                     Style = (Style)GetStaticResource("requestLabel"),
                 };
 
@@ -68,7 +68,7 @@ namespace PrideRia.Core.Views
 
                 var requestListItemModifiedItemLabel = new Label
                 {
-                    Text = (string)((IMarkupExtension)new TranslateExtension { Text = "LastUpdated" }).ProvideValue(null),
+                    Text = (string)new TranslateExtension { Text = "LastUpdated" }.ProvideValue(null),
                     Style = (Style)GetStaticResource("requestUpdateLabel"),
                 };
 
