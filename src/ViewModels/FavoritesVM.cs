@@ -247,8 +247,7 @@ namespace PrideRia.Core.ViewModels
                 {
                     ShowQuestionsErrorMessage = false;
                     SpinnerVisible = true;
-                    RequestSupportRouter router = new RequestSupportRouter();
-                    await router.GotoTroubleshootingQuestions(product);
+                    await new RequestSupportRouter().GotoTroubleshootingQuestions(product);
                 }
                 catch (Exception e)
                 {
@@ -321,35 +320,30 @@ namespace PrideRia.Core.ViewModels
             var MobileCategory = mobileCategories.FirstOrDefault();
             if (MobileCategory != null)
             {
-                var MobileFavorite = new Favorite(MobileCategory);
-                favorites.Add(MobileFavorite);
+                favorites.Add(new Favorite(MobileCategory));
             }
 
             var DesktopCategory = desktopCategories.FirstOrDefault();
             if (DesktopCategory != null)
             {
-                var DesktopFavorite = new Favorite(DesktopCategory);
-                favorites.Add(DesktopFavorite);
+                favorites.Add(new Favorite(DesktopCategory));
             }
 
             var thirdCategory = thirdCategories.FirstOrDefault();
             if (thirdCategory != null)
             {
-                var thirdFavorite = new Favorite(thirdCategory);
-                favorites.Add(thirdFavorite);
+                favorites.Add(new Favorite(thirdCategory));
             }
 
             var fourthCategory = fourthCategories.FirstOrDefault();
             if (fourthCategory != null)
             {
-                var fourthFavorite = new Favorite(fourthCategory);
-                favorites.Add(fourthFavorite);
+                favorites.Add(new Favorite(fourthCategory));
             }
             var kitsCategory = IOTKitsCategories.FirstOrDefault();
             if (kitsCategory != null)
             {
-                var kitsFavorite = new Favorite(kitsCategory);
-                favorites.Add(kitsFavorite);
+                favorites.Add(new Favorite(kitsCategory));
             }
 
             return favorites;

@@ -269,16 +269,14 @@ namespace PrideRia.Core.ViewModels
             {
                 if (SettingsController.AddProductToCompare(SeriesProduct) == true)
                 {
-                    MessagingHelper messageHelper = new MessagingHelper();
-                    messageHelper.RefreshCompare();
+                    new MessagingHelper().RefreshCompare();
                 }
             }
             else
             {
                 if (SettingsController.RemoveProductFromCompare(SeriesProduct) == true)
                 {
-                    MessagingHelper messageHelper = new MessagingHelper();
-                    messageHelper.RefreshCompare();
+                    new MessagingHelper().RefreshCompare();
                 }
             }
         }
@@ -329,8 +327,7 @@ namespace PrideRia.Core.ViewModels
                     SpinnerVisible = true;
                     ShowRequestSupportErrorMessage = false;
 
-                    LoginRouter loginRouter = new LoginRouter();
-                    await loginRouter.GotoRequestSupportTroubleshooting(hostPage, SeriesProduct);
+                    await new LoginRouter().GotoRequestSupportTroubleshooting(hostPage, SeriesProduct);
                 }
                 catch (Exception ex)
                 {

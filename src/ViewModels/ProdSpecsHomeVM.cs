@@ -201,8 +201,7 @@ namespace PrideRia.Core.ViewModels
 
             CloseDatabaseErrorCommand = new Command(() =>
             {
-                var tLoginRouter = new LoginRouter();
-                tLoginRouter.GotoMyIntelHome();
+                new LoginRouter().GotoMyIntelHome();
             });
 
             //Subscribe to messagingcenter to close spinner when database updating
@@ -256,8 +255,7 @@ namespace PrideRia.Core.ViewModels
             catch (Exception ex)
             {
                 HelperMethods.DebugLog($"GetTopLevelCategories failed: {ex}");
-                var tFileHelper = new FileHelper();
-                var tFileExists = await tFileHelper.DoesDatabaseFileExist();
+                var tFileExists = await new FileHelper().DoesDatabaseFileExist();
                 if (NetworkController.SharedInstance.NetworkConnected)
                 {
                     DatabaseErrorDescription = tFileExists ? Resources.Global.BadDatabase : Resources.Global.NoDatabase;

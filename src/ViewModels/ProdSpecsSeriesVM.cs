@@ -395,8 +395,7 @@ namespace PrideRia.Core.ViewModels
             }
 
             //Tell everyone else I made a change
-            var tMessage = new MessagingHelper();
-            tMessage.RefreshCompare();
+            new MessagingHelper().RefreshCompare();
         }
 
         static async Task CompareQueue()

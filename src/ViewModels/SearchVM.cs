@@ -591,8 +591,7 @@ namespace PrideRia.Core.ViewModels
 			{
 				if (SettingsController.AddProductToCompare(product))
 				{
-					var compare = new MessagingHelper();
-					compare.RefreshCompare();
+					new MessagingHelper().RefreshCompare();
 				}
 
 			}
@@ -600,8 +599,7 @@ namespace PrideRia.Core.ViewModels
 			{
 				if (SettingsController.RemoveProductFromCompare(product))
 				{
-					var compare = new MessagingHelper();
-					compare.RefreshCompare();
+					new MessagingHelper().RefreshCompare();
 				}
 			}
 		}

@@ -97,14 +97,12 @@ namespace PrideRia.Core.Views
 
         void ProductSelectFavoriteListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
-            var ListItem = (ListView)sender;
-            ListItem.SelectedItem = null;
+            ((ListView)sender).SelectedItem = null;
         }
 
         void ProductListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
-            var ListItem = (ListView)sender;
-            ListItem.SelectedItem = null;
+            ((ListView)sender).SelectedItem = null;
         }
     }
 }

@@ -27,9 +27,7 @@ namespace PrideRia.Core.Views {
                 container.Children.Add(CreateSpecRow(Translate("Step"), "Step"));
                 container.Children.Add(CreateSpecRow("RCP", "Rcp"));
 
-                ViewCell viewCell = new ViewCell();
-                viewCell.View = container;
-                return viewCell;
+                return new ViewCell { View = container };
             }
 
             private static StackLayout CreateSpecRow(string caption, string valuePath) {

@@ -10,8 +10,7 @@ namespace PrideRia.Core.Views
     {
         public Search() : base("specs-search", null)
         {
-            var viewModel = new SearchVM();
-            BindingContext = viewModel;
+            BindingContext = new SearchVM();
             NavigationPage.SetHasNavigationBar(this, false);
 
             InitializeComponent();
