@@ -328,7 +328,7 @@ namespace PrideRia.Core.ViewModels
 
 							if (results.Count < MAX_LIST_LENGTH)
 							{								
-								var temp = new SearchDataResult
+								var tempCodeName = new SearchDataResult
 								{
 									Name = codeName.Name,
 									CodeName = codeName,
@@ -336,11 +336,11 @@ namespace PrideRia.Core.ViewModels
 									IsSelectedForCompare = false
 								};
 
-								var helperArray = HelperMethods.GetDisplayText(codeName.Name);
-								temp.DisplayName = helperArray[0];
-								temp.SubText = helperArray[1];
+								var displayText = HelperMethods.GetDisplayText(codeName.Name);
+								tempCodeName.DisplayName = displayText[0];
+								tempCodeName.SubText = displayText[1];
 
-								results.Add(temp);
+								results.Add(tempCodeName);
 
 								if (results.Count == MAX_LIST_LENGTH)
 								{
@@ -366,14 +366,14 @@ namespace PrideRia.Core.ViewModels
 									Product = product
 								};
 
-								var helperArray = HelperMethods.GetDisplayText(tempProduct.Name);
+								var displayText = HelperMethods.GetDisplayText(tempProduct.Name);
 
 								tempProduct.ToggleCompareAllowed = tempProduct.IsSelectedForCompare || !HelperMethods.IsCompareQueueFull();
 
 								tempProduct.ToggleCompareCommand = new Command<SearchDataResult>(ToggleCompare, (sdr) => tempProduct.ToggleCompareAllowed);
 
-								tempProduct.DisplayName = helperArray[0];
-								tempProduct.SubText = helperArray[1];
+								tempProduct.DisplayName = displayText[0];
+								tempProduct.SubText = displayText[1];
 
 								results.Add(tempProduct);
 
@@ -406,14 +406,14 @@ namespace PrideRia.Core.ViewModels
 									Product = orderCode
 								};
 
-								var helperArray = HelperMethods.GetDisplayText(tempOrderCode.Name);
+								var displayText = HelperMethods.GetDisplayText(tempOrderCode.Name);
 
 								tempOrderCode.ToggleCompareAllowed = tempOrderCode.IsSelectedForCompare || !HelperMethods.IsCompareQueueFull();
 
 								tempOrderCode.ToggleCompareCommand = new Command<SearchDataResult>(ToggleCompare, (sdr) => tempOrderCode.ToggleCompareAllowed);
 
-								tempOrderCode.DisplayName = helperArray[0];
-								tempOrderCode.SubText = helperArray[1];
+								tempOrderCode.DisplayName = displayText[0];
+								tempOrderCode.SubText = displayText[1];
 
 								results.Add(tempOrderCode);
 
@@ -446,14 +446,14 @@ namespace PrideRia.Core.ViewModels
 									Product = specCode
 								};
 
-								var helperArray = HelperMethods.GetDisplayText(tempProduct.Name);
+								var displayText = HelperMethods.GetDisplayText(tempProduct.Name);
 
 								tempProduct.ToggleCompareAllowed = tempProduct.IsSelectedForCompare || !HelperMethods.IsCompareQueueFull();
 
 								tempProduct.ToggleCompareCommand = new Command<SearchDataResult>(ToggleCompare, (sdr) => tempProduct.ToggleCompareAllowed);
 
-								tempProduct.DisplayName = helperArray[0];
-								tempProduct.SubText = helperArray[1];
+								tempProduct.DisplayName = displayText[0];
+								tempProduct.SubText = displayText[1];
 
 								results.Add(tempProduct);
 
@@ -486,14 +486,14 @@ namespace PrideRia.Core.ViewModels
 									GraphicsSocket = graphic
 								};
 
-								var helperArray = HelperMethods.GetDisplayText(tempGraphic.Name);
+								var displayText = HelperMethods.GetDisplayText(tempGraphic.Name);
 
 								tempGraphic.ToggleCompareAllowed = tempGraphic.IsSelectedForCompare || !HelperMethods.IsCompareQueueFull();
 
 								tempGraphic.ToggleCompareCommand = new Command<SearchDataResult>(ToggleCompare, (sdr) => tempGraphic.ToggleCompareAllowed);
 
-								tempGraphic.DisplayName = helperArray[0];
-								tempGraphic.SubText = helperArray[1];
+								tempGraphic.DisplayName = displayText[0];
+								tempGraphic.SubText = displayText[1];
 
 								results.Add(tempGraphic);
 
@@ -526,14 +526,14 @@ namespace PrideRia.Core.ViewModels
 									GraphicsSocket = socket
 								};
 
-								var helperArray = HelperMethods.GetDisplayText(tempSocket.Name);
+								var displayText = HelperMethods.GetDisplayText(tempSocket.Name);
 
 								tempSocket.ToggleCompareAllowed = tempSocket.IsSelectedForCompare || !HelperMethods.IsCompareQueueFull();
 
 								tempSocket.ToggleCompareCommand = new Command<SearchDataResult>(ToggleCompare, (sdr) => tempSocket.ToggleCompareAllowed);
 
-								tempSocket.DisplayName = helperArray[0];
-								tempSocket.SubText = helperArray[1];
+								tempSocket.DisplayName = displayText[0];
+								tempSocket.SubText = displayText[1];
 
 								results.Add(tempSocket);
 

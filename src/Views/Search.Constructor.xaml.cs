@@ -32,7 +32,7 @@ namespace PrideRia.Core.Views
                     },
                 };
 
-                var requestListItemTopHoriztonalStackLayout = new StackLayout
+                var requestListItemTopHorizontalStackLayout = new StackLayout
                 {
                     Orientation = StackOrientation.Horizontal,
                     BackgroundColor = Color.Transparent,
@@ -80,8 +80,8 @@ namespace PrideRia.Core.Views
                 requestListItemModifiedDateStackLayout.Children.Add(requestListItemModifiedItemLabel);
                 requestListItemModifiedDateStackLayout.Children.Add(requestListItemModifiedValueLabel);
 
-                requestListItemTopHoriztonalStackLayout.Children.Add(requestListItemSubjectStackLayout);
-                requestListItemTopHoriztonalStackLayout.Children.Add(requestListItemModifiedDateStackLayout);
+                requestListItemTopHorizontalStackLayout.Children.Add(requestListItemSubjectStackLayout);
+                requestListItemTopHorizontalStackLayout.Children.Add(requestListItemModifiedDateStackLayout);
 
 
                 var requestListItemBottomLabel = new Label
@@ -90,7 +90,7 @@ namespace PrideRia.Core.Views
                 };
                 requestListItemBottomLabel.SetBinding(Label.TextProperty, "Subject");
 
-                requestListItemStackLayout.Children.Add(requestListItemTopHoriztonalStackLayout);
+                requestListItemStackLayout.Children.Add(requestListItemTopHorizontalStackLayout);
                 requestListItemStackLayout.Children.Add(requestListItemBottomLabel);
 
                 return new ViewCell { View = requestListItemStackLayout };
