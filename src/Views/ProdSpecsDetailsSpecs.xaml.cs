@@ -27,14 +27,14 @@ namespace PrideRia.Core.Views
         }
 
         /// <summary>
-        /// Gives the ordering and compatible-product lists the templates built in code (the piece
+        /// Gives the ordering and compatible-product lists the templates built in code (the other partial
         /// files), and raises the alert over the content.
         /// </summary>
         void InitPage()
         {
-            OrderSpecsListView.ItemTemplate = new DataTemplate(new SpecsItemTemplate().LoadDataTemplate);
-            CompatibleProductListView.GroupHeaderTemplate = CreateSpecsGroupHeaderTemplate();
-            CompatibleProductListView.ItemTemplate = new DataTemplate(LoadSpecsItemTemplate);
+            OrderSpecsListView.ItemTemplate = new DataTemplate(new OrderSpecItemTemplate().LoadDataTemplate);
+            CompatibleProductListView.GroupHeaderTemplate = CreateCompatibleProductsGroupHeaderTemplate();
+            CompatibleProductListView.ItemTemplate = new DataTemplate(LoadCompatibleProductItemTemplate);
             contentContainer.RaiseChild(alertContainer);
         }
 

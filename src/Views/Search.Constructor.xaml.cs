@@ -10,8 +10,7 @@ namespace PrideRia.Core.Views
     {
         public Search() : base("specs-search", null)
         {
-            var viewModel = new SearchVM();
-            BindingContext = viewModel;
+            BindingContext = new SearchVM();
             NavigationPage.SetHasNavigationBar(this, false);
 
             InitializeComponent();
@@ -33,7 +32,7 @@ namespace PrideRia.Core.Views
                     },
                 };
 
-                var requestListItemTopHoriztonalStackLayout = new StackLayout
+                var requestListItemTopHorizontalStackLayout = new StackLayout
                 {
                     Orientation = StackOrientation.Horizontal,
                     BackgroundColor = Color.Transparent,
@@ -47,7 +46,7 @@ namespace PrideRia.Core.Views
 
                 var requestListItemSubjectItemLabel = new Label
                 {
-                    Text = (string)((IMarkupExtension)new ApiTranslateExtension { Text = "ICS_CX_Request" }).ProvideValue(null),
+                    Text = (string)new ApiTranslateExtension { Text = "ICS_CX_Request" }.ProvideValue(null),
                     Style = (Style)GetStaticResource("requestLabel"),
                 };
 
@@ -68,7 +67,7 @@ namespace PrideRia.Core.Views
 
                 var requestListItemModifiedItemLabel = new Label
                 {
-                    Text = (string)((IMarkupExtension)new TranslateExtension { Text = "LastUpdated" }).ProvideValue(null),
+                    Text = (string)new TranslateExtension { Text = "LastUpdated" }.ProvideValue(null),
                     Style = (Style)GetStaticResource("requestUpdateLabel"),
                 };
 
@@ -81,8 +80,8 @@ namespace PrideRia.Core.Views
                 requestListItemModifiedDateStackLayout.Children.Add(requestListItemModifiedItemLabel);
                 requestListItemModifiedDateStackLayout.Children.Add(requestListItemModifiedValueLabel);
 
-                requestListItemTopHoriztonalStackLayout.Children.Add(requestListItemSubjectStackLayout);
-                requestListItemTopHoriztonalStackLayout.Children.Add(requestListItemModifiedDateStackLayout);
+                requestListItemTopHorizontalStackLayout.Children.Add(requestListItemSubjectStackLayout);
+                requestListItemTopHorizontalStackLayout.Children.Add(requestListItemModifiedDateStackLayout);
 
 
                 var requestListItemBottomLabel = new Label
@@ -91,7 +90,7 @@ namespace PrideRia.Core.Views
                 };
                 requestListItemBottomLabel.SetBinding(Label.TextProperty, "Subject");
 
-                requestListItemStackLayout.Children.Add(requestListItemTopHoriztonalStackLayout);
+                requestListItemStackLayout.Children.Add(requestListItemTopHorizontalStackLayout);
                 requestListItemStackLayout.Children.Add(requestListItemBottomLabel);
 
                 return new ViewCell { View = requestListItemStackLayout };

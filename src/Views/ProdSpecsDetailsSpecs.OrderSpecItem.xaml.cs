@@ -6,7 +6,7 @@ namespace PrideRia.Core.Views {
     
     public partial class ProdSpecsDetailsSpecs : SupportContentPage {
         
-        private sealed class SpecsItemTemplate {
+        private sealed class OrderSpecItemTemplate {
             
             internal object LoadDataTemplate() {
                 Label NameSpecsLabel = new Label();
@@ -27,9 +27,7 @@ namespace PrideRia.Core.Views {
                 container.Children.Add(CreateSpecRow(Translate("Step"), "Step"));
                 container.Children.Add(CreateSpecRow("RCP", "Rcp"));
 
-                ViewCell viewCell = new ViewCell();
-                viewCell.View = container;
-                return viewCell;
+                return new ViewCell { View = container };
             }
 
             private static StackLayout CreateSpecRow(string caption, string valuePath) {
@@ -60,7 +58,7 @@ namespace PrideRia.Core.Views {
             private static string Translate(string key) {
                 TranslateExtension translate = new TranslateExtension();
                 translate.Text = key;
-                return (string)((IMarkupExtension)translate).ProvideValue(null);
+                return (string)translate.ProvideValue(null);
             }
         }
     }
