@@ -71,7 +71,7 @@ namespace PrideRia.Core.ViewModels
         public ICommand ContactIntelCommand { get; set; }
         public ICommand CloseAlertCommand { get; set; }
         public ICommand BrowserAlertCommand { get; set; }
-        public ICommand CloseAlertCommand1 { get; }
+        public ICommand ClosePopupCommand { get; }
 
         #endregion
 
@@ -84,7 +84,7 @@ namespace PrideRia.Core.ViewModels
             ContactIntelCommand = new Command(ContactIntel);
             BrowserAlertCommand = new Command(BrowserAlert);
             CloseAlertCommand = new Command(CloseAlert);
-            CloseAlertCommand1 = new Command(() => CloseAlert1());
+            ClosePopupCommand = new Command(() => ClosePopup());
         }
 
         #region Command Methods
@@ -175,7 +175,7 @@ namespace PrideRia.Core.ViewModels
   
         }
 
-        public void CloseAlert1()
+        public void ClosePopup()
         {
             ShowPopup = false;
             App.showpopup = false;
