@@ -180,7 +180,7 @@ namespace PrideRia.Core.ViewModels
 		{
             MessagingCenter.Subscribe<App, bool>(this, "ShowPopupNotice", (sender, updates) =>
             {
-                ShowUpdates1(updates);
+                ShowPopupNotice(updates);
             });
 
             if (SettingsController.SelectedTab==SelectedTab.SupportHistory)
@@ -196,7 +196,7 @@ namespace PrideRia.Core.ViewModels
                 });
             }
 		}
-        public void ShowUpdates1(bool update)
+        public void ShowPopupNotice(bool show)
         {
             ShowPopup = true;
         }

@@ -165,11 +165,11 @@ namespace PrideRia.Core.ViewModels
 
             MessagingCenter.Subscribe<App, bool>(this, "ShowPopupNotice", (sender, updates) =>
             {
-                ShowUpdates1(updates);
+                ShowPopupNotice(updates);
             });
         }
 
-        public void ShowUpdates1(bool update)
+        public void ShowPopupNotice(bool show)
         {
                 ShowPopup = true;
   
