@@ -22,8 +22,8 @@ namespace PrideRia.Core.Views
 
         public string ImgSource
         {
-            get { return (string)GetValue(ImgProperty); }
-            set { SetValue(ImgProperty, value); }
+            get { return (string)GetValue(ImgSourceProperty); }
+            set { SetValue(ImgSourceProperty, value); }
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace PrideRia.Core.Views
         /// <summary>
         /// Registered as "ImgSource" to match the markup's binding path.
         /// </summary>
-        public static readonly BindableProperty ImgProperty =
+        public static readonly BindableProperty ImgSourceProperty =
      BindableProperty.Create("ImgSource", typeof(string), typeof(IconHeader), default(string), BindingMode.TwoWay);
     }
 }
