@@ -11,7 +11,7 @@ namespace PrideRia.Core.Views
     {
         public GetStartedTabsControlVM ViewModel;
         readonly bool _getStartedActive, _favoritesActive, _supportHistoryActive;
-        enum GetGet { Communities, Favorites }
+        enum GetStartedTab { Communities, Favorites }
         public GetStartedTabsControl(string visibleButtons)
         {
             ViewModel = new GetStartedTabsControlVM();
@@ -68,13 +68,13 @@ namespace PrideRia.Core.Views
         void GotoGetStarted()
         {
             if (_getStartedActive) return;
-            Application.Current.MainPage = new NavigationPage(new GetStarted((int)GetGet.Communities));
+            Application.Current.MainPage = new NavigationPage(new GetStarted((int)GetStartedTab.Communities));
         }
 
         void GotoFavorites()
         {
             if (_favoritesActive) return;
-            Application.Current.MainPage = new NavigationPage(new GetStarted((int)GetGet.Favorites));
+            Application.Current.MainPage = new NavigationPage(new GetStarted((int)GetStartedTab.Favorites));
         }
 
         void GotoSupportHistory()
