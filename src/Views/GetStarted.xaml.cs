@@ -45,14 +45,14 @@ namespace PrideRia.Core.Views
             oscLink.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = new Command(() => {
-                    OnTapGestureRecognizerTapped();
+                    OnOscLinkTapped();
                 })
             });
 
             arkLink.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = new Command(() => {
-                    OnTapGestureRecognizerTapped2();
+                    OnArkLinkTapped();
                 })
             });
         }
@@ -109,14 +109,14 @@ namespace PrideRia.Core.Views
             }
         }
 
-        private void OnTapGestureRecognizerTapped()
+        private void OnOscLinkTapped()
         {
             var url = "https://supporttickets.intel.com/s/?language=" + SettingsController.CurrentLanguageUrlCode;
             HelperMethods.DebugLog("Browser.Source = " + url);
             Device.OpenUri(new System.Uri(url));
         }
 
-        private void OnTapGestureRecognizerTapped2()
+        private void OnArkLinkTapped()
         {
             var url = SettingsController.ArkPageDictionary[SettingsController.CurrentLanguageCode];
             HelperMethods.DebugLog("Source = " + url);
@@ -129,13 +129,13 @@ namespace PrideRia.Core.Views
             {
                 if (Device.RuntimePlatform == Device.iOS)
                 {
-                    var device = DependencyService.Get<Interfaces.IBaseUrl>().GetDeviceFontCategory();
-                    var tType = DependencyService.Get<Interfaces.IBaseUrl>().GetDeviceType();
+                    var deviceFontCategory = DependencyService.Get<Interfaces.IBaseUrl>().GetDeviceFontCategory();
+                    var deviceType = DependencyService.Get<Interfaces.IBaseUrl>().GetDeviceType();
                 }
                 else if (Device.RuntimePlatform == Device.Android)
                 {
                     var deviceFont = DependencyService.Get<Interfaces.IBaseUrl>().GetDeviceFont();
-                    var xamDevice = float.Parse(DependencyService.Get<Interfaces.IBaseUrl>().GetDeviceFontCategory());
+                    var deviceFontCategory = float.Parse(DependencyService.Get<Interfaces.IBaseUrl>().GetDeviceFontCategory());
                 }
             }
         }
