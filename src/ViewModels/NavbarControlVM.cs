@@ -278,12 +278,12 @@ namespace PrideRia.Core.ViewModels
             }
             else
             {
-                var tmp = SettingsController.FavoritesList;
-                if (tmp.Contains(FavoriteIdentifier))
+                var favorites = SettingsController.FavoritesList;
+                if (favorites.Contains(FavoriteIdentifier))
                 {
-                    tmp = tmp.Replace(FavoriteIdentifier, "");
+                    favorites = favorites.Replace(FavoriteIdentifier, "");
                 }
-                SettingsController.FavoritesList = tmp;
+                SettingsController.FavoritesList = favorites;
             }
         }
 
