@@ -43,7 +43,7 @@ namespace PrideRia.Core.ViewModels
 
             var styleBlock = bodystyle.ToString();
 
-            var HtmlScript = @"<p>" + Global.PrivacyLastRevised + "</p>"+
+            var htmlBody = @"<p>" + Global.PrivacyLastRevised + "</p>"+
                            @"<h1><span class='h1-text-size'>" + Global.PrivacyYourInfo + "</span></h1><p>" + Global.PrivacyYourInfoPara1 + "</p>" + System.Environment.NewLine +
                            "<h1><span class='h1-text-size'>" + Global.PrivacyAddNoticeSupp + "</span></h1><p>" + Global.PrivacyAddNoticeSuppPara1 + "</p>" + System.Environment.NewLine +
                            "<h1><span class='h1-text-size'>" + Global.PrivacyInfoCollect + "</span></h1><p>" + Global.PrivacyInfoCollectPara1 + "</p> " + System.Environment.NewLine +
@@ -86,7 +86,7 @@ namespace PrideRia.Core.ViewModels
                        "</head>" +
                        "<body>" +
                        "<style>" + Fontstyle + styleBlock + "</style>" +
-                       "<span class='body-text-size'>" + HtmlScript + "</span>" +
+                       "<span class='body-text-size'>" + htmlBody + "</span>" +
                        "</body>" +
                        "</html>";
 
