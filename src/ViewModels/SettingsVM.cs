@@ -90,8 +90,6 @@ namespace PrideRia.Core.ViewModels
         #region Command Methods
         public void LoadData()
         {
-            TranslateExtension t = new TranslateExtension();
-            t.Text = "Anonymous";
             Language = SettingsController.Languages[SettingsController.Language];
             var mgr = new System.Resources.ResourceManager(typeof(Global));
             Refresh = mgr.GetString(SettingsController.RefreshData.ToString(), SettingsController.CurrentLanguageCultureInfo);
