@@ -71,7 +71,7 @@ namespace PrideRia.Core.ViewModels
         public ICommand ContactIntelCommand { get; set; }
         public ICommand CloseAlertCommand { get; set; }
         public ICommand BrowserAlertCommand { get; set; }
-        public ICommand CloseAlertCommand1 { get; }
+        public ICommand ClosePopupCommand { get; }
 
         #endregion
 
@@ -84,14 +84,12 @@ namespace PrideRia.Core.ViewModels
             ContactIntelCommand = new Command(ContactIntel);
             BrowserAlertCommand = new Command(BrowserAlert);
             CloseAlertCommand = new Command(CloseAlert);
-            CloseAlertCommand1 = new Command(() => CloseAlert1());
+            ClosePopupCommand = new Command(() => ClosePopup());
         }
 
         #region Command Methods
         public void LoadData()
         {
-            TranslateExtension t = new TranslateExtension();
-            t.Text = "Anonymous";
             Language = SettingsController.Languages[SettingsController.Language];
             var mgr = new System.Resources.ResourceManager(typeof(Global));
             Refresh = mgr.GetString(SettingsController.RefreshData.ToString(), SettingsController.CurrentLanguageCultureInfo);
@@ -165,17 +163,17 @@ namespace PrideRia.Core.ViewModels
 
             MessagingCenter.Subscribe<App, bool>(this, "ShowPopupNotice", (sender, updates) =>
             {
-                ShowUpdates1(updates);
+                ShowPopupNotice(updates);
             });
         }
 
-        public void ShowUpdates1(bool update)
+        public void ShowPopupNotice(bool show)
         {
                 ShowPopup = true;
   
         }
 
-        public void CloseAlert1()
+        public void ClosePopup()
         {
             ShowPopup = false;
             App.showpopup = false;
