@@ -145,7 +145,7 @@ namespace PrideRia.Core.Controllers
             content.AppendFormat("\"{0}\": {1}, ", "UserName",
                 JsonConvert.ToString(newUser.Username));
             content.AppendFormat("\"{0}\": {1}", "Password",
-                JsonConvert.ToString(newUser.ThatWhichCannotBeNamed));
+                JsonConvert.ToString(newUser.Password));
             content.Append(" }");
 
             var request = new ApiController();
@@ -169,7 +169,7 @@ namespace PrideRia.Core.Controllers
                     newUser.Username));
             }
 
-            newUser.ThatWhichCannotBeNamed = null;
+            newUser.Password = null;
 
             return result;
         }

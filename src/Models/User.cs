@@ -21,6 +21,6 @@ namespace PrideRia.Core.Models
 
         public string Username { get; set; }
 
-        public string ThatWhichCannotBeNamed { get; set; }
+        public string Password { get; set; }
     }
 }

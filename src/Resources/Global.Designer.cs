@@ -370,9 +370,9 @@ namespace PrideRia.Core.Resources {
             }
         }
         
-        public static string ConfirmThatWhichCannotBeNamed {
+        public static string ConfirmPassword {
             get {
-                return ResourceManager.GetString("ConfirmThatWhichCannotBeNamed", resourceCulture);
+                return ResourceManager.GetString("ConfirmPassword", resourceCulture);
             }
         }
         
@@ -2056,9 +2056,9 @@ namespace PrideRia.Core.Resources {
             }
         }
         
-        public static string ThatWhichCannotBeNamed {
+        public static string Password {
             get {
-                return ResourceManager.GetString("ThatWhichCannotBeNamed", resourceCulture);
+                return ResourceManager.GetString("Password", resourceCulture);
             }
         }
         

@@ -13,8 +13,8 @@ namespace PrideRia.Core.ViewModels
     public class SignUpAccountInfoVM : ViewModelBase
     {
         private ValidatableObject<string> _userName;
-        private ValidatableObject<string> _thatWhichCannotBeNamed;
-        private ValidatableObject<string> _confirmThatWhichCannotBeNamed;
+        private ValidatableObject<string> _password;
+        private ValidatableObject<string> _confirmPassword;
         private User _newUser;
 
         #region ICommands
@@ -23,11 +23,11 @@ namespace PrideRia.Core.ViewModels
         public ICommand ValidateUserNameCommand =>
             new Command(() => { ValidateUserName(); });
 
-        public ICommand ValidateThatWhichCannotBeNamedCommand =>
-            new Command(() => { ValidateThatWhichCannotBeNamed(); });
+        public ICommand ValidatePasswordCommand =>
+            new Command(() => { ValidatePassword(); });
 
-        public ICommand ValidateConfirmThatWhichCannotBeNamedCommand =>
-            new Command(() => { ValidateConfirmThatWhichCannotBeNamed(); });
+        public ICommand ValidateConfirmPasswordCommand =>
+            new Command(() => { ValidateConfirmPassword(); });
         #endregion
 
         #region Variables
@@ -36,15 +36,15 @@ namespace PrideRia.Core.ViewModels
             get { return _userName; }
             set { SetField(ref _userName, value, nameof(UserName)); }
         }
-        public ValidatableObject<string> ThatWhichCannotBeNamed
+        public ValidatableObject<string> Password
         {
-            get { return _thatWhichCannotBeNamed; }
-            set { SetField(ref _thatWhichCannotBeNamed, value, nameof(ThatWhichCannotBeNamed)); }
+            get { return _password; }
+            set { SetField(ref _password, value, nameof(Password)); }
         }
-        public ValidatableObject<string> ConfirmThatWhichCannotBeNamed
+        public ValidatableObject<string> ConfirmPassword
         {
-            get { return _confirmThatWhichCannotBeNamed; }
-            set { SetField(ref _confirmThatWhichCannotBeNamed, value, nameof(ConfirmThatWhichCannotBeNamed)); }
+            get { return _confirmPassword; }
+            set { SetField(ref _confirmPassword, value, nameof(ConfirmPassword)); }
         }
         public User NewUser
         {
@@ -61,8 +61,8 @@ namespace PrideRia.Core.ViewModels
 
             // Setup all of our validated values
             _userName = new ValidatableObject<string>();
-            _thatWhichCannotBeNamed = new ValidatableObject<string>();
-            _confirmThatWhichCannotBeNamed = new ValidatableObject<string>();
+            _password = new ValidatableObject<string>();
+            _confirmPassword = new ValidatableObject<string>();
             AddValidations();
 
             NextPageCommand = new Command(async () => { await NextPage(target); });
@@ -77,31 +77,31 @@ namespace PrideRia.Core.ViewModels
             _userName.Validations.Add(new IsNotEmptyOrNullRule<string>() );
             _userName.Validations.Add(new UsernameRule<string>() );
 
-            // ThatWhichCannotBeNamed validations
-            _thatWhichCannotBeNamed.Validations.Add(new IsNotEmptyOrNullRule<string>() );
-            _thatWhichCannotBeNamed.Validations.Add(new ThatWhichCannotBeNamedRule<string>() );
+            // Password validations
+            _password.Validations.Add(new IsNotEmptyOrNullRule<string>() );
+            _password.Validations.Add(new PasswordRule<string>() );
 
-            // ConfirmThatWhichCannotBeNamed validations
-            _confirmThatWhichCannotBeNamed.Validations.Add(new IsNotEmptyOrNullRule<string>() );
-            _confirmThatWhichCannotBeNamed.Validations.Add(new ThatWhichCannotBeNamedRule<string>() );
-            _confirmThatWhichCannotBeNamed.Validations.Add(new DoesStringMatchValueRule<string>() );
+            // ConfirmPassword validations
+            _confirmPassword.Validations.Add(new IsNotEmptyOrNullRule<string>() );
+            _confirmPassword.Validations.Add(new PasswordRule<string>() );
+            _confirmPassword.Validations.Add(new DoesStringMatchValueRule<string>() );
         }
 
         public async Task NextPage(LoginTarget target)
         {
             // Ensure that the fields match up
-            ((DoesStringMatchValueRule<string>)ConfirmThatWhichCannotBeNamed.Validations[2]).ComparisonString = ThatWhichCannotBeNamed.Value;
+            ((DoesStringMatchValueRule<string>)ConfirmPassword.Validations[2]).ComparisonString = Password.Value;
 
             // Validate
             bool isUsernameValid = UserName.Validate();
-            bool isThatWhichCannotBeNamedValid = ThatWhichCannotBeNamed.Validate();
-            bool isConfirmThatWhichCannotBeNamedValid = ConfirmThatWhichCannotBeNamed.Validate();
+            bool isPasswordValid = Password.Validate();
+            bool isConfirmPasswordValid = ConfirmPassword.Validate();
             
             // Go to next page if valid
-            if (isUsernameValid & isThatWhichCannotBeNamedValid & isConfirmThatWhichCannotBeNamedValid)
+            if (isUsernameValid & isPasswordValid & isConfirmPasswordValid)
             {
                 NewUser.Username = UserName.Value;
-                NewUser.ThatWhichCannotBeNamed = ThatWhichCannotBeNamed.Value;
+                NewUser.Password = Password.Value;
 
                 await Application.Current.MainPage.Navigation.PushAsync(new SignUpLegalInfo(NewUser, target));
             }
@@ -112,15 +112,15 @@ namespace PrideRia.Core.ViewModels
             return _userName.Validate();
         }
 
-        private bool ValidateThatWhichCannotBeNamed()
+        private bool ValidatePassword()
         {
-            return _thatWhichCannotBeNamed.Validate();
+            return _password.Validate();
         }
 
-        private bool ValidateConfirmThatWhichCannotBeNamed()
+        private bool ValidateConfirmPassword()
         {
-            ((DoesStringMatchValueRule<string>)_confirmThatWhichCannotBeNamed.Validations[2]).ComparisonString = _thatWhichCannotBeNamed.Value;
-            return _confirmThatWhichCannotBeNamed.Validate();
+            ((DoesStringMatchValueRule<string>)_confirmPassword.Validations[2]).ComparisonString = _password.Value;
+            return _confirmPassword.Validate();
         }
 
         #endregion

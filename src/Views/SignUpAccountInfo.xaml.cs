@@ -1,6 +1,6 @@
 /*
  * Binds the page to a view model built from the user and target, and on unfocus copies the
- * ThatWhichCannotBeNamed text into the confirm field's match rule.
+ * password text into the confirm field's match rule.
  */
 using System;
 using PrideRia.Core.Controls;
@@ -28,17 +28,17 @@ namespace PrideRia.Core.Views
 		}
 
 
-	    private void ThatWhichCannotBeNamedEntry_OnUnfocused(object sender, FocusEventArgs e)
+	    private void PasswordEntry_OnUnfocused(object sender, FocusEventArgs e)
 	    {
 	        try
 	        {
 	            // Index 2 must hold the match rule: any other rule type gives null and is skipped,
 	            // and a shorter list throws into the catch.
-	            var rule = _viewModel.ConfirmThatWhichCannotBeNamed.Validations[2] as DoesStringMatchValueRule<string>;
+	            var rule = _viewModel.ConfirmPassword.Validations[2] as DoesStringMatchValueRule<string>;
                 // The comparison value changes only on unfocus, so confirmation checks use the
                 // text as last left.
                 if(rule!=null)
-	                rule.ComparisonString = ThatWhichCannotBeNamedEntry.Text;
+	                rule.ComparisonString = PasswordEntry.Text;
 	        }
 	        catch (Exception ex)
 	        {

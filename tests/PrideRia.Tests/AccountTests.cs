@@ -63,8 +63,8 @@ namespace PrideRia.Tests
             Phone.Pick(Number("picker " + Global.Language + ":"), "English");
             Phone.Tap(Number(Global.NextStep));
             Phone.Type(Number("(" + Global.UserName + ")"), userName);
-            Phone.Type(Number("(" + Global.ThatWhichCannotBeNamed + ")"), "Engine#1843");
-            Phone.Type(Number("(" + Global.ConfirmThatWhichCannotBeNamed + ")"), "Engine#1843");
+            Phone.Type(Number("(" + Global.Password + ")"), "Engine#1843");
+            Phone.Type(Number("(" + Global.ConfirmPassword + ")"), "Engine#1843");
             Phone.Tap(Number(Global.NextStep));
             Assert.IsType<SignUpLegalInfo>(Phone.CurrentPage);
         }
@@ -186,7 +186,7 @@ namespace PrideRia.Tests
         [Fact]
         public void TheFormRulesPassOnlyWhatTheSignUpPagesAsk()
         {
-            var password = new ThatWhichCannotBeNamedRule<string>();
+            var password = new PasswordRule<string>();
             Assert.True(password.Check("Engine#1843"));
             Assert.True(password.Check("Ab1!Ab1!Ab1!Ab1"));
             Assert.False(password.Check("Ab1!Ab1"), "7 characters");

@@ -7,7 +7,7 @@ namespace PrideRia.Core.Validations
     /// Passes a password as the sign-up page lists the rules: 8 to 15 characters with a letter, a
     /// number and a special character, no spaces, and no character three times in a row.
     /// </summary>
-    public class ThatWhichCannotBeNamedRule<T> : IValidationRule<T>
+    public class PasswordRule<T> : IValidationRule<T>
     {
         public string ValidationMessage { get; set; }
 
