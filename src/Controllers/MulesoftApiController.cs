@@ -24,42 +24,42 @@ namespace PrideRia.Core.Controllers
         private const string REGISTER = "REGISTER";
         private const string RESEND_REGISTER_EMAIL = "resendregisteremail";
 
-        private const string FRIEND_DEV = "YOUR_API_USERNAME";
-        private const string FRIEND_QA = "YOUR_API_USERNAME";
-        private const string FRIEND_PROD = "YOUR_API_USERNAME";
-        private const string MELLON_DEV = "YOUR_DEV_API_PASSWORD";
-        private const string MELLON_QA = "YOUR_QA_API_PASSWORD";
-        private const string MELLON_PROD = "YOUR_PROD_API_PASSWORD";
+        private const string API_USERNAME_DEV = "YOUR_API_USERNAME";
+        private const string API_USERNAME_QA = "YOUR_API_USERNAME";
+        private const string API_USERNAME_PROD = "YOUR_API_USERNAME";
+        private const string API_PASSWORD_DEV = "YOUR_DEV_API_PASSWORD";
+        private const string API_PASSWORD_QA = "YOUR_QA_API_PASSWORD";
+        private const string API_PASSWORD_PROD = "YOUR_PROD_API_PASSWORD";
         private const string ANALYTICS_NAME = "mulesoft";
 
-        private static string Mellon
+        private static string Credentials
         {
             get
             {
-                string friend;
-                string mellon;
+                string username;
+                string password;
 
                 switch (SettingsController.Environment)
                 {
                     case DeploymentEnvironment.Dev:
-                        friend = FRIEND_DEV;
-                        mellon = MELLON_DEV;
+                        username = API_USERNAME_DEV;
+                        password = API_PASSWORD_DEV;
                         break;
                     case DeploymentEnvironment.Qa:
-                        friend = FRIEND_QA;
-                        mellon = MELLON_QA;
+                        username = API_USERNAME_QA;
+                        password = API_PASSWORD_QA;
                         break;
                     case DeploymentEnvironment.Prod:
-                        friend = FRIEND_PROD;
-                        mellon = MELLON_PROD;
+                        username = API_USERNAME_PROD;
+                        password = API_PASSWORD_PROD;
                         break;
                     default:
-                        friend = FRIEND_PROD;
-                        mellon = MELLON_PROD;
+                        username = API_USERNAME_PROD;
+                        password = API_PASSWORD_PROD;
                         break;
                 }
 
-                return string.Format("{0}:{1}", friend, mellon);
+                return string.Format("{0}:{1}", username, password);
             }
         }
 
@@ -91,7 +91,7 @@ namespace PrideRia.Core.Controllers
 
             var request = new ApiController();
             var startTime = DateTime.UtcNow;
-            dynamic response = await request.Post(url, content, Mellon);
+            dynamic response = await request.Post(url, content, Credentials);
             DependencyService.Get<IAnalytics>().LogTiming("api",
                 (long)(DateTime.UtcNow - startTime).TotalMilliseconds, ANALYTICS_NAME, API_VERSION);
 
@@ -150,7 +150,7 @@ namespace PrideRia.Core.Controllers
 
             var request = new ApiController();
             var startTime = DateTime.UtcNow;
-            dynamic response = await request.Post(url, content.ToString(), Mellon, 180);
+            dynamic response = await request.Post(url, content.ToString(), Credentials, 180);
             DependencyService.Get<IAnalytics>().LogTiming("api",
                 (long)(DateTime.UtcNow - startTime).TotalMilliseconds, ANALYTICS_NAME, REGISTER);
             content.Clear();
@@ -197,7 +197,7 @@ namespace PrideRia.Core.Controllers
 
             var request = new ApiController();
             var startTime = DateTime.UtcNow;
-            dynamic response = await request.Post(url, content.ToString(), Mellon);
+            dynamic response = await request.Post(url, content.ToString(), Credentials);
             DependencyService.Get<IAnalytics>().LogTiming("api",
                 (long)(DateTime.UtcNow - startTime).TotalMilliseconds, ANALYTICS_NAME, RESEND_REGISTER_EMAIL);
             var failure = response as string;
