@@ -23,7 +23,7 @@ namespace PrideRia.Core.Helpers
         /// cast throws when the page is built; in the two login branches target must also be a key
         /// of LoginTargetMessages, or the lookup throws before anything is pushed.
         /// </summary>
-        public void TestMethod<T>(LoginTarget target)
+        public void GotoPage<T>(LoginTarget target)
         {
             if (SalesforceApiController.LoggedIn())
             {
