@@ -58,7 +58,7 @@ namespace PrideRia.Core.ViewModels
 
             // Commands
             ResendEmailCommand = new Command(async () => { await ResendEmail(); });
-            SignInCommand = new Command(async () => { await Application.Current.MainPage.Navigation.PushAsync(new Login( target, "DontShowRegistration" )); });
+            SignInCommand = new Command(async () => { await Application.Current.MainPage.Navigation.PushAsync(new Login( target, Login.DONT_SHOW_REGISTRATION )); });
             CloseAlertCommand = new Command(CloseAlert);
         }
         #endregion
