@@ -9,8 +9,7 @@ namespace PrideRia.Core.Views
     {
         public Profile() : base("settings-profile", null, true)
         {
-            ProfileVM vm = new ProfileVM();
-            BindingContext = vm;
+            BindingContext = new ProfileVM();
             InitializeComponent();
 
             contentContainer.RaiseChild(noNetworkAlertContainer);
