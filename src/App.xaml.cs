@@ -15,9 +15,9 @@ namespace PrideRia.Core
     public partial class App : Application
     {
         
-        private MyTimer _refreshTokenTimer;
+        private RepeatingTimer _refreshTokenTimer;
         private const int MAX_DAYS_SINCE_LAST_TRANSLATION_UPDATE = 14;
-        private MyTimer _checkNotificationsTimer;
+        private RepeatingTimer _checkNotificationsTimer;
 
         public App()
         {
@@ -163,7 +163,7 @@ namespace PrideRia.Core
             {
                 if (_refreshTokenTimer == null)
                 {
-                    _refreshTokenTimer = new MyTimer(TimeSpan.FromMinutes(1), RefreshTokenWrapper);
+                    _refreshTokenTimer = new RepeatingTimer(TimeSpan.FromMinutes(1), RefreshTokenWrapper);
                 }
                 _refreshTokenTimer.Start();
             }

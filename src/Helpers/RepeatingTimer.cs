@@ -6,14 +6,14 @@ using Xamarin.Forms;
 
 namespace PrideRia.Core.Helpers
 {
-    public class MyTimer
+    public class RepeatingTimer
     {
         private readonly TimeSpan _interval;
         private readonly Action _callback;
         private bool _running;
         private int _generation;
 
-        public MyTimer(TimeSpan interval, Action callback)
+        public RepeatingTimer(TimeSpan interval, Action callback)
         {
             _interval = interval;
             _callback = callback;
