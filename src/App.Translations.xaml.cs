@@ -42,7 +42,7 @@ namespace PrideRia.Core
                     // time and the next start tries again.
                     SettingsController.DownloadedApiTranslationTimestamp = DateTime.UtcNow;
                 }
-                else if (DateTime.UtcNow.Subtract(SettingsController.DownloadedApiTranslationTimestamp).TotalDays > 14)
+                else if (DateTime.UtcNow.Subtract(SettingsController.DownloadedApiTranslationTimestamp).TotalDays > MAX_DAYS_SINCE_LAST_TRANSLATION_UPDATE)
                 {
                     // The cache is loaded first, so its strings stay in use if the download below
                     // throws.
