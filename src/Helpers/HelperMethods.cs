@@ -935,7 +935,7 @@ namespace PrideRia.Core.Helpers
         /// </summary>
         public static void UpdateFavorites()
         {
-            List<SearchDataResultCodeName> products = new List<SearchDataResultCodeName>();
+            List<SearchDataResultCodeName> codeNames = new List<SearchDataResultCodeName>();
             IEnumerable<Category> categories = null;
             List<string> favoriteCategories = new List<string>();
             List<int> favoriteCodeNameIds = new List<int>();
@@ -970,8 +970,7 @@ namespace PrideRia.Core.Helpers
             foreach (var favoriteCategory in favoriteCategories)
             {
                 // Each category id text is split on ',' into its own array.
-                var tempArray = favoriteCategory.Split(',');
-                favoriteCategoryIds.Add(tempArray);
+                favoriteCategoryIds.Add(favoriteCategory.Split(','));
             }
 
             // Looked up before the reset, so that a database that cannot answer (an exception)
@@ -980,7 +979,7 @@ namespace PrideRia.Core.Helpers
             categories = SqliteController.SharedInstance.GetSeriesByIds(favoriteCategoryIds.Where(ids => ids.Length == 3).ToList())
                 .Concat(favoriteCategoryIds.Where(ids => ids.Length == 1).SelectMany(ids => SqliteController.SharedInstance.GetCategoryByArkId(ids[0])))
                 .ToList();
-            products = favoriteCodeNameIds.Select(id => SqliteController.CodeNames.FirstOrDefault(c => c.CodeNameId == id))
+            codeNames = favoriteCodeNameIds.Select(id => SqliteController.CodeNames.FirstOrDefault(c => c.CodeNameId == id))
                 .Where(c => c != null).ToList();
             List<Product> seriesProducts = favoriteSeriesProducts.Length > 0
                 ? SqliteController.SharedInstance.GetProductsById(favoriteSeriesProducts.TrimEnd(','), false).ToList()
@@ -1000,9 +999,9 @@ namespace PrideRia.Core.Helpers
                 }
             }
 
-            foreach (var product in products)
+            foreach (var codeName in codeNames)
             {
-                AddToFavorites(product);
+                AddToFavorites(codeName);
             }
 
             foreach (var product in seriesProducts)
