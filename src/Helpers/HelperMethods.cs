@@ -798,9 +798,7 @@ namespace PrideRia.Core.Helpers
             var isPortrait = DependencyService.Get<IDeviceOrientations>().GetOrientation() ==
                              DeviceOrientations.Portrait;
 
-            // The non-iOS default reuses IPhoneXHeaderHeight, which holds the same 75 as
-            // OtherHeaderHeight.
-            height = isPortrait ? IPhoneXHeaderHeight : OtherLandscapeHeaderHeight;
+            height = isPortrait ? OtherHeaderHeight : OtherLandscapeHeaderHeight;
 
             if (Device.RuntimePlatform == "iOS")
             {
@@ -824,7 +822,7 @@ namespace PrideRia.Core.Helpers
             // The && short-circuit means ISafeArea is resolved only on iOS.
             if (Device.RuntimePlatform == "iOS" && DependencyService.Get<ISafeArea>().IsIphoneX())
             {
-                height = IPhoneHeaderHeight;
+                height = IPhoneXFooterHeight;
             }
 
             return new GridLength(height, GridUnitType.Absolute);
