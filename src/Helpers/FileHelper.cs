@@ -47,8 +47,8 @@ namespace PrideRia.Core.Helpers
             }
 
             IFolder folder = await FileSystem.Current.LocalStorage.CreateFolderAsync(ATTACHMENTS_FOLDER, CreationCollisionOption.OpenIfExists).ConfigureAwait(false);
-            IFolder backendFolder = await folder.CreateFolderAsync(caseNumber, CreationCollisionOption.OpenIfExists).ConfigureAwait(false);
-            IFolder commentFolder = await backendFolder.CreateFolderAsync(commentId, CreationCollisionOption.OpenIfExists).ConfigureAwait(false);
+            IFolder caseFolder = await folder.CreateFolderAsync(caseNumber, CreationCollisionOption.OpenIfExists).ConfigureAwait(false);
+            IFolder commentFolder = await caseFolder.CreateFolderAsync(commentId, CreationCollisionOption.OpenIfExists).ConfigureAwait(false);
             IFile file = await commentFolder.CreateFileAsync(filename, CreationCollisionOption.ReplaceExisting).ConfigureAwait(false);
             
             using (Stream s = await file.OpenAsync(PCLStorage.FileAccess.ReadAndWrite).ConfigureAwait(false))
@@ -107,15 +107,15 @@ namespace PrideRia.Core.Helpers
                 return null;
             }
 
-            IFolder backendFolder = await folder.GetFolderAsync(caseNumber).ConfigureAwait(false);
-            existence = await backendFolder.CheckExistsAsync(commentId).ConfigureAwait(false);
+            IFolder caseFolder = await folder.GetFolderAsync(caseNumber).ConfigureAwait(false);
+            existence = await caseFolder.CheckExistsAsync(commentId).ConfigureAwait(false);
 
             if (existence != ExistenceCheckResult.FolderExists)
             {
                 return null;
             }
 
-            IFolder commentFolder = await backendFolder.GetFolderAsync(commentId).ConfigureAwait(false);
+            IFolder commentFolder = await caseFolder.GetFolderAsync(commentId).ConfigureAwait(false);
             existence = await commentFolder.CheckExistsAsync(filename).ConfigureAwait(false);
 
             return existence != ExistenceCheckResult.FileExists ? null : Path.Combine(commentFolder.Path, filename);
@@ -147,9 +147,9 @@ namespace PrideRia.Core.Helpers
                 return false;
             }
 
-            IFolder getFolder = await folder.GetFolderAsync(language).ConfigureAwait(false);
+            IFolder languageFolder = await folder.GetFolderAsync(language).ConfigureAwait(false);
 
-            existence = await getFolder.CheckExistsAsync(TRANSLATIONS_FILE).ConfigureAwait(false);
+            existence = await languageFolder.CheckExistsAsync(TRANSLATIONS_FILE).ConfigureAwait(false);
             return existence == ExistenceCheckResult.FileExists;
         }
 
@@ -172,8 +172,8 @@ namespace PrideRia.Core.Helpers
         {
             IFolder localFolder = FileSystem.Current.LocalStorage;
             IFolder folder = await localFolder.GetFolderAsync(TRANSLATIONS_FOLDER).ConfigureAwait(false);
-            IFolder getFolder = await folder.GetFolderAsync(language).ConfigureAwait(false);
-            ExistenceCheckResult existence = await getFolder.CheckExistsAsync(TRANSLATIONS_FILE).ConfigureAwait(false);
+            IFolder languageFolder = await folder.GetFolderAsync(language).ConfigureAwait(false);
+            ExistenceCheckResult existence = await languageFolder.CheckExistsAsync(TRANSLATIONS_FILE).ConfigureAwait(false);
 
             if (existence != ExistenceCheckResult.FileExists)
             {
@@ -182,9 +182,8 @@ namespace PrideRia.Core.Helpers
 
             try
             {
-                IFile file = await getFolder.GetFileAsync(TRANSLATIONS_FILE).ConfigureAwait(false);
-                string json = await file.ReadAllTextAsync().ConfigureAwait(false);
-                return json;
+                IFile file = await languageFolder.GetFileAsync(TRANSLATIONS_FILE).ConfigureAwait(false);
+                return await file.ReadAllTextAsync().ConfigureAwait(false);
             }
             catch (Exception e)
             {
@@ -226,8 +225,7 @@ namespace PrideRia.Core.Helpers
             try
             {
                 IFile file = await folder.GetFileAsync(filename).ConfigureAwait(false);
-                string json = await file.ReadAllTextAsync().ConfigureAwait(false);
-                return json;
+                return await file.ReadAllTextAsync().ConfigureAwait(false);
             }
             catch (Exception e)
             {
@@ -242,34 +240,34 @@ namespace PrideRia.Core.Helpers
             ExistenceCheckResult existence = ExistenceCheckResult.NotFound;
             IFolder folder = PCLStorage.FileSystem.Current.LocalStorage;
 
-            IFolder assetsFolder;
+            IFolder databaseFolder;
 
             if (await folder.CheckExistsAsync("ArkDatabase").ConfigureAwait(false) == ExistenceCheckResult.NotFound)
             {
                 return false;
             }
 
-            assetsFolder = await folder.GetFolderAsync("ArkDatabase").ConfigureAwait(false);
+            databaseFolder = await folder.GetFolderAsync("ArkDatabase").ConfigureAwait(false);
 
             IFolder langFolder;
 
-            if (await assetsFolder.CheckExistsAsync(currentLanguage).ConfigureAwait(false) != ExistenceCheckResult.NotFound)
+            if (await databaseFolder.CheckExistsAsync(currentLanguage).ConfigureAwait(false) != ExistenceCheckResult.NotFound)
             {
-                langFolder = await assetsFolder.GetFolderAsync(currentLanguage).ConfigureAwait(false);
+                langFolder = await databaseFolder.GetFolderAsync(currentLanguage).ConfigureAwait(false);
                 existence = await langFolder.CheckExistsAsync("ark.sqlite").ConfigureAwait(false);
             }
 
             if (existence == ExistenceCheckResult.NotFound
-                && await assetsFolder.CheckExistsAsync("en").ConfigureAwait(false) != ExistenceCheckResult.NotFound)
+                && await databaseFolder.CheckExistsAsync("en").ConfigureAwait(false) != ExistenceCheckResult.NotFound)
             {
-                langFolder = await assetsFolder.GetFolderAsync("en").ConfigureAwait(false);
+                langFolder = await databaseFolder.GetFolderAsync("en").ConfigureAwait(false);
                 existence = await langFolder.CheckExistsAsync("ark.sqlite").ConfigureAwait(false);
             }
 
             if (existence == ExistenceCheckResult.NotFound
-                && await assetsFolder.CheckExistsAsync("default").ConfigureAwait(false) != ExistenceCheckResult.NotFound)
+                && await databaseFolder.CheckExistsAsync("default").ConfigureAwait(false) != ExistenceCheckResult.NotFound)
             {
-                langFolder = await assetsFolder.GetFolderAsync("default").ConfigureAwait(false);
+                langFolder = await databaseFolder.GetFolderAsync("default").ConfigureAwait(false);
                 existence = await langFolder.CheckExistsAsync("ark.sqlite").ConfigureAwait(false);
             }
             
