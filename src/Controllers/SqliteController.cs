@@ -133,7 +133,7 @@ namespace PrideRia.Core.Controllers
         private static void TestConnection(SQLiteConnection connection)
         {
             // this will throw a SqliteException if there's a problem, but it won't return data
-            var set = connection.Query<TopLevelCategory>("select pkCategoryID as CategoryId, fkLongNameID as LongNameId, \"\" AS Name, TopLevelCategory AS TopLevelCategoryName from Category where pkCategoryID = 1");
+            connection.Query<TopLevelCategory>("select pkCategoryID as CategoryId, fkLongNameID as LongNameId, \"\" AS Name, TopLevelCategory AS TopLevelCategoryName from Category where pkCategoryID = 1");
         }
 
         private static void LoadSearchCache()
@@ -151,39 +151,39 @@ namespace PrideRia.Core.Controllers
                     cn.Name = cn.Name.Replace("®", "").Replace("™", "");
                 }
             }
-            foreach (SearchDataResultProduct cn in SqliteController.Products)
+            foreach (SearchDataResultProduct product in SqliteController.Products)
             {
-                if (cn.SearchableText != null)
+                if (product.SearchableText != null)
                 {
-                    cn.SearchableText = cn.SearchableText.Replace("®", "").Replace("™", "");
+                    product.SearchableText = product.SearchableText.Replace("®", "").Replace("™", "");
                 }
             }
-            foreach (SearchDataResultProduct cn in SqliteController.OrderCodes)
+            foreach (SearchDataResultProduct orderCode in SqliteController.OrderCodes)
             {
-                if (cn.SearchableText != null)
+                if (orderCode.SearchableText != null)
                 {
-                    cn.SearchableText = cn.SearchableText.Replace("®", "").Replace("™", "");
+                    orderCode.SearchableText = orderCode.SearchableText.Replace("®", "").Replace("™", "");
                 }
             }
-            foreach (SearchDataResultProduct cn in SqliteController.SpecCodes)
+            foreach (SearchDataResultProduct specCode in SqliteController.SpecCodes)
             {
-                if (cn.SearchableText != null)
+                if (specCode.SearchableText != null)
                 {
-                    cn.SearchableText = cn.SearchableText.Replace("®", "").Replace("™", "");
+                    specCode.SearchableText = specCode.SearchableText.Replace("®", "").Replace("™", "");
                 }
             }
-            foreach (SearchDataResultGraphicsSocket cn in SqliteController.Graphics)
+            foreach (SearchDataResultGraphicsSocket graphics in SqliteController.Graphics)
             {
-                if (cn.GraphicsSearchText != null)
+                if (graphics.GraphicsSearchText != null)
                 {
-                    cn.GraphicsSearchText = cn.GraphicsSearchText.Replace("®", "").Replace("™", "");
+                    graphics.GraphicsSearchText = graphics.GraphicsSearchText.Replace("®", "").Replace("™", "");
                 }
             }
-            foreach (SearchDataResultGraphicsSocket cn in SqliteController.Sockets)
+            foreach (SearchDataResultGraphicsSocket socket in SqliteController.Sockets)
             {
-                if (cn.SocketSearchText != null)
+                if (socket.SocketSearchText != null)
                 {
-                    cn.SocketSearchText = cn.SocketSearchText.Replace("®", "").Replace("™", "");
+                    socket.SocketSearchText = socket.SocketSearchText.Replace("®", "").Replace("™", "");
                 }
             }
         }
@@ -399,10 +399,8 @@ namespace PrideRia.Core.Controllers
 
             string compareSpecificationsQuery = String.Format(@"{0} FROM [Product] JOIN [Resource] AS r5 ON fkProductNameID = r5.fkResourceID JOIN [ProductSpecificationLink] ON pkProductID = fkProductID JOIN Specification ON ProductSpecificationLink.fkSpecificationID = Specification.pkSpecificationID JOIN [Resource] AS r3 ON Specification.fkValueID = r3.fkResourceID JOIN [Resource] AS r2 ON Specification.fkNameID = r2.fkResourceID JOIN [Resource] AS r1 ON Specification.fkSectionID = r1.fkResourceID LEFT JOIN [Resource] AS r6 ON fkCodeNameID = r6.fkResourceID WHERE (pkProductID in ({1})) ORDER BY pkProductID, [Order]", compareSpecificationsQueryAlias, idstr);
 
-            var results = _connection.Query<CompareSpecifications>(
+            return _connection.Query<CompareSpecifications>(
                 compareSpecificationsQuery, ids.Cast<object>().ToArray());
-
-            return results;
         }
     }
 }
