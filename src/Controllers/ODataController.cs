@@ -274,9 +274,8 @@ namespace PrideRia.Core.Controllers
             var json = await ODataController.DownloadString(uri);
 
             DependencyService.Get<IAnalytics>().LogTiming("api", (int)(DateTime.UtcNow - start).TotalMilliseconds, ODataController.ANALYTICS_NAME, "public_mobile_data checksum");
-            var retVal = JObject.Parse(json);
 
-            return (string)retVal.GetValue("d")["checksum"];
+            return (string)JObject.Parse(json).GetValue("d")["checksum"];
         }
 
         private static async Task<string> DownloadString(string url)
@@ -306,16 +305,13 @@ namespace PrideRia.Core.Controllers
 
         private static string GetOdataDatabaseHashUrl()
         {
-            string retVal;
             var lang = SettingsController.GetSupportedLanguageCode(null);
             if (lang == "pt")
             {
                 lang = "pt-br";
             }
 
-            retVal = string.Format("https://products-data.example/API/v1_0/Products/public_mobile_data('{0}')?api_key={1}&$format=json&$select=checksum&{2}", lang, "YOUR_API_KEY", DateTime.UtcNow.Ticks);
-
-            return retVal;
+            return string.Format("https://products-data.example/API/v1_0/Products/public_mobile_data('{0}')?api_key={1}&$format=json&$select=checksum&{2}", lang, "YOUR_API_KEY", DateTime.UtcNow.Ticks);
         }
 
         #endregion
