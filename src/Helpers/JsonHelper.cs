@@ -124,8 +124,7 @@ namespace PrideRia.Core.Helpers
             string value;
             if (propertyValue is bool)
             {
-                bool b = (bool)propertyValue;
-                value = b ? "true" : "false";
+                value = (bool)propertyValue ? "true" : "false";
             }
             else if (propertyValue == null)
             {
