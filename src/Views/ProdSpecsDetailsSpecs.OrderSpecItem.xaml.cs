@@ -1,6 +1,5 @@
 namespace PrideRia.Core.Views {
     using Xamarin.Forms;
-    using Xamarin.Forms.Xaml;
     using PrideRia.Core.Helpers;
     
     
